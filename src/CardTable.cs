@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// Scene singleton exposing the table's prop, pendulum and dice game.
+/// </summary>
+public class CardTable : MonoBehaviour
+{
+	[SerializeField]
+	AnimatedProp m_prop = null;
+	[SerializeField]
+	Pendulum m_pendulum = null;
+	[SerializeField]
+	DiceGame m_diceGame = null;
+
+	private static CardTable m_instance = null;
+	public static CardTable Instance { get { return m_instance; } }
+
+	public AnimatedProp Prop { get { return m_prop; } }
+	public Pendulum Pendulum { get { return m_pendulum; } }
+	public DiceGame DiceGame { get { return m_diceGame; } }
+
+	#region MonoBehaviour
+
+	void Awake()
+	{
+		// The last table to awake wins; Instance is null before Awake and after destroy.
+		m_instance = this;
+	}
+
+	void OnDestroy()
+	{
+		m_instance = null;
+	}
+
+	#endregion
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+using Fentera;
+using Fentera.Cameras;
+
+/// <summary>
+/// Holds the four hand anchors. Set currently does nothing.
+/// </summary>
+public class CardTableView : MonoBehaviour
+{
+    [SerializeField] private Transform m_statHand;
+    [SerializeField] private Transform m_equipmentHand;
+    [SerializeField] private Transform m_modifierHand;
+    [SerializeField] private Transform m_companionHand;
+
+    public static void Set(CardTableView a_view)
+    {
+    }
+
+    /// <summary>
+    /// Reparents and resets the local pose so the child sits exactly on the parent's origin with
+    /// unit scale.
+    /// </summary>
+    public static void SetParent(Transform a_transform, Transform a_parent)
+    {
+        a_transform.parent = a_parent;
+        a_transform.localPosition = Vector3.zero;
+        a_transform.localRotation = Quaternion.identity;
+        a_transform.localScale = Vector3.one;
+    }
+}
