@@ -126,6 +126,12 @@ public partial class Torus : MonoBehaviour
 		return new Vector3(x, y, z);
 	}
 
+	private static void CalculateTorus(float a_time, float a_P, float a_Q, float a_scale, out Vector3 a_center, out Vector3 a_tangent)
+	{
+		a_center = CalculateTorusPoint(a_time, a_P, a_Q, a_scale);
+		a_tangent = CalculateTorusTangent(a_time, a_P, a_Q, a_scale);
+	}
+
 	public void PulseSpeed()
 	{
 		StartCoroutine(DoPulseSpeed());

@@ -1,0 +1,75 @@
+// Stand-in for the Unity engine's UnityEngine.Object: names, instance ids, Destroy at the end of the
+// frame and the "fake null" that a destroyed object compares to.
+namespace UnityEngine
+{
+    public class Object
+    {
+        private static int s_nextInstanceId = 1;
+
+        private string m_name = string.Empty;
+        private readonly int m_instanceId = s_nextInstanceId++;
+
+        internal bool m_destroyed;
+
+        public virtual string name
+        {
+            get { return m_name; }
+            set { m_name = value; }
+        }
+
+        public int GetInstanceID()
+        {
+            return m_instanceId;
+        }
+
+        public static void Destroy(Object a_object)
+        {
+            if (!IsNull(a_object))
+            {
+                Host.QueueDestroy(a_object);
+            }
+        }
+
+        /// <summary>
+        /// Unity's rule: a destroyed object equals null, though the C# reference still stands.
+        /// </summary>
+        internal static bool IsNull(Object a_object)
+        {
+            return ReferenceEquals(a_object, null) || a_object.m_destroyed;
+        }
+
+        public static implicit operator bool(Object a_object)
+        {
+            return !IsNull(a_object);
+        }
+
+        public static bool operator ==(Object a_left, Object a_right)
+        {
+            if (IsNull(a_left) || IsNull(a_right))
+            {
+                return IsNull(a_left) && IsNull(a_right);
+            }
+            return ReferenceEquals(a_left, a_right);
+        }
+
+        public static bool operator !=(Object a_left, Object a_right)
+        {
+            return !(a_left == a_right);
+        }
+
+        public override bool Equals(object a_other)
+        {
+            return this == (a_other as Object);
+        }
+
+        public override int GetHashCode()
+        {
+            return m_instanceId;
+        }
+
+        public override string ToString()
+        {
+            return name + " (" + GetType().FullName + ")";
+        }
+    }
+}
