@@ -54,6 +54,20 @@ public class StartRoutineProbe : MonoBehaviour
     }
 }
 
+public class LinkProbe : MonoBehaviour
+{
+    public GameObject Inner;
+    public GameObject Outer;
+    public int[] Numbers;
+    private int m_unserialized = 0;
+    public bool InnerSetAtAwake;
+
+    private void Awake()
+    {
+        InnerSetAtAwake = Inner != null;
+    }
+}
+
 public class EngineTests
 {
     public EngineTests()
@@ -147,6 +161,35 @@ public class EngineTests
         probe.gameObject.SetActive(true);
         Host.Run(2);
         Assert.Equal(1, probe.Reached);
+    }
+
+    [Fact]
+    public void InstantiateCopiesTheHierarchyAndPointsItsReferencesAtTheCopy()
+    {
+        GameObject outer = new GameObject("outer");
+        GameObject original = new GameObject("original");
+        original.SetActive(false);
+        GameObject inner = new GameObject("inner");
+        inner.transform.parent = original.transform;
+        inner.transform.localPosition = new Vector3(0f, 2f, 0f);
+        LinkProbe probe = original.AddComponent<LinkProbe>();
+        probe.Inner = inner;
+        probe.Outer = outer;
+        probe.Numbers = new[] { 1, 2 };
+        Host.Set(probe, "m_unserialized", 7);
+        original.SetActive(true);
+
+        LinkProbe copy = Object.Instantiate(probe);
+        Assert.Equal("original(Clone)", copy.name);
+        Assert.True(copy.InnerSetAtAwake);
+        Assert.Equal("inner", copy.Inner.name);
+        Assert.NotSame(inner, copy.Inner);
+        Assert.Same(copy.transform, copy.Inner.transform.parent);
+        AssertClose(new Vector3(0f, 2f, 0f), copy.Inner.transform.position);
+        Assert.Same(outer, copy.Outer);
+        Assert.Equal(new[] { 1, 2 }, copy.Numbers);
+        Assert.NotSame(probe.Numbers, copy.Numbers);
+        Assert.Equal(0, typeof(LinkProbe).GetField("m_unserialized", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(copy));
     }
 
     [Fact]

@@ -20,5 +20,16 @@ namespace UnityEngine
         {
             get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); }
         }
+
+        public static Color cyan
+        {
+            get { return new Color(0f, 1f, 1f, 1f); }
+        }
+
+        public static Color Lerp(Color a_from, Color a_to, float a_t)
+        {
+            a_t = Mathf.Clamp01(a_t);
+            return new Color(a_from.r + (a_to.r - a_from.r) * a_t, a_from.g + (a_to.g - a_from.g) * a_t, a_from.b + (a_to.b - a_from.b) * a_t, a_from.a + (a_to.a - a_from.a) * a_t);
+        }
     }
 }

@@ -35,6 +35,11 @@ namespace UnityEngine
             return m_gameObject.GetComponentInChildren<T>(a_includeInactive);
         }
 
+        public T[] GetComponentsInChildren<T>(bool a_includeInactive = false)
+        {
+            return m_gameObject.GetComponentsInChildren<T>(a_includeInactive);
+        }
+
         internal virtual void OnActivated()
         {
         }

@@ -33,6 +33,8 @@ namespace UnityEngine
             get { return this; }
         }
 
+        public int layer { get; set; }
+
         public bool activeSelf
         {
             get { return m_activeSelf; }
@@ -74,6 +76,24 @@ namespace UnityEngine
                 }
             }
             return default(T);
+        }
+
+        public Component GetComponent(Type a_type)
+        {
+            return m_components.Find(a_component => a_type.IsInstanceOfType(a_component));
+        }
+
+        public T[] GetComponentsInChildren<T>(bool a_includeInactive = false)
+        {
+            List<T> found = new List<T>();
+            foreach (Component component in Walk(a_includeInactive))
+            {
+                if (component is T)
+                {
+                    found.Add((T)(object)component);
+                }
+            }
+            return found.ToArray();
         }
 
         public T GetComponentInChildren<T>(bool a_includeInactive = false)

@@ -10,5 +10,9 @@ namespace UnityEngine
         public static void DrawLine(Vector3 a_from, Vector3 a_to)
         {
         }
+
+        public static void DrawWireCube(Vector3 a_center, Vector3 a_size)
+        {
+        }
     }
 }

@@ -17,6 +17,68 @@ namespace UnityEngine
             return (float)Math.Cos(a_value);
         }
 
+        public static float Lerp(float a_from, float a_to, float a_t)
+        {
+            return a_from + (a_to - a_from) * Clamp01(a_t);
+        }
+
+        public static float Clamp01(float a_value)
+        {
+            return Clamp(a_value, 0f, 1f);
+        }
+
+        public static float Clamp(float a_value, float a_min, float a_max)
+        {
+            return a_value < a_min ? a_min : (a_value > a_max ? a_max : a_value);
+        }
+
+        public static int Clamp(int a_value, int a_min, int a_max)
+        {
+            return a_value < a_min ? a_min : (a_value > a_max ? a_max : a_value);
+        }
+
+        public static int Min(int a_left, int a_right)
+        {
+            return Math.Min(a_left, a_right);
+        }
+
+        public static int Max(int a_left, int a_right)
+        {
+            return Math.Max(a_left, a_right);
+        }
+
+        /// <summary>
+        /// Smooth gradient noise from about 0 to 1; the same point always gives the same value.
+        /// </summary>
+        public static float PerlinNoise(float a_x, float a_y)
+        {
+            int x0 = (int)Math.Floor(a_x);
+            int y0 = (int)Math.Floor(a_y);
+            float fx = a_x - x0;
+            float fy = a_y - y0;
+            float u = Fade(fx);
+            float v = Fade(fy);
+            float bottom = Lerp(Gradient(x0, y0, fx, fy), Gradient(x0 + 1, y0, fx - 1f, fy), u);
+            float top = Lerp(Gradient(x0, y0 + 1, fx, fy - 1f), Gradient(x0 + 1, y0 + 1, fx - 1f, fy - 1f), u);
+            return Clamp01(0.5f + 0.70710678f * Lerp(bottom, top, v));
+        }
+
+        private static float Fade(float a_t)
+        {
+            return a_t * a_t * a_t * (a_t * (a_t * 6f - 15f) + 10f);
+        }
+
+        /// <summary>
+        /// The dot product of the offset with one of eight fixed directions, picked by hashing the corner.
+        /// </summary>
+        private static float Gradient(int a_x, int a_y, float a_dx, float a_dy)
+        {
+            uint hash = unchecked((uint)(a_x * 73856093) ^ (uint)(a_y * 19349663));
+            hash = unchecked((hash ^ (hash >> 13)) * 0x5bd1e995);
+            double angle = (hash >> 29) * Math.PI / 4.0;
+            return (float)(Math.Cos(angle) * a_dx + Math.Sin(angle) * a_dy);
+        }
+
         /// <summary>
         /// Equal within a millionth of the larger value, or within a few float epsilons near zero.
         /// </summary>

@@ -22,6 +22,34 @@ namespace UnityEngine
             return m_instanceId;
         }
 
+        public static T Instantiate<T>(T a_original) where T : Object
+        {
+            return (T)Cloning.Clone(a_original, null, false, Vector3.zero, Quaternion.identity);
+        }
+
+        /// <summary>
+        /// Clones a_original under a_parent at the given world position and rotation.
+        /// </summary>
+        public static Object Instantiate(Object a_original, Vector3 a_position, Quaternion a_rotation, Transform a_parent)
+        {
+            return Cloning.Clone(a_original, a_parent, true, a_position, a_rotation);
+        }
+
+        /// <summary>
+        /// There is only one scene, so every object already lives through the run.
+        /// </summary>
+        public static void DontDestroyOnLoad(Object a_object)
+        {
+        }
+
+        public static void DestroyImmediate(Object a_object)
+        {
+            if (!IsNull(a_object))
+            {
+                Host.DestroyNow(a_object);
+            }
+        }
+
         public static void Destroy(Object a_object)
         {
             if (!IsNull(a_object))

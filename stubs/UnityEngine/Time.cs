@@ -22,6 +22,27 @@ namespace UnityEngine
             get { return s_deltaTime; }
         }
 
+        public static float unscaledDeltaTime
+        {
+            get { return s_frameCount == 0 ? 0f : (float)FrameLength; }
+        }
+
+        /// <summary>
+        /// There is only one scene, loaded at the start.
+        /// </summary>
+        public static float timeSinceLevelLoad
+        {
+            get { return time; }
+        }
+
+        /// <summary>
+        /// The time of the latest fixed step, which the fixed 1/60 s frame matches.
+        /// </summary>
+        public static float fixedTime
+        {
+            get { return time; }
+        }
+
         public static float realtimeSinceStartup
         {
             get { return (float)s_realTime; }

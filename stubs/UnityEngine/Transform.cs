@@ -81,6 +81,12 @@ namespace UnityEngine
             }
         }
 
+        public void SetPositionAndRotation(Vector3 a_position, Quaternion a_rotation)
+        {
+            position = a_position;
+            rotation = a_rotation;
+        }
+
         public Vector3 TransformPoint(Vector3 a_point)
         {
             Vector3 point = m_localPosition + m_localRotation * Vector3.Scale(m_localScale, a_point);

@@ -14,6 +14,21 @@ namespace UnityEngine
             y = a_y;
         }
 
+        public static Vector2 zero
+        {
+            get { return new Vector2(0f, 0f); }
+        }
+
+        public static Vector2 operator +(Vector2 a_left, Vector2 a_right)
+        {
+            return new Vector2(a_left.x + a_right.x, a_left.y + a_right.y);
+        }
+
+        public static Vector2 operator *(Vector2 a_vector, float a_scale)
+        {
+            return new Vector2(a_vector.x * a_scale, a_vector.y * a_scale);
+        }
+
         public override string ToString()
         {
             return string.Format("({0:F1}, {1:F1})", x, y);
@@ -68,6 +83,11 @@ namespace UnityEngine
         public static Vector3 Cross(Vector3 a_left, Vector3 a_right)
         {
             return new Vector3(a_left.y * a_right.z - a_left.z * a_right.y, a_left.z * a_right.x - a_left.x * a_right.z, a_left.x * a_right.y - a_left.y * a_right.x);
+        }
+
+        public static float Distance(Vector3 a_from, Vector3 a_to)
+        {
+            return (a_to - a_from).magnitude;
         }
 
         public static float Dot(Vector3 a_left, Vector3 a_right)

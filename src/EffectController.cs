@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of the components that play one part of an effect.
+/// </summary>
+public abstract class EffectController : MonoBehaviour
+{
+    public enum EffectChannel
+    {
+        None,
+        Visual
+    }
+
+    /// <summary>
+    /// Whether the part has finished playing; a subclass adds its own condition.
+    /// </summary>
+    public virtual bool IsDone
+    {
+        get { return true; }
+    }
+
+    protected virtual void OnEnable()
+    {
+    }
+
+    public virtual EffectChannel Channel()
+    {
+        return EffectChannel.None;
+    }
+}

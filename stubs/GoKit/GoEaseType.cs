@@ -1,0 +1,23 @@
+// Stand-in for the GoKit tween plug-in's ease types and their functions. An ease function takes the
+// elapsed time t, the start value b, the change c and the duration d.
+using System;
+
+public enum GoEaseType
+{
+    Linear,
+    SineInOut
+}
+
+public static class GoTweenUtils
+{
+    public static Func<float, float, float, float, float> easeFunctionForType(GoEaseType a_easeType)
+    {
+        switch (a_easeType)
+        {
+            case GoEaseType.SineInOut:
+                return (t, b, c, d) => -c * 0.5f * ((float)Math.Cos(Math.PI * t / d) - 1f) + b;
+            default:
+                return (t, b, c, d) => c * t / d + b;
+        }
+    }
+}
