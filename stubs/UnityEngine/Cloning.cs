@@ -95,7 +95,7 @@ namespace UnityEngine
             {
                 return IsSerializable(a_type.GetGenericArguments()[0]);
             }
-            return a_type.IsValueType || a_type == typeof(string) || typeof(Object).IsAssignableFrom(a_type) || a_type.IsSerializable || a_type == typeof(AnimationCurve);
+            return a_type.IsValueType || a_type == typeof(string) || typeof(Object).IsAssignableFrom(a_type) || a_type.IsDefined(typeof(SerializableAttribute), false) || a_type == typeof(AnimationCurve);
         }
 
         private static object CopyValue(object a_value, Dictionary<Object, Object> a_copies)
