@@ -7,4 +7,9 @@ namespace UnityEngine
     public sealed class SerializeField : Attribute
     {
     }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class HideInInspector : Attribute
+    {
+    }
 }

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A card of the game.
+/// </summary>
+public class Card : MonoBehaviour
+{
+}

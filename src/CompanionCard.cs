@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// The card of a companion who travels with the player, with its own health and max health.
+/// </summary>
+public class CompanionCard : Card
+{
+    public class CompanionStats
+    {
+        public FloatStat Health;
+        public ModifiableFloatStat MaxHealth;
+    }
+
+    private CompanionStats m_stats = new CompanionStats();
+
+    public CompanionStats Stats
+    {
+        get { return m_stats; }
+    }
+
+    private void Awake()
+    {
+        m_stats.Health = NamedStat.Add<NamedFloatStat>(transform, "CompanionHealth");
+        m_stats.MaxHealth = NamedStat.Add<NamedModifiableFloatStat>(transform, "CompanionMaxHealth");
+    }
+}

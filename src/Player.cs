@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The player of a run: the stats that encounters change, each on a child object of its own, and
+/// the companion card that travels with the player.
+/// </summary>
+public class Player : MonoBehaviour
+{
+    private static Player m_instance;
+    public static Player Instance { get { return m_instance; } }
+
+    [SerializeField]
+    private CompanionCard m_companionCard;
+
+    private IntStat m_gold;
+    private IntStat m_food;
+    private IntStat m_fame;
+    private FloatStat m_health;
+    private ModifiableFloatStat m_maxHealth;
+    private Dictionary<DefenceType, ModifiableFloatStat> m_defences = new Dictionary<DefenceType, ModifiableFloatStat>();
+
+    public IntStat Gold
+    {
+        get { return m_gold; }
+    }
+
+    public IntStat Food
+    {
+        get { return m_food; }
+    }
+
+    public IntStat Fame
+    {
+        get { return m_fame; }
+    }
+
+    public FloatStat Health
+    {
+        get { return m_health; }
+    }
+
+    public ModifiableFloatStat MaxHealth
+    {
+        get { return m_maxHealth; }
+    }
+
+    public CompanionCard CompanionCard
+    {
+        get { return m_companionCard; }
+    }
+
+    public ModifiableFloatStat GetDefenceStat(DefenceType a_type)
+    {
+        return m_defences[a_type];
+    }
+
+    private void Awake()
+    {
+        m_instance = this;
+        m_gold = NamedStat.Add<NamedIntStat>(transform, "Gold");
+        m_food = NamedStat.Add<NamedIntStat>(transform, "Food");
+        m_fame = NamedStat.Add<NamedIntStat>(transform, "Fame");
+        m_health = NamedStat.Add<NamedFloatStat>(transform, "Health");
+        m_maxHealth = NamedStat.Add<NamedModifiableFloatStat>(transform, "MaxHealth");
+        foreach (DefenceType type in Enum.GetValues(typeof(DefenceType)))
+        {
+            m_defences[type] = NamedStat.Add<NamedModifiableFloatStat>(transform, "Defence" + type);
+        }
+    }
+
+    private void OnDestroy()
+    {
+        m_instance = null;
+    }
+}

@@ -1,0 +1,86 @@
+// Stand-in for NodeCanvas's Task, the base of the graph tasks: the owner system that runs it, its
+// label, and the binding of its agent and of its BBParameters to a blackboard.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace NodeCanvas.Framework
+{
+    public abstract class Task
+    {
+        private ITaskSystem m_ownerSystem;
+        internal Agent m_agent;
+
+        /// <summary>
+        /// A new task gets an unbound parameter in each BBParameter field left null.
+        /// </summary>
+        protected Task()
+        {
+            foreach (FieldInfo field in GetFields(GetType()))
+            {
+                if (typeof(BBParameter).IsAssignableFrom(field.FieldType) && field.GetValue(this) == null)
+                {
+                    field.SetValue(this, Activator.CreateInstance(field.FieldType));
+                }
+            }
+        }
+
+        public ITaskSystem ownerSystem
+        {
+            get { return m_ownerSystem; }
+        }
+
+        public void SetOwnerSystem(ITaskSystem a_ownerSystem)
+        {
+            m_ownerSystem = a_ownerSystem;
+        }
+
+        protected virtual string info
+        {
+            get { return GetType().Name; }
+        }
+
+        public string summaryInfo
+        {
+            get { return info; }
+        }
+
+        /// <summary>
+        /// Binds the agent, and the BBParameters of the task (and of its fields marked
+        /// IncludeParseVariables) to the blackboard.
+        /// </summary>
+        internal void Bind(Agent a_agent, IBlackboard a_blackboard)
+        {
+            m_agent = a_agent;
+            Bind(this, a_blackboard);
+        }
+
+        private static void Bind(object a_target, IBlackboard a_blackboard)
+        {
+            foreach (FieldInfo field in GetFields(a_target.GetType()))
+            {
+                object value = field.GetValue(a_target);
+                BBParameter parameter = value as BBParameter;
+                if (parameter != null)
+                {
+                    parameter.m_blackboard = a_blackboard;
+                }
+                else if (value != null && field.IsDefined(typeof(IncludeParseVariablesAttribute), true))
+                {
+                    Bind(value, a_blackboard);
+                }
+            }
+        }
+
+        private static IEnumerable<FieldInfo> GetFields(Type a_type)
+        {
+            for (Type type = a_type; type != null; type = type.BaseType)
+            {
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    yield return field;
+                }
+            }
+        }
+    }
+}
