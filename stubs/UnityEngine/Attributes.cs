@@ -41,4 +41,9 @@ namespace UnityEngine
         {
         }
     }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class HideInInspector : Attribute
+    {
+    }
 }
