@@ -12,8 +12,9 @@ using static VectorAssert;
 public class LifeCycleProbe : MonoBehaviour
 {
     public static List<string> Log = new List<string>();
+    public static bool HideOnAwake;
 
-    private void Awake() { Log.Add(name + ".Awake"); }
+    private void Awake() { Log.Add(name + ".Awake"); gameObject.SetActive(!HideOnAwake); }
     private void OnEnable() { Log.Add(name + ".OnEnable"); }
     private void Start() { Log.Add(name + ".Start"); }
     private void Update() { Log.Add(name + ".Update"); }
@@ -74,6 +75,7 @@ public class EngineTests
     {
         Host.Reset();
         LifeCycleProbe.Log.Clear();
+        LifeCycleProbe.HideOnAwake = false;
     }
 
     [Fact]
@@ -117,6 +119,23 @@ public class EngineTests
         probe.enabled = true;
         Host.Frame();
         Assert.Equal(new[] { "child.Awake", "child.OnEnable", "child.Start", "child.Update", "child.LateUpdate" }, LifeCycleProbe.Log);
+    }
+
+    [Fact]
+    public void OnDisableOnlyFollowsOnEnable()
+    {
+        LifeCycleProbe.HideOnAwake = true;
+        GameObject gameObject = new GameObject("a");
+        LifeCycleProbe probe = gameObject.AddComponent<LifeCycleProbe>();
+        probe.enabled = false;
+        Assert.Equal(new[] { "a.Awake" }, LifeCycleProbe.Log);
+
+        gameObject.SetActive(true);
+        probe.enabled = true;
+        probe.enabled = true;
+        Object.Destroy(gameObject);
+        Host.Frame();
+        Assert.Equal(new[] { "a.Awake", "a.OnEnable", "a.Start", "a.Update", "a.LateUpdate", "a.OnDisable", "a.OnDestroy" }, LifeCycleProbe.Log);
     }
 
     [Fact]

@@ -73,7 +73,7 @@ public class GoTween
     /// </summary>
     internal bool Tick(float a_deltaTime)
     {
-        m_elapsed = System.Math.Min(m_elapsed + a_deltaTime, duration);
+        m_elapsed = Mathf.Min(m_elapsed + a_deltaTime, duration);
         foreach (AbstractTweenProperty property in m_properties)
         {
             property.tick(m_elapsed);

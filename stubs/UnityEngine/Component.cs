@@ -56,6 +56,7 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         private bool m_enabled = true;
+        private bool m_live;
         internal bool m_awoken;
 
         public bool enabled
@@ -63,14 +64,10 @@ namespace UnityEngine
             get { return m_enabled; }
             set
             {
-                if (m_enabled == value)
-                {
-                    return;
-                }
                 m_enabled = value;
-                if (m_awoken && gameObject.m_activeInHierarchy)
+                if (m_awoken)
                 {
-                    Host.Send(this, value ? "OnEnable" : "OnDisable");
+                    RefreshLive();
                 }
             }
         }
@@ -80,6 +77,20 @@ namespace UnityEngine
             get { return m_enabled && m_awoken && !m_destroyed && gameObject.m_activeInHierarchy; }
         }
 
+        /// <summary>
+        /// Sends OnEnable or OnDisable when whether the behaviour runs has changed, so that the two
+        /// always come in pairs.
+        /// </summary>
+        private void RefreshLive()
+        {
+            bool live = m_enabled && !m_destroyed && gameObject.m_activeInHierarchy;
+            if (live != m_live)
+            {
+                m_live = live;
+                Host.Send(this, live ? "OnEnable" : "OnDisable");
+            }
+        }
+
         internal override void OnActivated()
         {
             if (!m_awoken)
@@ -87,25 +98,20 @@ namespace UnityEngine
                 m_awoken = true;
                 Host.Send(this, "Awake");
             }
-            if (m_enabled && !m_destroyed && gameObject.m_activeInHierarchy)
-            {
-                Host.Send(this, "OnEnable");
-            }
+            RefreshLive();
         }
 
         internal override void OnDeactivated()
         {
-            if (m_enabled && m_awoken)
-            {
-                Host.Send(this, "OnDisable");
-            }
+            RefreshLive();
         }
 
         internal override void OnDestroyed()
         {
-            if (gameObject.m_activeInHierarchy)
+            if (m_live)
             {
-                OnDeactivated();
+                m_live = false;
+                Host.Send(this, "OnDisable");
             }
             if (m_awoken)
             {
