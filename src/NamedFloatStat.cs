@@ -5,7 +5,7 @@ using NodeCanvas.Framework;
 /// A float stat, such as health, whose changes are announced and made by fortune
 /// cards. Its events play out at once.
 /// </summary>
-public class NamedFloatStat : FloatStat, IAnnouncementStat<float>, IFortuneStat
+public class NamedFloatStat : FloatStat, IAnnouncementStat<float>, IAnnouncementStat<int>, IFortuneStat
 {
     public string AnnouncementIcon
     {
@@ -17,7 +17,17 @@ public class NamedFloatStat : FloatStat, IAnnouncementStat<float>, IFortuneStat
         return NamedStat.GetAnnouncementReader(a_diff);
     }
 
+    public IStringLibraryReader GetAnnouncementReader(int a_diff)
+    {
+        return NamedStat.GetAnnouncementReader(a_diff);
+    }
+
     public object[] GetAnnouncementParams(float a_diff)
+    {
+        return NamedStat.GetAnnouncementParams(this, a_diff);
+    }
+
+    public object[] GetAnnouncementParams(int a_diff)
     {
         return NamedStat.GetAnnouncementParams(this, a_diff);
     }
@@ -25,6 +35,11 @@ public class NamedFloatStat : FloatStat, IAnnouncementStat<float>, IFortuneStat
     public Announcement GetAnnouncement(float a_diff)
     {
         return GetAnnouncement(this, a_diff);
+    }
+
+    public Announcement GetAnnouncement(int a_diff)
+    {
+        return IntStat.GetAnnouncement(this, a_diff);
     }
 
     public IStringLibraryReader GetFortuneTitle(FortuneCard.FortuneType a_type, FortuneStringLibrary a_fortuneStringLib)

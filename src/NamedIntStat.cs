@@ -5,7 +5,7 @@ using NodeCanvas.Framework;
 /// An integer stat of the player's, such as gold, whose changes are announced and made by fortune
 /// cards. Its events play out at once.
 /// </summary>
-public class NamedIntStat : IntStat, IAnnouncementStat<int>, IFortuneStat
+public class NamedIntStat : IntStat, IAnnouncementStat<float>, IAnnouncementStat<int>, IFortuneStat
 {
     public string AnnouncementIcon
     {
@@ -17,7 +17,17 @@ public class NamedIntStat : IntStat, IAnnouncementStat<int>, IFortuneStat
         return NamedStat.GetAnnouncementReader(a_diff);
     }
 
+    public IStringLibraryReader GetAnnouncementReader(float a_diff)
+    {
+        return NamedStat.GetAnnouncementReader(a_diff);
+    }
+
     public object[] GetAnnouncementParams(int a_diff)
+    {
+        return NamedStat.GetAnnouncementParams(this, a_diff);
+    }
+
+    public object[] GetAnnouncementParams(float a_diff)
     {
         return NamedStat.GetAnnouncementParams(this, a_diff);
     }
@@ -25,6 +35,11 @@ public class NamedIntStat : IntStat, IAnnouncementStat<int>, IFortuneStat
     public Announcement GetAnnouncement(int a_diff)
     {
         return GetAnnouncement(this, a_diff);
+    }
+
+    public Announcement GetAnnouncement(float a_diff)
+    {
+        return FloatStat.GetAnnouncement(this, a_diff);
     }
 
     public IStringLibraryReader GetFortuneTitle(FortuneCard.FortuneType a_type, FortuneStringLibrary a_fortuneStringLib)

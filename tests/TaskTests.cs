@@ -73,11 +73,13 @@ public class TaskTests
         valueC.useBlackboard = true;
         valueC.name = "cost";
         m_blackboard.SetValue("cost", 1);
+        EncounterTree tree = new EncounterTree();
 
-        Assert.True(Run(task));
+        Assert.True(Run(task, null, tree));
 
         Assert.Equal(7, stat.Get());
         Assert.Equal(7, m_player.Gold.Get() + m_player.Food.Get() + m_player.Fame.Get() + (int)m_player.Health.Get());
+        Assert.Equal("-3 " + a_stat, Assert.Single(tree.Announcements.Page).ToString());
     }
 
     [Theory]
@@ -88,10 +90,17 @@ public class TaskTests
     {
         IStat<float> stat = (IStat<float>)typeof(Player).GetProperty(a_stat).GetValue(m_player);
         stat.Set(10.0f, null, null);
+        SetStatFloatTask task = (SetStatFloatTask)Make(a_task, OperationMethod.Subtract, 2.0f, OperationMethod.Subtract, 0.75f);
+        task.m_announce.value = true;
+        task.m_announceIconData.SpriteName.useBlackboard = true;
+        EncounterTree tree = new EncounterTree();
 
-        Assert.True(Run(Make(a_task, OperationMethod.Subtract, 2.0f, OperationMethod.Subtract, 0.75f)));
+        Assert.True(Run(task, null, tree));
 
         Assert.Equal(a_expected, stat.Get());
+        Announcement announcement = Assert.Single(tree.Announcements.Page);
+        Assert.Equal("-1.25 " + a_stat, announcement.ToString());
+        Assert.Equal("icon_" + a_stat.ToLowerInvariant(), announcement.Icon.SpriteName.value);
     }
 
     [Theory]

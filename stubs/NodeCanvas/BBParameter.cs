@@ -45,7 +45,7 @@ namespace NodeCanvas.Framework
 
         /// <summary>
         /// A bound variable that the blackboard does not hold, or holds as another type, reads as
-        /// default(T).
+        /// default(T), as does no variable chosen.
         /// </summary>
         public T value
         {
@@ -53,7 +53,7 @@ namespace NodeCanvas.Framework
             {
                 if (useBlackboard && m_blackboard != null)
                 {
-                    object variable = m_blackboard.GetValue(name);
+                    object variable = isNone ? null : m_blackboard.GetValue(name);
                     return variable is T ? (T)variable : default(T);
                 }
                 return m_value;
