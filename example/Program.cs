@@ -13,10 +13,11 @@ public static class Program
     public static void Main()
     {
         InputDevice device = new InputDevice();
-        InputManager.AttachDevice(device);
+        InControl.InputManager.AttachDevice(device);
 
-        GameObject game = new GameObject("Game");
-        game.AddComponent<Game>();
+        BuildManagers();
+        BuildUI();
+        BuildGame();
 
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -41,5 +42,112 @@ public static class Program
         }
         Host.Run(600);
         Debug.Log("Ran " + Time.realtimeSinceStartup + " s of game.");
+    }
+
+    /// <summary>
+    /// An object, woken once a_setUp has set its fields as the scene would.
+    /// </summary>
+    private static GameObject Add(string a_name, Transform a_parent, Action<GameObject> a_setUp = null, bool a_active = true)
+    {
+        GameObject gameObject = new GameObject(a_name);
+        gameObject.SetActive(false);
+        gameObject.transform.parent = a_parent;
+        if (a_setUp != null)
+        {
+            a_setUp(gameObject);
+        }
+        gameObject.SetActive(a_active);
+        return gameObject;
+    }
+
+    private static T Add<T>(string a_name, Transform a_parent, Action<T> a_setUp = null, bool a_active = true) where T : Component
+    {
+        T component = null;
+        Add(a_name, a_parent, a_object =>
+        {
+            component = a_object.AddComponent<T>();
+            if (a_setUp != null)
+            {
+                a_setUp(component);
+            }
+        }, a_active);
+        return component;
+    }
+
+    private static UILabel AddLabel(GameObject a_gameObject)
+    {
+        a_gameObject.AddComponent<UILocalize>();
+        return a_gameObject.AddComponent<UILabel>();
+    }
+
+    /// <summary>
+    /// A hidden menu with a selectable group, which takes the selection while it is shown.
+    /// </summary>
+    private static Menu AddMenu(string a_name, Transform a_parent, bool a_pausesGame = false)
+    {
+        return Add<Menu>(a_name, a_parent, a_menu =>
+        {
+            Host.Set(a_menu, "m_pausesGame", a_pausesGame);
+            Host.Set(a_menu, "m_selectableGroup", a_menu.gameObject.AddComponent<UISelectableGroup>());
+        }, false);
+    }
+
+    private static void BuildManagers()
+    {
+        Add<LanguageManager>("LanguageManager", null);
+        Add<ProfileManager>("ProfileManager", null);
+        Add<UIManager>("UIManager", null);
+        Add<UIInputManager>("UIInputManager", null);
+        Add<MenuManager>("MenuManager", null, a_manager =>
+        {
+            Host.Set(a_manager, "m_dialogueRoot", Add("Dialogues", a_manager.transform).transform);
+            Host.Set(a_manager, "m_loadSpinner", Add<Transition>("LoadSpinner", a_manager.transform));
+        });
+    }
+
+    private static void BuildUI()
+    {
+        Subtitle subtitle = Add<Subtitle>("Subtitle", null);
+        Add<UI2D>("UI2D", null, a_ui =>
+        {
+            a_ui.gameObject.AddComponent<UIRoot>();
+            Host.Set(a_ui, "m_uiCamera", Add<Camera>("Camera2D", a_ui.transform).gameObject.AddComponent<UICamera>());
+            Host.Set(a_ui, "m_subtitle", subtitle);
+        });
+        Add<UI3D>("UI3D", null, a_ui =>
+        {
+            a_ui.gameObject.AddComponent<UIRoot>();
+            Host.Set(a_ui, "m_uiCamera", Add<Camera>("Camera3D", a_ui.transform).gameObject.AddComponent<UICamera>());
+            foreach (string fade in new[] { "m_blackFade", "m_darken", "m_darkenStrip" })
+            {
+                Host.Set(a_ui, fade, Add<TransitionCounter>(fade.Substring(2), a_ui.transform, a_counter => Host.Set(a_counter, "m_transition", a_counter.gameObject.AddComponent<Transition>())));
+            }
+        });
+    }
+
+    private static void BuildGame()
+    {
+        Transform menus = Add("Menus", null).transform;
+        Menu playMenu = AddMenu("PlayMenu", menus);
+        Add<UISubtitle>("SubtitlePanel", playMenu.transform, a_panel =>
+        {
+            Transition transition = a_panel.gameObject.AddComponent<Transition>();
+            Host.Set(transition, "m_auto", true);
+            Host.Set(a_panel, "m_transition", transition);
+            Host.Set(a_panel, "m_label", a_panel.gameObject.AddComponent<UILabel>());
+        });
+        Menu pauseMenu = AddMenu("PauseMenu", menus, true);
+        Add<SubtitleToggle>("Subtitles", pauseMenu.transform, a_toggle =>
+        {
+            UISelectable selectable = a_toggle.gameObject.AddComponent<UISelectable>();
+            pauseMenu.GetComponent<UISelectableGroup>().Add(selectable);
+            Host.Set(a_toggle, "m_label", AddLabel(a_toggle.gameObject));
+            Host.Set(a_toggle, "m_onString", new StringLink { Key = "setting_on" });
+            Host.Set(a_toggle, "m_offString", new StringLink { Key = "setting_off" });
+        });
+
+        Transform game = Add<Game>("Game", null).transform;
+        Add<GameState_Level_Play>("GameState_Level_Play", game, a_state => Host.Set(a_state, "m_playMenu", playMenu));
+        Add<GameState_Level_Pause>("GameState_Level_Pause", game, a_state => Host.Set(a_state, "m_pauseMenu", pauseMenu));
     }
 }

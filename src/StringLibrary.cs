@@ -20,4 +20,13 @@ public class StringLibrary
         string value;
         return m_entries.TryGetValue(a_key, out value) ? value : a_key;
     }
+
+    /// <summary>
+    /// The key's text in the library, or null when it has none.
+    /// </summary>
+    public static string GetEntryInfoByKey(string a_key, StringLibrary a_library)
+    {
+        string value;
+        return a_library.m_entries.TryGetValue(a_key, out value) ? value : null;
+    }
 }

@@ -2,10 +2,17 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The interface's manager, which holds the library of the interface's texts.
+/// The interface's manager, which holds the library of the interface's texts, whether subtitles are
+/// shown, and plays the interface's effects.
 /// </summary>
 public class UIManager : MonoBehaviour
 {
+    private static UIManager m_instance;
+    public static UIManager Instance { get { return m_instance; } }
+
+    [SerializeField]
+    private bool m_showSubs = true;
+
     private static readonly StringLibrary m_stringLibrary = new StringLibrary(new Dictionary<string, string>
     {
         { "stat_gain", "+{0} {1}" },
@@ -19,10 +26,36 @@ public class UIManager : MonoBehaviour
         { "stat_defenceranged", "Ranged Defence" },
         { "stat_companionhealth", "Companion Health" },
         { "stat_companionmaxhealth", "Companion Max Health" },
+        { "setting_on", "On" },
+        { "setting_off", "Off" },
     });
 
     public static StringLibrary StringLibrary
     {
         get { return m_stringLibrary; }
+    }
+
+    public bool ShowSubs
+    {
+        get { return m_showSubs; }
+        set { m_showSubs = value; }
+    }
+
+    /// <summary>
+    /// Plays the interface's effect of that name; nothing is heard, so it is logged.
+    /// </summary>
+    public void TriggerEffect(string a_name)
+    {
+        Debug.Log("UI effect: " + a_name);
+    }
+
+    private void Awake()
+    {
+        m_instance = this;
+    }
+
+    private void OnDestroy()
+    {
+        m_instance = null;
     }
 }

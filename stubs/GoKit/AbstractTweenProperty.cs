@@ -32,7 +32,7 @@ public abstract class AbstractTweenProperty
 }
 
 /// <summary>
-/// A Transform's local position.
+/// A Transform's local position; the base of the Transform's other vector properties.
 /// </summary>
 internal class LocalPositionTweenProperty : AbstractTweenProperty
 {
@@ -46,6 +46,16 @@ internal class LocalPositionTweenProperty : AbstractTweenProperty
         m_endValue = a_endValue;
     }
 
+    protected virtual Vector3 Get(Transform a_target)
+    {
+        return a_target.localPosition;
+    }
+
+    protected virtual void Set(Transform a_target, Vector3 a_value)
+    {
+        a_target.localPosition = a_value;
+    }
+
     public override bool validateTarget(object a_target)
     {
         return a_target is Transform;
@@ -54,13 +64,33 @@ internal class LocalPositionTweenProperty : AbstractTweenProperty
     public override void prepareForUse()
     {
         m_target = (Transform)_ownerTween.target;
-        m_startValue = m_target.localPosition;
+        m_startValue = Get(m_target);
         m_diffValue = _isRelative ? m_endValue : m_endValue - m_startValue;
     }
 
     public override void tick(float a_totalElapsedTime)
     {
         float t = _easeFunction(a_totalElapsedTime, 0f, 1f, _ownerTween.duration);
-        m_target.localPosition = m_startValue + m_diffValue * t;
+        Set(m_target, m_startValue + m_diffValue * t);
+    }
+}
+
+/// <summary>
+/// A Transform's local scale.
+/// </summary>
+internal class ScaleTweenProperty : LocalPositionTweenProperty
+{
+    public ScaleTweenProperty(Vector3 a_endValue, bool a_isRelative) : base(a_endValue, a_isRelative)
+    {
+    }
+
+    protected override Vector3 Get(Transform a_target)
+    {
+        return a_target.localScale;
+    }
+
+    protected override void Set(Transform a_target, Vector3 a_value)
+    {
+        a_target.localScale = a_value;
     }
 }

@@ -5,7 +5,8 @@ using System;
 public enum GoEaseType
 {
     Linear,
-    SineInOut
+    SineInOut,
+    QuintInOut
 }
 
 public static class GoTweenUtils
@@ -16,6 +17,17 @@ public static class GoTweenUtils
         {
             case GoEaseType.SineInOut:
                 return (t, b, c, d) => -c * 0.5f * ((float)Math.Cos(Math.PI * t / d) - 1f) + b;
+            case GoEaseType.QuintInOut:
+                return (t, b, c, d) =>
+                {
+                    t /= d * 0.5f;
+                    if (t < 1f)
+                    {
+                        return c * 0.5f * t * t * t * t * t + b;
+                    }
+                    t -= 2f;
+                    return c * 0.5f * (t * t * t * t * t + 2f) + b;
+                };
             default:
                 return (t, b, c, d) => c * t / d + b;
         }

@@ -13,6 +13,11 @@ public class GoTweenConfig
         return addTweenProperty(new LocalPositionTweenProperty(a_endValue, a_isRelative));
     }
 
+    public GoTweenConfig scale(Vector3 a_endValue, bool a_isRelative = false)
+    {
+        return addTweenProperty(new ScaleTweenProperty(a_endValue, a_isRelative));
+    }
+
     public GoTweenConfig addTweenProperty(AbstractTweenProperty a_property)
     {
         m_properties.Add(a_property);

@@ -11,6 +11,11 @@ public class UICamera : MonoBehaviour
         get { return s_cameras.Count > 0 ? s_cameras[0].GetComponent<Camera>() : null; }
     }
 
+    public Camera cachedCamera
+    {
+        get { return GetComponent<Camera>(); }
+    }
+
     private void OnEnable()
     {
         s_cameras.Add(this);

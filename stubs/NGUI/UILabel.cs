@@ -1,8 +1,9 @@
 // Stand-in for NGUI's UILabel: a widget that keeps the text it is given.
 using UnityEngine;
 
-public class UILabel : MonoBehaviour
+public class UILabel : UIWidget
 {
+    [SerializeField]
     private string m_text = string.Empty;
 
     public string text

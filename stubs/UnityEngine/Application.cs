@@ -1,4 +1,8 @@
-// Stand-in for the Unity engine's Application: the game is always playing.
+// Stand-in for the Unity engine's Application: the game is always playing, and its saves go to the
+// folder that GAME_DATA_PATH names, by default "persistent" under the working directory.
+using System;
+using System.IO;
+
 namespace UnityEngine
 {
     public static class Application
@@ -6,6 +10,15 @@ namespace UnityEngine
         public static bool isPlaying
         {
             get { return true; }
+        }
+
+        public static string persistentDataPath
+        {
+            get
+            {
+                string path = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
+                return string.IsNullOrEmpty(path) ? Path.Combine(Directory.GetCurrentDirectory(), "persistent") : path;
+            }
         }
     }
 }

@@ -35,6 +35,11 @@ namespace UnityEngine
             return Cloning.Clone(a_original, a_parent, true, a_position, a_rotation);
         }
 
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            return Host.Find<T>();
+        }
+
         /// <summary>
         /// There is only one scene, so every object already lives through the run.
         /// </summary>

@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using Newtonsoft.Json;
+
+namespace Fentera.Data
+{
+    /// <summary>
+    /// A player's profile, as saved.
+    /// </summary>
+    public class ProfileData
+    {
+        public KeyData KeyData = new KeyData();
+    }
+
+    /// <summary>
+    /// The profile's settings and flags: whole numbers by name.
+    /// </summary>
+    public class KeyData
+    {
+        [JsonProperty]
+        private Dictionary<string, int> m_ints = new Dictionary<string, int>();
+
+        public bool HasIntKey(string a_key)
+        {
+            return m_ints.ContainsKey(a_key);
+        }
+
+        public int GetInt(string a_key, int a_default)
+        {
+            int value;
+            return m_ints.TryGetValue(a_key, out value) ? value : a_default;
+        }
+
+        public void SetInt(string a_key, int a_value)
+        {
+            m_ints[a_key] = a_value;
+        }
+    }
+}

@@ -1,0 +1,172 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The stacks of menus, one for each priority. Pushing a menu hides the one below it and popping
+/// shows that one again; both are refused while a menu of that stack is still in transition.
+/// </summary>
+public class MenuManager : MonoBehaviour
+{
+    public enum StackPriority
+    {
+        Primary,
+        Dialogue
+    }
+
+    private static MenuManager m_instance;
+    public static MenuManager Instance { get { return m_instance; } }
+
+    [SerializeField]
+    private Transform m_dialogueRoot;
+    [SerializeField]
+    private Transition m_loadSpinner;
+
+    private readonly Dictionary<StackPriority, List<Menu>> m_stacks = new Dictionary<StackPriority, List<Menu>>();
+    private readonly List<Menu> m_popped = new List<Menu>();
+
+    public Transform DialogueRoot
+    {
+        get { return m_dialogueRoot; }
+    }
+
+    public Transition LoadSpinner
+    {
+        get { return m_loadSpinner; }
+    }
+
+    public bool IsTransitioning
+    {
+        get
+        {
+            foreach (StackPriority priority in m_stacks.Keys)
+            {
+                if (IsStackTransitioning(priority))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+    }
+
+    /// <summary>
+    /// Whether a menu that pauses the game is on a stack.
+    /// </summary>
+    public bool Paused
+    {
+        get
+        {
+            foreach (List<Menu> stack in m_stacks.Values)
+            {
+                if (stack.Exists(a_menu => a_menu.PausesGame))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+    }
+
+    public bool Push(Menu a_menu)
+    {
+        if (IsStackTransitioning(a_menu.Priority))
+        {
+            return false;
+        }
+        List<Menu> stack = GetStack(a_menu.Priority);
+        if (stack.Count > 0)
+        {
+            stack[stack.Count - 1].Show(false);
+        }
+        stack.Add(a_menu);
+        a_menu.Show(true);
+        return true;
+    }
+
+    public bool Pop()
+    {
+        return Pop(StackPriority.Primary);
+    }
+
+    public bool Pop(StackPriority a_priority)
+    {
+        List<Menu> stack = GetStack(a_priority);
+        if (stack.Count == 0 || IsStackTransitioning(a_priority))
+        {
+            return false;
+        }
+        Remove(stack[stack.Count - 1]);
+        return true;
+    }
+
+    public void PopAll(StackPriority a_priority)
+    {
+        List<Menu> stack = GetStack(a_priority);
+        if (stack.Count > 0)
+        {
+            Menu top = stack[stack.Count - 1];
+            stack.Clear();
+            m_popped.Add(top);
+            top.Show(false);
+        }
+    }
+
+    public bool StackContains(Menu a_menu)
+    {
+        foreach (List<Menu> stack in m_stacks.Values)
+        {
+            if (stack.Contains(a_menu))
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// Takes a menu off its stack wherever it is, even during a transition; the menu below shows
+    /// again if it was on top.
+    /// </summary>
+    internal void Remove(Menu a_menu)
+    {
+        List<Menu> stack = GetStack(a_menu.Priority);
+        bool top = stack.Count > 0 && stack[stack.Count - 1] == a_menu;
+        if (!stack.Remove(a_menu))
+        {
+            return;
+        }
+        m_popped.Add(a_menu);
+        a_menu.Show(false);
+        if (top && stack.Count > 0)
+        {
+            stack[stack.Count - 1].Show(true);
+        }
+    }
+
+    private List<Menu> GetStack(StackPriority a_priority)
+    {
+        List<Menu> stack;
+        if (!m_stacks.TryGetValue(a_priority, out stack))
+        {
+            stack = new List<Menu>();
+            m_stacks[a_priority] = stack;
+        }
+        return stack;
+    }
+
+    private bool IsStackTransitioning(StackPriority a_priority)
+    {
+        m_popped.RemoveAll(a_menu => a_menu == null || !a_menu.IsTransitioning);
+        return GetStack(a_priority).Exists(a_menu => a_menu.IsTransitioning) || m_popped.Exists(a_menu => a_menu.Priority == a_priority);
+    }
+
+    private void Awake()
+    {
+        m_instance = this;
+    }
+
+    private void OnDestroy()
+    {
+        m_instance = null;
+    }
+}

@@ -1,0 +1,22 @@
+// Stand-in for NGUI's UIWidget: a drawn element of the UI, which keeps its colour and material.
+using UnityEngine;
+
+public class UIWidget : UIRect
+{
+    [SerializeField]
+    private Color m_color = Color.white;
+    [SerializeField]
+    private Material m_material;
+
+    public Color color
+    {
+        get { return m_color; }
+        set { m_color = value; }
+    }
+
+    public Material material
+    {
+        get { return m_material; }
+        set { m_material = value; }
+    }
+}

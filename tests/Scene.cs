@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using InControl;
+using UnityEngine;
+
+/// <summary>
+/// What the tests build as a scene would hold it.
+/// </summary>
+public static class Scene
+{
+    private static readonly InputDevice s_device = new InputDevice();
+
+    /// <summary>
+    /// An object with the given components, woken only after its fields are set.
+    /// </summary>
+    public static GameObject Build(string a_name, Action<GameObject> a_setUp, Transform a_parent = null)
+    {
+        GameObject gameObject = new GameObject(a_name);
+        gameObject.SetActive(false);
+        gameObject.transform.parent = a_parent;
+        a_setUp(gameObject);
+        gameObject.SetActive(true);
+        return gameObject;
+    }
+
+    /// <summary>
+    /// A hidden menu whose transition takes a_duration each way.
+    /// </summary>
+    public static Menu AddMenu(string a_name, float a_duration = 0f, bool a_pausesGame = false, MenuManager.StackPriority a_priority = MenuManager.StackPriority.Primary)
+    {
+        GameObject gameObject = new GameObject(a_name);
+        gameObject.SetActive(false);
+        Menu menu = gameObject.AddComponent<Menu>();
+        Host.Set(menu, "m_pausesGame", a_pausesGame);
+        Host.Set(menu, "m_priority", a_priority);
+        Transition transition = gameObject.AddComponent<Transition>();
+        Host.Set(transition, "m_showDuration", a_duration);
+        Host.Set(transition, "m_hideDuration", a_duration);
+        return menu;
+    }
+
+    /// <summary>
+    /// The input device, attached once and fed by Press.
+    /// </summary>
+    public static InputDevice Device
+    {
+        get
+        {
+            if (InControl.InputManager.ActiveDevice != s_device)
+            {
+                InControl.InputManager.AttachDevice(s_device);
+            }
+            return s_device;
+        }
+    }
+
+    /// <summary>
+    /// Holds the control for a frame, then lets it go for a frame.
+    /// </summary>
+    public static void Press(InputControlType a_control)
+    {
+        Device.GetControl(a_control).UpdateWithState(true);
+        Host.Frame();
+        Device.GetControl(a_control).UpdateWithState(false);
+        Host.Frame();
+    }
+
+    /// <summary>
+    /// Points the saves at a new empty folder.
+    /// </summary>
+    public static string FreshDataPath()
+    {
+        string path = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", path);
+        return path;
+    }
+}
