@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using InControl;
 using UnityEngine;
 
@@ -17,6 +18,7 @@ public static class Program
 
         BuildManagers();
         BuildUI();
+        BuildTable();
         BuildGame();
 
         string line;
@@ -122,6 +124,37 @@ public static class Program
             {
                 Host.Set(a_ui, fade, Add<TransitionCounter>(fade.Substring(2), a_ui.transform, a_counter => Host.Set(a_counter, "m_transition", a_counter.gameObject.AddComponent<Transition>())));
             }
+            Host.Set(a_ui, "m_cardZoom", Add<CardZoom>("CardZoom", a_ui.transform));
+        });
+    }
+
+    /// <summary>
+    /// The card table: its decks and containers, and the managers of the cards' tokens, shards and
+    /// equipment counts.
+    /// </summary>
+    private static void BuildTable()
+    {
+        Add<PoolManager>("PoolManager", null);
+        Add<TokenManager>("TokenManager", null);
+        Add<ShardManager>("ShardManager", null);
+        Add<EquipmentStats>("EquipmentStats", null);
+        Add<CardTable>("CardTable", null, a_table =>
+        {
+            Host.Set(a_table, "m_prop", a_table.gameObject.AddComponent<AnimatedProp>());
+            Host.Set(a_table, "m_pendulum", Add<Pendulum>("Pendulum", a_table.transform));
+            Host.Set(a_table, "m_diceGame", Add<DiceGame>("DiceGame", a_table.transform));
+        });
+        Add<DeckManager>("DeckManager", null, a_decks =>
+        {
+            Host.Set(a_decks, "m_offscreenContainer", Add<CardContainer>("Offscreen", a_decks.transform));
+            Host.Set(a_decks, "m_discardContainer", Add<CardContainer>("Discard", a_decks.transform));
+            Host.Set(a_decks, "m_encounterContainer", Add<CardContainer>("Encounter", a_decks.transform));
+            List<DeckManager.DefaultContainer> decks = new List<DeckManager.DefaultContainer>();
+            foreach (CardType type in Enum.GetValues(typeof(CardType)))
+            {
+                decks.Add(new DeckManager.DefaultContainer { Type = type, Container = Add<CardContainer>(type + "Deck", a_decks.transform) });
+            }
+            Host.Set(a_decks, "m_defaultContainers", decks);
         });
     }
 

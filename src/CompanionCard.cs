@@ -11,7 +11,18 @@ public class CompanionCard : Card
         public ModifiableFloatStat MaxHealth;
     }
 
+    [SerializeField]
+    private int m_count = 1;
+
     private CompanionStats m_stats = new CompanionStats();
+
+    /// <summary>
+    /// How many companions the card brings.
+    /// </summary>
+    public int Count
+    {
+        get { return m_count; }
+    }
 
     public CompanionStats Stats
     {

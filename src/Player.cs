@@ -20,6 +20,7 @@ public class Player : MonoBehaviour
     private FloatStat m_health;
     private ModifiableFloatStat m_maxHealth;
     private Dictionary<DefenceType, ModifiableFloatStat> m_defences = new Dictionary<DefenceType, ModifiableFloatStat>();
+    private InventoryData m_inventoryData = new InventoryData();
 
     public IntStat Gold
     {
@@ -49,6 +50,11 @@ public class Player : MonoBehaviour
     public CompanionCard CompanionCard
     {
         get { return m_companionCard; }
+    }
+
+    public InventoryData InventoryData
+    {
+        get { return m_inventoryData; }
     }
 
     public ModifiableFloatStat GetDefenceStat(DefenceType a_type)

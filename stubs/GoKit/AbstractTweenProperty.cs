@@ -29,6 +29,14 @@ public abstract class AbstractTweenProperty
     public abstract void prepareForUse();
 
     public abstract void tick(float a_totalElapsedTime);
+
+    /// <summary>
+    /// A config may start many tweens, so each tween runs a copy of its properties.
+    /// </summary>
+    internal AbstractTweenProperty Copy()
+    {
+        return (AbstractTweenProperty)MemberwiseClone();
+    }
 }
 
 /// <summary>

@@ -6,7 +6,8 @@ public enum GoEaseType
 {
     Linear,
     SineInOut,
-    QuintInOut
+    QuintInOut,
+    Punch
 }
 
 public static class GoTweenUtils
@@ -28,6 +29,8 @@ public static class GoTweenUtils
                     t -= 2f;
                     return c * 0.5f * (t * t * t * t * t + 2f) + b;
                 };
+            case GoEaseType.Punch:
+                return (t, b, c, d) => t >= d ? b : b + c * (float)(Math.Pow(2.0, -10.0 * t / d) * Math.Sin(2.0 * Math.PI * t / (0.3 * d)));
             default:
                 return (t, b, c, d) => c * t / d + b;
         }

@@ -13,6 +13,11 @@ public class GoTweenConfig
         return addTweenProperty(new LocalPositionTweenProperty(a_endValue, a_isRelative));
     }
 
+    public GoTweenConfig scale(float a_endValue, bool a_isRelative = false)
+    {
+        return scale(new Vector3(a_endValue, a_endValue, a_endValue), a_isRelative);
+    }
+
     public GoTweenConfig scale(Vector3 a_endValue, bool a_isRelative = false)
     {
         return addTweenProperty(new ScaleTweenProperty(a_endValue, a_isRelative));
@@ -41,8 +46,9 @@ public class GoTween
         target = a_target;
         duration = a_duration;
         easeType = a_config.m_easeType;
-        foreach (AbstractTweenProperty property in a_config.m_properties)
+        foreach (AbstractTweenProperty configured in a_config.m_properties)
         {
+            AbstractTweenProperty property = configured.Copy();
             if (property.validateTarget(a_target))
             {
                 property.init(this);

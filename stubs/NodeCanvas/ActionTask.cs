@@ -2,7 +2,9 @@
 // ExecuteAction binds the agent and blackboard, calls OnExecute, and EndAction ends the action and
 // calls back with its success.
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace NodeCanvas.Framework
 {
@@ -21,6 +23,14 @@ namespace NodeCanvas.Framework
         {
         }
 
+        /// <summary>
+        /// Runs the routine on the graphs' behaviour in the scene, as the engine runs coroutines.
+        /// </summary>
+        public Coroutine StartCoroutine(IEnumerator a_routine)
+        {
+            return MonoManager.Current.StartCoroutine(a_routine);
+        }
+
         public void EndAction()
         {
             EndAction(true);
@@ -36,13 +46,66 @@ namespace NodeCanvas.Framework
     }
 
     /// <summary>
-    /// An action whose agent is a T: the agent's component, when it is one.
+    /// An action whose agent is a T: the override when one is set (a value or a blackboard
+    /// variable), else the agent it is run with, or that agent's component.
     /// </summary>
     public abstract class ActionTask<T> : ActionTask where T : class
     {
+        public BBParameter<T> overrideAgent;
+
+        public BBParameter<T> OverrideAgent
+        {
+            get { return agentIsOverride ? overrideAgent : null; }
+        }
+
+        public bool agentIsOverride
+        {
+            get { return overrideAgent.useBlackboard || overrideAgent.value != null; }
+        }
+
+        public T agent
+        {
+            get
+            {
+                if (agentIsOverride)
+                {
+                    return overrideAgent.value;
+                }
+                return m_agent == null ? null : (m_agent.Target as T ?? m_agent.Component as T);
+            }
+        }
+
         public T agentObject
         {
-            get { return m_agent == null ? null : m_agent.Component as T; }
+            get { return agent; }
+        }
+
+        /// <summary>
+        /// The override as the editor labels it, else "Self".
+        /// </summary>
+        protected string agentInfo
+        {
+            get { return agentIsOverride ? overrideAgent.ToString() : "Self"; }
+        }
+    }
+
+    /// <summary>
+    /// The behaviour in the scene that runs the graphs' coroutines, made on first use.
+    /// </summary>
+    public class MonoManager : MonoBehaviour
+    {
+        private static MonoManager m_current;
+
+        public static MonoManager Current
+        {
+            get
+            {
+                if (m_current == null)
+                {
+                    m_current = new GameObject("MonoManager").AddComponent<MonoManager>();
+                }
+                return m_current;
+            }
         }
     }
 }

@@ -22,5 +22,10 @@ namespace NodeCanvas.Framework
         {
             get { return m_target as Component; }
         }
+
+        internal object Target
+        {
+            get { return m_target; }
+        }
     }
 }

@@ -8,8 +8,17 @@ namespace NodeCanvas.Framework
 {
     public abstract class Task
     {
+        /// <summary>
+        /// Lets the task run without an agent.
+        /// </summary>
+        [AttributeUsage(AttributeTargets.Class)]
+        public sealed class AllowNullAgentAttribute : Attribute
+        {
+        }
+
         private ITaskSystem m_ownerSystem;
         internal Agent m_agent;
+        internal Node m_node;
 
         /// <summary>
         /// A new task gets an unbound parameter in each BBParameter field left null.
@@ -28,6 +37,22 @@ namespace NodeCanvas.Framework
         public ITaskSystem ownerSystem
         {
             get { return m_ownerSystem; }
+        }
+
+        /// <summary>
+        /// The graph node that holds the task.
+        /// </summary>
+        public Node node
+        {
+            get { return m_node; }
+        }
+
+        /// <summary>
+        /// The names of the icons the editor shows on the task.
+        /// </summary>
+        public virtual IEnumerable<string> IconNames
+        {
+            get { yield break; }
         }
 
         public void SetOwnerSystem(ITaskSystem a_ownerSystem)

@@ -1,10 +1,11 @@
 // Stand-in for the Unity engine's Transform: the hierarchy, and local and world position, rotation
 // and scale. Setting a parent keeps the world position, rotation and scale, as Unity's parent setter does.
+using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component
+    public class Transform : Component, IEnumerable
     {
         private Transform m_parent;
         internal readonly List<Transform> m_children = new List<Transform>();
@@ -98,6 +99,14 @@ namespace UnityEngine
             Vector3 point = (m_parent == null ? a_point : m_parent.InverseTransformPoint(a_point)) - m_localPosition;
             point = Quaternion.Inverse(m_localRotation) * point;
             return new Vector3(point.x / m_localScale.x, point.y / m_localScale.y, point.z / m_localScale.z);
+        }
+
+        /// <summary>
+        /// The children, as they were when the walk began.
+        /// </summary>
+        public IEnumerator GetEnumerator()
+        {
+            return m_children.ToArray().GetEnumerator();
         }
     }
 }

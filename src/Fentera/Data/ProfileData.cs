@@ -9,6 +9,11 @@ namespace Fentera.Data
     public class ProfileData
     {
         public KeyData KeyData = new KeyData();
+
+        /// <summary>
+        /// The ids of the cards the player has been shown.
+        /// </summary>
+        public List<string> SeenCards = new List<string>();
     }
 
     /// <summary>

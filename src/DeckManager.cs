@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Holds the table's containers: the default deck of each card type, the discard pile, the
+/// encounter, and the offscreen container that new cards are made in.
+/// </summary>
+public class DeckManager : MonoBehaviour
+{
+    [Serializable]
+    public class DefaultContainer
+    {
+        public CardType Type;
+        public CardContainer Container;
+    }
+
+    private static DeckManager m_instance;
+    public static DeckManager Instance { get { return m_instance; } }
+
+    [SerializeField]
+    private CardContainer m_offscreenContainer;
+    [SerializeField]
+    private CardContainer m_discardContainer;
+    [SerializeField]
+    private CardContainer m_encounterContainer;
+    [SerializeField]
+    private List<DefaultContainer> m_defaultContainers = new List<DefaultContainer>();
+
+    public CardContainer OffscreenContainer
+    {
+        get { return m_offscreenContainer; }
+    }
+
+    public CardContainer DiscardContainer
+    {
+        get { return m_discardContainer; }
+    }
+
+    public CardContainer EncounterContainer
+    {
+        get { return m_encounterContainer; }
+    }
+
+    public CardContainer GetDefaultContainer(CardType a_type)
+    {
+        DefaultContainer found = m_defaultContainers.Find(a_default => a_default.Type == a_type);
+        return found != null ? found.Container : null;
+    }
+
+    public bool IsDiscardContainer(CardContainer a_container)
+    {
+        return a_container == m_discardContainer;
+    }
+
+    private void Awake()
+    {
+        m_instance = this;
+    }
+
+    private void OnDestroy()
+    {
+        m_instance = null;
+    }
+}

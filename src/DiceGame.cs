@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The dice game on the card table.
+/// </summary>
+public class DiceGame : MonoBehaviour
+{
+}

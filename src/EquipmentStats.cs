@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using Fentera.Data;
+using UnityEngine;
+
+/// <summary>
+/// The counts kept for the equipment cards, one for each kind of stat of each card.
+/// </summary>
+public class EquipmentStats : MonoBehaviour
+{
+    private static EquipmentStats m_instance;
+    public static EquipmentStats Instance { get { return m_instance; } }
+
+    private readonly List<EquipmentData> m_data = new List<EquipmentData>();
+
+    /// <summary>
+    /// The count of that stat of that card, started at 0 on first use.
+    /// </summary>
+    public EquipmentData GetDataForCard(EquipmentCard.EquipmentStatType a_type, string a_cardId)
+    {
+        EquipmentData data = m_data.Find(a_data => a_data.StatType == a_type && a_data.CardId == a_cardId);
+        if (data == null)
+        {
+            data = new EquipmentData { StatType = a_type, CardId = a_cardId };
+            m_data.Add(data);
+        }
+        return data;
+    }
+
+    private void Awake()
+    {
+        m_instance = this;
+    }
+
+    private void OnDestroy()
+    {
+        m_instance = null;
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// The trial that a trait comes from.
+/// </summary>
+[Serializable]
+public class TraitResourceTrial : TraitResource
+{
+}

@@ -1,0 +1,11 @@
+// Stand-in for the analytics endpoint behind the game's Analytics: there is no server, so each event
+// the game posts or caches is written to the log.
+using UnityEngine;
+
+public static class Analytics
+{
+    public static void CacheTrialOutcomes(TrialCard a_card)
+    {
+        Debug.Log("Analytics: cache trial outcomes of " + a_card.name);
+    }
+}
