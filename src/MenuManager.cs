@@ -125,13 +125,14 @@ public class MenuManager : MonoBehaviour
 
     /// <summary>
     /// Takes a menu off its stack wherever it is, even during a transition; the menu below shows
-    /// again if it was on top.
+    /// again if it was on top. A menu already hidden, such as one that a hiding menu's handler pops
+    /// before it shows again, only leaves its stack.
     /// </summary>
     internal void Remove(Menu a_menu)
     {
         List<Menu> stack = GetStack(a_menu.Priority);
         bool top = stack.Count > 0 && stack[stack.Count - 1] == a_menu;
-        if (!stack.Remove(a_menu))
+        if (!stack.Remove(a_menu) || !a_menu.gameObject.activeSelf)
         {
             return;
         }
