@@ -5,4 +5,11 @@ using UnityEngine;
 /// </summary>
 public class Card : MonoBehaviour
 {
+    /// <summary>
+    /// What the selection hovers to reach the card, on the card's own object.
+    /// </summary>
+    public UISelectable Selectable
+    {
+        get { return GetComponent<UISelectable>(); }
+    }
 }

@@ -18,10 +18,12 @@ public class ControllerPresenceDetect : MonoBehaviour
 
     private void Awake()
     {
+        InControl.InputManager.OnActiveDeviceChanged += OnActiveDeviceChanged;
     }
 
     private void OnDestroy()
     {
+        InControl.InputManager.OnActiveDeviceChanged -= OnActiveDeviceChanged;
     }
 
     private void OnActiveDeviceChanged(InControl.InputDevice a_inputDevice)

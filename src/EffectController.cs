@@ -23,6 +23,13 @@ public abstract class EffectController : MonoBehaviour
     {
     }
 
+    /// <summary>
+    /// Readies the part to play; a subclass starts its own playing here.
+    /// </summary>
+    public virtual void Init(EffectInstance a_effectInstance, Effect.Attachment a_attachment, Model a_model, EffectContext? a_context)
+    {
+    }
+
     public virtual EffectChannel Channel()
     {
         return EffectChannel.None;

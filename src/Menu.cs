@@ -41,6 +41,11 @@ public class Menu : MonoBehaviour
         get { return m_transitioning; }
     }
 
+    public UISelectableGroup SelectableGroup
+    {
+        get { return m_selectableGroup; }
+    }
+
     internal void Show(bool a_show)
     {
         if (a_show)

@@ -20,6 +20,8 @@ public class MenuManager : MonoBehaviour
     private Transform m_dialogueRoot;
     [SerializeField]
     private Transition m_loadSpinner;
+    [SerializeField]
+    private PauseMenuManager m_pauseMenuManager;
 
     private readonly Dictionary<StackPriority, List<Menu>> m_stacks = new Dictionary<StackPriority, List<Menu>>();
     private readonly List<Menu> m_popped = new List<Menu>();
@@ -32,6 +34,11 @@ public class MenuManager : MonoBehaviour
     public Transition LoadSpinner
     {
         get { return m_loadSpinner; }
+    }
+
+    public PauseMenuManager PauseMenuManager
+    {
+        get { return m_pauseMenuManager; }
     }
 
     public bool IsTransitioning

@@ -24,6 +24,14 @@ public class ProfileManager : MonoBehaviour
         get { return Path.Combine(Application.persistentDataPath, "profile.json"); }
     }
 
+    /// <summary>
+    /// The profile is written at once, so the flag changes nothing.
+    /// </summary>
+    public void SaveAsync(bool a_immediate)
+    {
+        SaveAsync();
+    }
+
     public void SaveAsync()
     {
         Directory.CreateDirectory(Application.persistentDataPath);

@@ -1,9 +1,10 @@
 using System.Collections.Generic;
+using InControl;
 using UnityEngine;
 
 /// <summary>
 /// The interface's manager, which holds the library of the interface's texts, whether subtitles are
-/// shown, and plays the interface's effects.
+/// shown, the controls that actions show, and plays the interface's effects.
 /// </summary>
 public class UIManager : MonoBehaviour
 {
@@ -28,6 +29,11 @@ public class UIManager : MonoBehaviour
         { "stat_companionmaxhealth", "Companion Max Health" },
         { "setting_on", "On" },
         { "setting_off", "Off" },
+        { "action_weapon", "Weapon" },
+        { "action_artifact", "Artifact" },
+        { "action_pause", "Pause" },
+        { "action_select", "Select" },
+        { "action_back", "Back" },
     });
 
     public static StringLibrary StringLibrary
@@ -47,6 +53,18 @@ public class UIManager : MonoBehaviour
     public void TriggerEffect(string a_name)
     {
         Debug.Log("UI effect: " + a_name);
+    }
+
+    /// <summary>
+    /// The action's first binding on a controller, or null when it has none.
+    /// </summary>
+    public UIInputBinding.Binding GetControllerBinding(PlayerAction a_action)
+    {
+        if (a_action.Bindings.Count == 0)
+        {
+            return null;
+        }
+        return new UIInputBinding.Binding { InputControlType = a_action.Bindings[0] };
     }
 
     private void Awake()

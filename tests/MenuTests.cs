@@ -20,12 +20,6 @@ public class MenuTests
         UISelection.UnlockGroup(new GameObject("Unblock").AddComponent<UISelectableGroup>());
     }
 
-    private static UILabel AddLabel(GameObject a_gameObject)
-    {
-        a_gameObject.AddComponent<UILocalize>();
-        return a_gameObject.AddComponent<UILabel>();
-    }
-
     /// <summary>
     /// A menu whose selectable group holds the given selectables, each on an object of its own.
     /// </summary>
@@ -289,7 +283,7 @@ public class MenuTests
     {
         Menu menu = Scene.AddMenu("Options");
         UISelectable toggle = AddSelectables(menu, "Subtitles")[0];
-        UILabel label = AddLabel(toggle.gameObject);
+        UILabel label = Scene.AddLabel(toggle.gameObject);
         SubtitleToggle subtitleToggle = toggle.gameObject.AddComponent<SubtitleToggle>();
         Host.Set(subtitleToggle, "m_label", label);
         Host.Set(subtitleToggle, "m_onString", new StringLink { Key = "setting_on" });
@@ -313,7 +307,7 @@ public class MenuTests
         Menu menu = Scene.AddMenu("Options");
         UISelectable toggle = AddSelectables(menu, "Colourblind")[0];
         UIProfileKeyDataToggle keyToggle = toggle.gameObject.AddComponent<UIProfileKeyDataToggle>();
-        Host.Set(keyToggle, "m_valueLabel", AddLabel(toggle.gameObject));
+        Host.Set(keyToggle, "m_valueLabel", Scene.AddLabel(toggle.gameObject));
         Host.Set(keyToggle, "m_onString", new StringLink { Key = "setting_on" });
         Host.Set(keyToggle, "m_offString", new StringLink { Key = "setting_off" });
         Host.Set(keyToggle, "m_valueKey", ColorblindMapping.Key);
@@ -342,7 +336,7 @@ public class MenuTests
     [Fact]
     public void SetLabelTextFormatsAKnownKeyClearsAnUnknownOneAndShowsTheKeyWithoutALocaliser()
     {
-        UILabel label = AddLabel(new GameObject("Gold"));
+        UILabel label = Scene.AddLabel(new GameObject("Gold"));
         UILabel bare = new GameObject("Bare").AddComponent<UILabel>();
 
         UIUtils.SetLabelText(label, new StringLink { Key = "stat_gain" }, 5, "Gold");

@@ -40,6 +40,15 @@ public static class Scene
     }
 
     /// <summary>
+    /// A label that texts from a string library can be set on.
+    /// </summary>
+    public static UILabel AddLabel(GameObject a_gameObject)
+    {
+        a_gameObject.AddComponent<UILocalize>();
+        return a_gameObject.AddComponent<UILabel>();
+    }
+
+    /// <summary>
     /// The input device, attached once and fed by Press.
     /// </summary>
     public static InputDevice Device

@@ -1,5 +1,6 @@
-// Stand-in for the InControl plug-in's InputDevice, InputControl and InputControlType: a device holds
-// the state of its controls, which whoever feeds it sets.
+// Stand-in for the InControl plug-in's InputDevice, InputControl, TwoAxisInputControl and the enums
+// that name controls, device classes and device styles: a device holds the state of its controls,
+// which whoever feeds it sets, and keeps the vibration last asked of it.
 using System.Collections.Generic;
 
 namespace InControl
@@ -16,7 +17,24 @@ namespace InControl
         DPadLeft,
         DPadRight,
         LeftStickButton,
-        RightStickButton
+        RightStickButton,
+        RightStickUp,
+        RightStickDown,
+        Start
+    }
+
+    public enum InputDeviceClass
+    {
+        Unknown,
+        Controller
+    }
+
+    public enum InputDeviceStyle
+    {
+        Unknown,
+        Xbox,
+        PlayStation,
+        NintendoSwitch
     }
 
     public class InputControl
@@ -34,18 +52,58 @@ namespace InControl
         }
     }
 
+    /// <summary>
+    /// A stick, read from its up and down controls: 1 while pushed up, -1 while pushed down.
+    /// </summary>
+    public class TwoAxisInputControl
+    {
+        private readonly InputControl m_up;
+        private readonly InputControl m_down;
+
+        internal TwoAxisInputControl(InputControl a_up, InputControl a_down)
+        {
+            m_up = a_up;
+            m_down = a_down;
+        }
+
+        public float Y
+        {
+            get { return (m_up.IsPressed ? 1f : 0f) - (m_down.IsPressed ? 1f : 0f); }
+        }
+    }
+
     public class InputDevice
     {
         /// <summary>
         /// The device that stands in while none is attached; nothing on it is ever pressed.
         /// </summary>
-        public static readonly InputDevice Null = new InputDevice();
+        public static readonly InputDevice Null = new InputDevice(InputDeviceClass.Unknown);
 
         private readonly Dictionary<InputControlType, InputControl> m_controls = new Dictionary<InputControlType, InputControl>();
+
+        public InputDevice(InputDeviceClass a_deviceClass = InputDeviceClass.Controller, InputDeviceStyle a_deviceStyle = InputDeviceStyle.Unknown)
+        {
+            DeviceClass = a_deviceClass;
+            DeviceStyle = a_deviceStyle;
+        }
+
+        public InputDeviceClass DeviceClass { get; private set; }
+
+        public InputDeviceStyle DeviceStyle { get; private set; }
+
+        /// <summary>
+        /// The strength of the last Vibrate, 0 when still.
+        /// </summary>
+        public float Vibration { get; private set; }
 
         public InputControl RightStickButton
         {
             get { return GetControl(InputControlType.RightStickButton); }
+        }
+
+        public TwoAxisInputControl RightStick
+        {
+            get { return new TwoAxisInputControl(GetControl(InputControlType.RightStickUp), GetControl(InputControlType.RightStickDown)); }
         }
 
         public InputControl GetControl(InputControlType a_type)
@@ -57,6 +115,11 @@ namespace InControl
                 m_controls[a_type] = control;
             }
             return control;
+        }
+
+        public void Vibrate(float a_intensity)
+        {
+            Vibration = a_intensity;
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIWidget: a drawn element of the UI, which keeps its colour and material.
+// Stand-in for NGUI's UIWidget: a drawn element of the UI, which keeps its colour, alpha and material.
 using UnityEngine;
 
 public class UIWidget : UIRect
@@ -12,6 +12,12 @@ public class UIWidget : UIRect
     {
         get { return m_color; }
         set { m_color = value; }
+    }
+
+    public float alpha
+    {
+        get { return m_color.a; }
+        set { m_color.a = value; }
     }
 
     public Material material

@@ -46,4 +46,12 @@ namespace UnityEngine
     public sealed class HideInInspector : Attribute
     {
     }
+
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class ContextMenu : Attribute
+    {
+        public ContextMenu(string a_itemName)
+        {
+        }
+    }
 }

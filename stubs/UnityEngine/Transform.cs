@@ -87,6 +87,14 @@ namespace UnityEngine
             rotation = a_rotation;
         }
 
+        /// <summary>
+        /// Moves by a_translation along the transform's own axes.
+        /// </summary>
+        public void Translate(Vector3 a_translation)
+        {
+            position = position + rotation * a_translation;
+        }
+
         public Vector3 TransformPoint(Vector3 a_point)
         {
             Vector3 point = m_localPosition + m_localRotation * Vector3.Scale(m_localScale, a_point);

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's vector types: Vector2, Vector3 and Vector4.
+// Stand-in for the Unity engine's vector types: Vector2, Vector3 and Vector4, and Bounds.
 using System;
 
 namespace UnityEngine
@@ -22,6 +22,16 @@ namespace UnityEngine
         public static Vector2 operator +(Vector2 a_left, Vector2 a_right)
         {
             return new Vector2(a_left.x + a_right.x, a_left.y + a_right.y);
+        }
+
+        public static Vector2 operator -(Vector2 a_left, Vector2 a_right)
+        {
+            return new Vector2(a_left.x - a_right.x, a_left.y - a_right.y);
+        }
+
+        public static implicit operator Vector2(Vector3 a_vector)
+        {
+            return new Vector2(a_vector.x, a_vector.y);
         }
 
         public static Vector2 operator *(Vector2 a_vector, float a_scale)
@@ -145,5 +155,13 @@ namespace UnityEngine
             z = a_z;
             w = a_w;
         }
+    }
+
+    /// <summary>
+    /// A box; only its size is kept.
+    /// </summary>
+    public struct Bounds
+    {
+        public Vector3 size;
     }
 }

@@ -1,0 +1,6 @@
+/// <summary>
+/// What an effect is played for.
+/// </summary>
+public struct EffectContext
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// One playing of an effect.
+/// </summary>
+public class EffectInstance
+{
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// The ways the player controls the game.
+/// </summary>
+public class UserInputControl
+{
+    public enum ControlMethod
+    {
+        Controller,
+        KeyboardMouse
+    }
+}
