@@ -12,7 +12,7 @@ public static class Program
 {
     public static void Main()
     {
-        InputDevice device = new InputDevice();
+        InputDevice device = new InputDevice(InputDeviceClass.Controller, InputDeviceStyle.Xbox);
         InControl.InputManager.AttachDevice(device);
 
         BuildManagers();
@@ -83,13 +83,44 @@ public static class Program
     /// <summary>
     /// A hidden menu with a selectable group, which takes the selection while it is shown.
     /// </summary>
-    private static Menu AddMenu(string a_name, Transform a_parent, bool a_pausesGame = false)
+    private static T AddMenu<T>(string a_name, Transform a_parent, bool a_pausesGame = false) where T : Menu
     {
-        return Add<Menu>(a_name, a_parent, a_menu =>
+        return Add<T>(a_name, a_parent, a_menu =>
         {
             Host.Set(a_menu, "m_pausesGame", a_pausesGame);
             Host.Set(a_menu, "m_selectableGroup", a_menu.gameObject.AddComponent<UISelectableGroup>());
         }, false);
+    }
+
+    /// <summary>
+    /// A button in the menu's group, below a_above, that moves the pause menu to a_state.
+    /// </summary>
+    private static PauseMenuButton AddButton(string a_name, Menu a_menu, PauseMenuManager.State.StateName a_state, UISelectable a_above)
+    {
+        return Add<PauseMenuButton>(a_name, a_menu.transform, a_button =>
+        {
+            UISelectable selectable = a_button.gameObject.AddComponent<UISelectable>();
+            a_menu.SelectableGroup.Add(selectable);
+            Host.Set(a_button, "m_state", a_state);
+            if (a_above != null)
+            {
+                a_above.selectOnDown = selectable;
+                selectable.selectOnUp = a_above;
+            }
+        });
+    }
+
+    /// <summary>
+    /// A dialogue prefab with one option, which closes it.
+    /// </summary>
+    private static Dialogue AddDialogue(string a_name, Transform a_parent)
+    {
+        Dialogue dialogue = AddMenu<Dialogue>(a_name, a_parent, true);
+        Host.Set(dialogue, "m_priority", MenuManager.StackPriority.Dialogue);
+        UISelectable ok = Add<UISelectable>("OK", dialogue.transform);
+        dialogue.SelectableGroup.Add(ok);
+        Host.Set(dialogue, "m_options", new[] { ok });
+        return dialogue;
     }
 
     private static void BuildManagers()
@@ -98,11 +129,13 @@ public static class Program
         Add<ProfileManager>("ProfileManager", null);
         Add<UIManager>("UIManager", null);
         Add<UIInputManager>("UIInputManager", null);
+        Add<Fentera.InputManager>("InputManager", null);
         Add<MenuManager>("MenuManager", null, a_manager =>
         {
             Host.Set(a_manager, "m_dialogueRoot", Add("Dialogues", a_manager.transform).transform);
             Host.Set(a_manager, "m_loadSpinner", Add<Transition>("LoadSpinner", a_manager.transform));
         });
+        Add<ControllerPresenceDetect>("ControllerPresenceDetect", null, a_detect => Host.Set(a_detect, "m_dialoguePrefab", AddDialogue("NoControllerDialogue", a_detect.transform)));
     }
 
     private static void BuildUI()
@@ -128,7 +161,7 @@ public static class Program
     private static void BuildGame()
     {
         Transform menus = Add("Menus", null).transform;
-        Menu playMenu = AddMenu("PlayMenu", menus);
+        Menu playMenu = AddMenu<Menu>("PlayMenu", menus);
         Add<UISubtitle>("SubtitlePanel", playMenu.transform, a_panel =>
         {
             Transition transition = a_panel.gameObject.AddComponent<Transition>();
@@ -136,7 +169,7 @@ public static class Program
             Host.Set(a_panel, "m_transition", transition);
             Host.Set(a_panel, "m_label", a_panel.gameObject.AddComponent<UILabel>());
         });
-        Menu pauseMenu = AddMenu("PauseMenu", menus, true);
+        Menu pauseMenu = AddMenu<Menu>("PauseMenu", menus, true);
         Add<SubtitleToggle>("Subtitles", pauseMenu.transform, a_toggle =>
         {
             UISelectable selectable = a_toggle.gameObject.AddComponent<UISelectable>();
@@ -145,9 +178,92 @@ public static class Program
             Host.Set(a_toggle, "m_onString", new StringLink { Key = "setting_on" });
             Host.Set(a_toggle, "m_offString", new StringLink { Key = "setting_off" });
         });
+        BuildPauseMenuPages(pauseMenu, menus);
 
         Transform game = Add<Game>("Game", null).transform;
         Add<GameState_Level_Play>("GameState_Level_Play", game, a_state => Host.Set(a_state, "m_playMenu", playMenu));
         Add<GameState_Level_Pause>("GameState_Level_Pause", game, a_state => Host.Set(a_state, "m_pauseMenu", pauseMenu));
+    }
+
+    /// <summary>
+    /// The pages that the pause menu's buttons push: the controls, the controller settings and the
+    /// credits, each with a button back.
+    /// </summary>
+    private static void BuildPauseMenuPages(Menu a_pauseMenu, Transform a_menus)
+    {
+        Transform prefabs = Add("Prefabs", null, null, false).transform;
+        PauseMenuManager pages = Add<PauseMenuManager>("PauseMenuManager", a_pauseMenu.transform);
+        Host.Set(MenuManager.Instance, "m_pauseMenuManager", pages);
+        UISelectable above = a_pauseMenu.GetComponentInChildren<UISelectable>(true);
+        foreach (PauseMenuManager.State.StateName page in new[] { PauseMenuManager.State.StateName.Controls, PauseMenuManager.State.StateName.Controller, PauseMenuManager.State.StateName.Credits })
+        {
+            above = AddButton(page.ToString(), a_pauseMenu, page, above).GetComponent<UISelectable>();
+        }
+
+        ControllerScreen controller = AddMenu<ControllerScreen>("ControllerScreen", a_menus, true);
+        PauseMenuButton vibration = AddButton("Vibration", controller, PauseMenuManager.State.StateName.Controller, null);
+        AddButton("Back", controller, PauseMenuManager.State.StateName.Pause, vibration.GetComponent<UISelectable>());
+        Host.Set(controller, "m_vibrationItem", vibration);
+        Host.Set(controller, "m_vibrationLabel", AddLabel(vibration.gameObject));
+        Host.Set(controller, "m_vibrationEnabledString", new StringLink { Key = "setting_on" });
+        Host.Set(controller, "m_vibrationDisabledString", new StringLink { Key = "setting_off" });
+        Host.Set(controller, "m_panelBindings", new[] { new ControllerScreen.PanelBinding { Class = InputDeviceClass.Controller, Style = new[] { InputDeviceStyle.Xbox }, Panel = Add("XboxPanel", controller.transform) } });
+
+        ControlsScreen controls = AddMenu<ControlsScreen>("ControlsScreen", a_menus, true);
+        ControlBindElement row = Add<ControlBindElement>("BindingRow", prefabs, a_row =>
+        {
+            Host.Set(a_row, "m_nameLabel", AddLabel(a_row.gameObject));
+            UISelectable field = Add<UISelectable>("Binding", a_row.transform);
+            Host.Set(a_row, "m_bindingFields", new[] { new ControlBindElement.BindingField { Selectable = field, Label = field.gameObject.AddComponent<UILabel>() } });
+        });
+        ControlsBindingsGrid[] grids = new ControlsBindingsGrid[2];
+        for (int i = 0; i < grids.Length; ++i)
+        {
+            grids[i] = Add<ControlsBindingsGrid>(((ControlsBindingsGrid.BindingCategory)i).ToString(), controls.transform, a_grid =>
+            {
+                Host.Set(a_grid, "m_category", (ControlsBindingsGrid.BindingCategory)i);
+                Host.Set(a_grid, "m_grid", a_grid.gameObject.AddComponent<UIGrid>());
+                controls.SelectableGroup.Groups.Add(a_grid.gameObject.AddComponent<UISelectableGroup>());
+                Host.Set(a_grid, "m_bindElementPrefab", row);
+            });
+        }
+        PauseMenuButton defaults = AddButton("Defaults", controls, PauseMenuManager.State.StateName.Controls, null);
+        AddButton("Back", controls, PauseMenuManager.State.StateName.Pause, defaults.GetComponent<UISelectable>()).OverrideOnClick = a_button => controls.OnBack();
+        grids[1].SelectableGroup.selectOnDown = controls.SelectableGroup;
+        controls.SelectableGroup.selectOnUp = grids[1].SelectableGroup;
+        Host.Set(controls, "m_bindingsGrids", grids);
+        Host.Set(controls, "m_defaultsItem", defaults);
+        Host.Set(controls, "m_controllerScreen", controller);
+        Host.Set(controls, "m_invalidDialoguePrefab", AddDialogue("InvalidBindingDialogue", prefabs));
+
+        Menu credits = AddMenu<Menu>("CreditsMenu", a_menus, true);
+        PauseMenuButton back = AddButton("Back", credits, PauseMenuManager.State.StateName.Pause, null);
+        UIPanel view = Add<UIPanel>("View", credits.transform, a_panel =>
+        {
+            a_panel.baseClipRegion = new Vector4(0f, 0f, 1920f, 100f);
+            a_panel.gameObject.AddComponent<UIScrollView>();
+        });
+        CreditsList names = Add<CreditsList>("Names", view.transform, a_list =>
+        {
+            foreach (string name in new[] { "Design", "Programming", "Art", "Music", "Thanks for playing" })
+            {
+                Host.Set(Add<UILabel>(name, a_list.transform), "m_text", name);
+            }
+        });
+        Host.Set(credits.gameObject.AddComponent<Credits>(), "m_creditsLists", new[] { names });
+        Host.Set(credits.GetComponent<Credits>(), "m_clippingPanel", view);
+        CreditsControls scrolling = credits.gameObject.AddComponent<CreditsControls>();
+        Host.Set(scrolling, "m_selectable", back.GetComponent<UISelectable>());
+        Host.Set(scrolling, "m_scrollView", view.GetComponent<UIScrollView>());
+        Host.Set(scrolling, "m_autoScrollDelay", 2f);
+        Host.Set(scrolling, "m_autoScrollSpeed", 1f);
+        Host.Set(scrolling, "m_scrollSpeed", 4f);
+
+        Host.Set(pages, "m_states", new[]
+        {
+            new PauseMenuManager.State { Name = PauseMenuManager.State.StateName.Controls, Menu = controls },
+            new PauseMenuManager.State { Name = PauseMenuManager.State.StateName.Controller, Menu = controller },
+            new PauseMenuManager.State { Name = PauseMenuManager.State.StateName.Credits, Menu = credits },
+        });
     }
 }
