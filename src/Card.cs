@@ -80,6 +80,14 @@ public class Card : MonoBehaviour
         get { return m_cardTemplate; }
     }
 
+    /// <summary>
+    /// What the selection hovers to reach the card, on the card's own object.
+    /// </summary>
+    public UISelectable Selectable
+    {
+        get { return GetComponent<UISelectable>(); }
+    }
+
     public CardContainer Container
     {
         get { return m_container; }

@@ -6,9 +6,14 @@ using UnityEngine;
 /// <summary>
 /// A place on the table that holds cards, such as a deck or a hand. A card dealt to it joins its
 /// cards at once and arrives after the deal's duration; until then the container is transitioning.
+/// It tells when one of its cards is hovered.
 /// </summary>
 public class CardContainer : MonoBehaviour
 {
+    public delegate void CardHoveredDelegate(CardContainer a_container, Card a_card, bool a_hovered);
+
+    public event CardHoveredDelegate OnCardHoveredEvent;
+
     [SerializeField]
     protected List<Card> m_cards = new List<Card>();
     [SerializeField]
@@ -52,6 +57,10 @@ public class CardContainer : MonoBehaviour
         }
         a_card.Container = this;
         m_cards.Add(a_card);
+        if (a_card.Selectable != null)
+        {
+            a_card.Selectable.OnHoverEvent += OnCardHovered;
+        }
         a_card.transform.parent = transform;
         if (a_duration > 0f && gameObject.activeInHierarchy)
         {
@@ -66,9 +75,33 @@ public class CardContainer : MonoBehaviour
     internal void Release(Card a_card)
     {
         m_cards.Remove(a_card);
+        if (a_card.Selectable != null)
+        {
+            a_card.Selectable.OnHoverEvent -= OnCardHovered;
+        }
         if (a_card.Container == this)
         {
             a_card.Container = null;
+        }
+    }
+
+    private void Awake()
+    {
+        foreach (Card card in m_cards)
+        {
+            card.Container = this;
+            if (card.Selectable != null)
+            {
+                card.Selectable.OnHoverEvent += OnCardHovered;
+            }
+        }
+    }
+
+    private void OnCardHovered(UISelectable a_selectable, bool a_hovered)
+    {
+        if (OnCardHoveredEvent != null)
+        {
+            OnCardHoveredEvent(this, a_selectable.GetComponent<Card>(), a_hovered);
         }
     }
 

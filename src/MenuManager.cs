@@ -20,6 +20,8 @@ public class MenuManager : MonoBehaviour
     private Transform m_dialogueRoot;
     [SerializeField]
     private Transition m_loadSpinner;
+    [SerializeField]
+    private PauseMenuManager m_pauseMenuManager;
 
     private readonly Dictionary<StackPriority, List<Menu>> m_stacks = new Dictionary<StackPriority, List<Menu>>();
     private readonly List<Menu> m_popped = new List<Menu>();
@@ -32,6 +34,11 @@ public class MenuManager : MonoBehaviour
     public Transition LoadSpinner
     {
         get { return m_loadSpinner; }
+    }
+
+    public PauseMenuManager PauseMenuManager
+    {
+        get { return m_pauseMenuManager; }
     }
 
     public bool IsTransitioning
@@ -125,13 +132,14 @@ public class MenuManager : MonoBehaviour
 
     /// <summary>
     /// Takes a menu off its stack wherever it is, even during a transition; the menu below shows
-    /// again if it was on top.
+    /// again if it was on top. A menu already hidden, such as one that a hiding menu's handler pops
+    /// before it shows again, only leaves its stack.
     /// </summary>
     internal void Remove(Menu a_menu)
     {
         List<Menu> stack = GetStack(a_menu.Priority);
         bool top = stack.Count > 0 && stack[stack.Count - 1] == a_menu;
-        if (!stack.Remove(a_menu))
+        if (!stack.Remove(a_menu) || !a_menu.gameObject.activeSelf)
         {
             return;
         }
