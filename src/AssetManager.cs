@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The game's loaded assets of each kind, which links resolve against.
+/// </summary>
+public class AssetManager : MonoBehaviour
+{
+    /// <summary>
+    /// The assets of one kind.
+    /// </summary>
+    private class AssetQuery<T> : IAssetQuery<T>
+    {
+        private readonly List<T> m_assets;
+
+        public AssetQuery(List<T> a_assets)
+        {
+            m_assets = a_assets;
+        }
+
+        public IEnumerable<T> Assets
+        {
+            get { return m_assets; }
+        }
+    }
+
+    private static AssetManager m_instance;
+    public static AssetManager Instance { get { return m_instance; } }
+
+    private void Awake()
+    {
+        m_instance = this;
+    }
+
+    private void OnDestroy()
+    {
+        m_instance = null;
+    }
+}
