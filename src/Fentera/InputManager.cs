@@ -20,6 +20,7 @@ namespace Fentera
         private static InputDeviceClass s_activeDeviceClass;
 
         private readonly PlayerActionSet m_combatActionSet = new PlayerActionSet();
+        private Vector2 m_lastMove;
         private readonly PlayerActionSet m_uiActionSet = new PlayerActionSet();
 
         public static InputDeviceClass ActiveDeviceClass
@@ -35,6 +36,28 @@ namespace Fentera
         public PlayerActionSet UIActionSet
         {
             get { return m_uiActionSet; }
+        }
+
+        /// <summary>
+        /// The axis as the active device has it now: the left stick for moving.
+        /// </summary>
+        public Vector2 GetAxis(InputAxis a_axis)
+        {
+            TwoAxisInputControl stick = InControl.InputManager.ActiveDevice.LeftStick;
+            return new Vector2(stick.X, stick.Y);
+        }
+
+        /// <summary>
+        /// The axis as it was read at this frame's update.
+        /// </summary>
+        public Vector2 GetLastAxis(InputAxis a_axis)
+        {
+            return m_lastMove;
+        }
+
+        private void Update()
+        {
+            m_lastMove = GetAxis(InputAxis.Move);
         }
 
         private void Awake()

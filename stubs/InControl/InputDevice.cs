@@ -20,6 +20,10 @@ namespace InControl
         RightStickButton,
         RightStickUp,
         RightStickDown,
+        LeftStickUp,
+        LeftStickDown,
+        LeftStickLeft,
+        LeftStickRight,
         Start
     }
 
@@ -53,17 +57,27 @@ namespace InControl
     }
 
     /// <summary>
-    /// A stick, read from its up and down controls: 1 while pushed up, -1 while pushed down.
+    /// A stick, read from its direction controls: Y is 1 while pushed up and -1 while pushed down, X
+    /// is 1 while pushed right and -1 while pushed left.
     /// </summary>
     public class TwoAxisInputControl
     {
         private readonly InputControl m_up;
         private readonly InputControl m_down;
+        private readonly InputControl m_left;
+        private readonly InputControl m_right;
 
-        internal TwoAxisInputControl(InputControl a_up, InputControl a_down)
+        internal TwoAxisInputControl(InputControl a_up, InputControl a_down, InputControl a_left = null, InputControl a_right = null)
         {
             m_up = a_up;
             m_down = a_down;
+            m_left = a_left ?? new InputControl();
+            m_right = a_right ?? new InputControl();
+        }
+
+        public float X
+        {
+            get { return (m_right.IsPressed ? 1f : 0f) - (m_left.IsPressed ? 1f : 0f); }
         }
 
         public float Y
@@ -104,6 +118,11 @@ namespace InControl
         public TwoAxisInputControl RightStick
         {
             get { return new TwoAxisInputControl(GetControl(InputControlType.RightStickUp), GetControl(InputControlType.RightStickDown)); }
+        }
+
+        public TwoAxisInputControl LeftStick
+        {
+            get { return new TwoAxisInputControl(GetControl(InputControlType.LeftStickUp), GetControl(InputControlType.LeftStickDown), GetControl(InputControlType.LeftStickLeft), GetControl(InputControlType.LeftStickRight)); }
         }
 
         public InputControl GetControl(InputControlType a_type)
