@@ -11,6 +11,11 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
+    /// <summary>
+    /// Holds the prefabs, out of the scene.
+    /// </summary>
+    private static readonly Transform s_prefabs = Add("Prefabs", null, null, false).transform;
+
     public static void Main()
     {
         InputDevice device = new InputDevice(InputDeviceClass.Controller, InputDeviceStyle.Xbox);
@@ -20,6 +25,8 @@ public static class Program
         BuildUI();
         BuildTable();
         BuildGame();
+        BuildMap();
+        Game.Instance.SetActiveGameState<GameState_Map>();
 
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -136,6 +143,7 @@ public static class Program
         {
             Host.Set(a_manager, "m_dialogueRoot", Add("Dialogues", a_manager.transform).transform);
             Host.Set(a_manager, "m_loadSpinner", Add<Transition>("LoadSpinner", a_manager.transform));
+            Host.Set(a_manager, "m_mapMenu", AddMenu<Menu>("MapMenu", a_manager.transform));
         });
         Add<ControllerPresenceDetect>("ControllerPresenceDetect", null, a_detect => Host.Set(a_detect, "m_dialoguePrefab", AddDialogue("NoControllerDialogue", a_detect.transform)));
     }
@@ -148,11 +156,13 @@ public static class Program
             a_ui.gameObject.AddComponent<UIRoot>();
             Host.Set(a_ui, "m_uiCamera", Add<Camera>("Camera2D", a_ui.transform).gameObject.AddComponent<UICamera>());
             Host.Set(a_ui, "m_subtitle", subtitle);
+            Host.Set(a_ui, "m_revealMapLayoutSlots", a_ui.gameObject.AddComponent<RevealMapLayoutSlots>());
         });
         Add<UI3D>("UI3D", null, a_ui =>
         {
             a_ui.gameObject.AddComponent<UIRoot>();
-            Host.Set(a_ui, "m_uiCamera", Add<Camera>("Camera3D", a_ui.transform).gameObject.AddComponent<UICamera>());
+            Transform rig = Add("CameraRig", a_ui.transform).transform;
+            Host.Set(a_ui, "m_uiCamera", Add<Camera>("Camera3D", rig).gameObject.AddComponent<UICamera>());
             foreach (string fade in new[] { "m_blackFade", "m_darken", "m_darkenStrip" })
             {
                 Host.Set(a_ui, fade, Add<TransitionCounter>(fade.Substring(2), a_ui.transform, a_counter => Host.Set(a_counter, "m_transition", a_counter.gameObject.AddComponent<Transition>())));
@@ -182,6 +192,8 @@ public static class Program
             Host.Set(a_decks, "m_offscreenContainer", Add<CardContainer>("Offscreen", a_decks.transform));
             Host.Set(a_decks, "m_discardContainer", Add<CardContainer>("Discard", a_decks.transform));
             Host.Set(a_decks, "m_encounterContainer", Add<CardContainer>("Encounter", a_decks.transform));
+            Host.Set(a_decks, "m_mapDeck", Add<CardContainer>("MapDeck", a_decks.transform));
+            Host.Set(a_decks, "m_wheelSpinContainer", Add<WheelOfFortune>("Wheel", a_decks.transform).gameObject.AddComponent<CardContainer>());
             List<DeckManager.DefaultContainer> decks = new List<DeckManager.DefaultContainer>();
             foreach (CardType type in Enum.GetValues(typeof(CardType)))
             {
@@ -224,7 +236,7 @@ public static class Program
     /// </summary>
     private static void BuildPauseMenuPages(Menu a_pauseMenu, Transform a_menus)
     {
-        Transform prefabs = Add("Prefabs", null, null, false).transform;
+        Transform prefabs = s_prefabs;
         PauseMenuManager pages = Add<PauseMenuManager>("PauseMenuManager", a_pauseMenu.transform);
         Host.Set(MenuManager.Instance, "m_pauseMenuManager", pages);
         UISelectable above = a_pauseMenu.GetComponentInChildren<UISelectable>(true);
@@ -297,6 +309,83 @@ public static class Program
             new PauseMenuManager.State { Name = PauseMenuManager.State.StateName.Controls, Menu = controls },
             new PauseMenuManager.State { Name = PauseMenuManager.State.StateName.Controller, Menu = controller },
             new PauseMenuManager.State { Name = PauseMenuManager.State.StateName.Credits, Menu = credits },
+        });
+    }
+
+    /// <summary>
+    /// A viewpoint at a_position, its camera 4 back from it.
+    /// </summary>
+    private static FixedCamera AddViewpoint(string a_name, Vector3 a_position)
+    {
+        FixedCamera viewpoint = Add<FixedCamera>(a_name, null, a_camera => Host.Set(a_camera, "m_camera", Add<Camera>(a_name + "Camera", a_camera.transform)));
+        viewpoint.transform.position = a_position;
+        return viewpoint;
+    }
+
+    /// <summary>
+    /// The map of a run: the card camera and its viewpoints, the dungeon's layout (a 3 by 2 grid
+    /// entered at its lower left, with a cave on each other slot) and the managers that deal it, the
+    /// map with the player's counter, and the map state with its skip button.
+    /// </summary>
+    private static void BuildMap()
+    {
+        FixedCamera start = AddViewpoint("StartViewpoint", new Vector3(0f, 10f, 0f));
+        FixedCamera mapView = AddViewpoint("MapViewpoint", new Vector3(1f, 5f, 1f));
+        Add<CardCamera>("CardCamera", UI3D.Instance.UICamera.transform.parent, a_camera =>
+        {
+            Host.Set(a_camera, "m_startCamera", start);
+            Host.Set(a_camera, "m_mapCamera", mapView);
+            Host.Set(a_camera, "m_revealCamera", Add<FixedMovementCamera>("RevealViewpoint", null, a_reveal => Host.Set(a_reveal, "m_camera", Add<Camera>("RevealCamera", a_reveal.transform))));
+        });
+        foreach (Type manager in new[] { typeof(Voice), typeof(MusicManager), typeof(CardTableLoader), typeof(EventManager), typeof(AssetManager), typeof(AssetBundleManager) })
+        {
+            Add(manager.Name, null, a_object => a_object.AddComponent(manager));
+        }
+        EncounterCard cave = Add<EncounterCard>("Cave", s_prefabs, a_card =>
+        {
+            Host.Set(a_card, "m_id", "Cave");
+            Host.Set(a_card, "m_cardType", CardType.Encounter);
+            a_card.gameObject.AddComponent<UISelectable>();
+        });
+        Add<CardManager>("CardManager", null, a_cards => Host.Set(a_cards, "m_cards", new List<Card> { cave }));
+        MapLayout layout = Add<MapLayout>("Layout", s_prefabs, a_layout =>
+        {
+            for (int i = 0; i < 6; ++i)
+            {
+                Add<MapLayoutSlot>("Slot" + i, a_layout.transform, a_slot =>
+                {
+                    a_slot.transform.localPosition = new Vector3(i % 3, 0f, i / 3);
+                    a_slot.gameObject.AddComponent<UISelectable>();
+                    Host.Set(a_slot, "m_simplePathNode", a_slot.gameObject.AddComponent<SimplePathNode>());
+                    Host.Set(a_slot, "m_model", a_slot.gameObject.AddComponent<Model>());
+                    a_slot.GridPosition = new Vector2(i % 3, i / 3);
+                    a_slot.PrefillData = new Fentera.Data.MapSlotData { AllowedCategories = 1, Entry = i == 0 };
+                    if (i > 0)
+                    {
+                        a_slot.PrefillData.CardData.Add(new Fentera.Data.CardData { Id = "Cave" });
+                    }
+                });
+            }
+        });
+        Add<CardTableManager>("CardTableManager", null, a_table =>
+        {
+            Host.Set(a_table, "m_mapLayoutPrefab", layout);
+            Host.Set(a_table, "m_mapMusic", ScriptableObject.CreateInstance<MusicSet>());
+        });
+        Add<Map>("Map", null, a_map =>
+        {
+            Host.Set(a_map, "m_selectableGroup", a_map.gameObject.AddComponent<UISelectableGroup>());
+            Host.Set(a_map, "m_playerCounter", Add<PlayerCounter>("PlayerCounter", a_map.transform));
+            Host.Set(a_map, "m_pathFinder", a_map.gameObject.AddComponent<SimplePathFinder>());
+        });
+        Add<GameState_Map>("GameState_Map", Game.Instance.transform, a_state =>
+        {
+            UISelectableGroup group = a_state.gameObject.AddComponent<UISelectableGroup>();
+            UISelectable skip = Add<UISelectable>("Skip", a_state.transform);
+            group.Add(skip);
+            Host.Set(a_state, "m_skipSelectable", skip);
+            Host.Set(a_state, "m_skipSelectableGroup", group);
+            Host.Set(a_state, "m_skipDelay", 1f);
         });
     }
 }

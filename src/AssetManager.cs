@@ -27,6 +27,14 @@ public class AssetManager : MonoBehaviour
     private static AssetManager m_instance;
     public static AssetManager Instance { get { return m_instance; } }
 
+    [SerializeField]
+    private List<Spice> m_spices = new List<Spice>();
+
+    public IAssetQuery<Spice> Spices
+    {
+        get { return new AssetQuery<Spice>(m_spices); }
+    }
+
     private void Awake()
     {
         m_instance = this;

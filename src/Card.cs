@@ -42,6 +42,11 @@ public class Card : MonoBehaviour
     [SerializeField]
     private TokenAppearance m_shardAppearance;
 
+    /// <summary>
+    /// The cards made by Create that are still in play, found by their instance ids.
+    /// </summary>
+    private static readonly List<Card> s_instances = new List<Card>();
+
     private CardData m_cardData;
     private CardContainer m_container;
     private IStringLibraryReader m_overrideTitle;
@@ -61,6 +66,16 @@ public class Card : MonoBehaviour
             return m_cardData;
         }
     }
+
+    /// <summary>
+    /// Whether its container shows it darkened.
+    /// </summary>
+    public bool Darkened { get; set; }
+
+    /// <summary>
+    /// Whether its highlight is up.
+    /// </summary>
+    public bool Highlighted { get; private set; }
 
     public CardType CardType
     {
@@ -120,6 +135,7 @@ public class Card : MonoBehaviour
     {
         Card card = Instantiate(a_prefab);
         card.name = a_prefab.name;
+        s_instances.Add(card);
         if (ProfileManager.Instance != null && !IsSeen(card, ProfileManager.Instance.Profile))
         {
             ProfileManager.Instance.Profile.SeenCards.Add(card.CardData.Id);
@@ -194,6 +210,25 @@ public class Card : MonoBehaviour
         });
     }
 
+    public static Card GetCardInstanceByInstanceId(string a_instanceId)
+    {
+        return s_instances.Find(a_card => a_card != null && a_card.CardData.InstanceId == a_instanceId);
+    }
+
+    /// <summary>
+    /// Discards the batch's cards and calls back once the last has arrived.
+    /// </summary>
+    public static CardBatchDeal Discard(CardBatchDeal.Data a_data)
+    {
+        CardBatchDeal batch = new CardBatchDeal(a_data);
+        foreach (Card card in a_data.Cards)
+        {
+            Discard(card, DeckManager.Instance.DiscardContainer, (a_card, a_container) => batch.Arrived());
+        }
+        batch.Arrived(0);
+        return batch;
+    }
+
     public static bool IsSeen(Card a_card, ProfileData a_profile)
     {
         return a_profile.SeenCards.Contains(a_card.CardData.Id);
@@ -240,6 +275,19 @@ public class Card : MonoBehaviour
         a_callback(this);
     }
 
+    /// <summary>
+    /// What is saved of the card.
+    /// </summary>
+    public virtual CardData Save()
+    {
+        return new CardData(CardData);
+    }
+
+    public void PopHighlight(bool a_on)
+    {
+        Highlighted = a_on;
+    }
+
     public TokenAppearance GetTokenAppearance()
     {
         return m_tokenAppearance;
@@ -260,6 +308,7 @@ public class Card : MonoBehaviour
 
     private void OnDestroy()
     {
+        s_instances.Remove(this);
         if (m_cardTemplate != null)
         {
             m_cardTemplate.Free(this);

@@ -6,6 +6,14 @@ using NodeCanvas.Framework;
 public class CardProcessor
 {
     /// <summary>
+    /// Called each frame by its owner. The owners here run their tasks as they are applied, so
+    /// there is nothing pending to step.
+    /// </summary>
+    public void Update()
+    {
+    }
+
+    /// <summary>
     /// The card whose tasks these are, or null when their owner is not a card.
     /// </summary>
     public static Card GetOwnerCard(ITaskSystem a_system)

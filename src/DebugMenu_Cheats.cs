@@ -7,4 +7,14 @@ public static class DebugMenu_Cheats
     /// When above 0, the result of every D100 roll.
     /// </summary>
     public static int D100;
+
+    /// <summary>
+    /// Lets the player move to any slot of the map.
+    /// </summary>
+    public static bool FreeRoam;
+
+    /// <summary>
+    /// Completes every spice without running its action.
+    /// </summary>
+    public static bool SkipSpices;
 }

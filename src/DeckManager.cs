@@ -25,6 +25,12 @@ public class DeckManager : MonoBehaviour
     [SerializeField]
     private CardContainer m_encounterContainer;
     [SerializeField]
+    private CardContainer m_mapDeck;
+    [SerializeField]
+    private CardContainer m_wheelSpinContainer;
+    [SerializeField]
+    private List<CardContainer> m_tableDecks = new List<CardContainer>();
+    [SerializeField]
     private List<DefaultContainer> m_defaultContainers = new List<DefaultContainer>();
 
     public CardContainer OffscreenContainer
@@ -40,6 +46,27 @@ public class DeckManager : MonoBehaviour
     public CardContainer EncounterContainer
     {
         get { return m_encounterContainer; }
+    }
+
+    /// <summary>
+    /// The deck the map's hidden cards lie on.
+    /// </summary>
+    public CardContainer MapDeck
+    {
+        get { return m_mapDeck; }
+    }
+
+    public CardContainer WheelSpinContainer
+    {
+        get { return m_wheelSpinContainer; }
+    }
+
+    /// <summary>
+    /// The decks that a new dungeon empties.
+    /// </summary>
+    public IEnumerable<CardContainer> TableDecks
+    {
+        get { return m_tableDecks; }
     }
 
     public CardContainer GetDefaultContainer(CardType a_type)

@@ -129,6 +129,7 @@ public class GameState_Map : GameState, ITransition
                 // This is not awaited. The camera move waits for OnDealStart, when the deal
                 // begins, instead of happening now.
                 StartCoroutine(CardTableManager.Instance.StartNewDungeon(this, OnDealStart));
+                StartCoroutine(SelectSkip(m_skipDelay));
             }
         }
         else

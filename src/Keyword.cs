@@ -8,4 +8,6 @@ public enum Keyword
     Gold,
     Health,
     MaxHealth,
+    MapReveal,
+    Chance,
 }

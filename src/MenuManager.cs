@@ -21,6 +21,8 @@ public class MenuManager : MonoBehaviour
     [SerializeField]
     private Transition m_loadSpinner;
     [SerializeField]
+    private Menu m_mapMenu;
+    [SerializeField]
     private PauseMenuManager m_pauseMenuManager;
 
     private readonly Dictionary<StackPriority, List<Menu>> m_stacks = new Dictionary<StackPriority, List<Menu>>();
@@ -34,6 +36,11 @@ public class MenuManager : MonoBehaviour
     public Transition LoadSpinner
     {
         get { return m_loadSpinner; }
+    }
+
+    public Menu MapMenu
+    {
+        get { return m_mapMenu; }
     }
 
     public PauseMenuManager PauseMenuManager

@@ -57,6 +57,24 @@ public class Player : MonoBehaviour
         get { return m_inventoryData; }
     }
 
+    public PlayerDeathType DeathType { get; private set; }
+
+    /// <summary>
+    /// Ends the run if the player can go no further: out of health from wounds, out of food from
+    /// starvation, and always in combat or by forfeit. a_callback runs once it has ended; whether
+    /// it did.
+    /// </summary>
+    public bool TryEndRun(PlayerDeathType a_type, Action a_callback)
+    {
+        bool end = a_type == PlayerDeathType.Wounds ? m_health.Get() <= 0f : a_type == PlayerDeathType.Starvation ? m_food.Get() <= 0 : a_type != PlayerDeathType.None;
+        if (end)
+        {
+            DeathType = a_type;
+            a_callback();
+        }
+        return end;
+    }
+
     public ModifiableFloatStat GetDefenceStat(DefenceType a_type)
     {
         return m_defences[a_type];

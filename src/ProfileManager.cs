@@ -32,6 +32,15 @@ public class ProfileManager : MonoBehaviour
         SaveAsync();
     }
 
+    /// <summary>
+    /// Tells the platform what the player is doing: the game state they are in.
+    /// </summary>
+    public void SetCurrentGamePresence()
+    {
+        GameState state = Game.Instance != null ? Game.Instance.ActiveGameState : null;
+        Debug.Log("Game presence: " + (state != null ? state.name : "menus"));
+    }
+
     public void SaveAsync()
     {
         Directory.CreateDirectory(Application.persistentDataPath);

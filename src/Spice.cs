@@ -329,11 +329,11 @@ public class Spice : MonoBehaviour, ITaskSystem, ICardProcessorOwner, ISerializa
 			m_slot.HideSpice( this );
 		}
 
+		m_faceFrom = transform.localRotation;
+		m_faceTo = a_faceDirection;
 		if(m_faceFrom != m_faceTo)
 		{
 			m_faceTime = Game.RealTime;
-			m_faceFrom = transform.localRotation;
-			m_faceTo = a_faceDirection;
 
 			float headDuration = m_faceDuration;
 			if( !hasModel || m_faceFrom == m_faceTo )

@@ -142,7 +142,7 @@ public static class UISelection
 
     /// <summary>
     /// Moves the hover by a direction or presses the hovered selectable. While the current group
-    /// has nothing hovered, the first input hovers its default.
+    /// has nothing hovered, the first input hovers its default, and a press presses it too.
     /// </summary>
     internal static void OnInputButton(InputButton a_button)
     {
@@ -153,7 +153,10 @@ public static class UISelection
         if (s_hovered == null || !s_group.Holds(s_hovered))
         {
             Hover(s_group.GetFirstSelectable());
-            return;
+            if (a_button != InputButton.Select || s_hovered == null)
+            {
+                return;
+            }
         }
         UISelectable hovered = s_hovered;
         if (a_button == InputButton.Select)

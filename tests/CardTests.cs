@@ -43,12 +43,7 @@ public class CardTests
                 new DeckManager.DefaultContainer { Type = CardType.Encounter, Container = m_deck },
             });
         });
-        TransitionCounter fade = Scene.Build("Fade", a_object => Host.Set(a_object.AddComponent<TransitionCounter>(), "m_transition", a_object.AddComponent<Transition>())).GetComponent<TransitionCounter>();
-        Scene.Build("UI3D", a_object =>
-        {
-            Host.Set(a_object.AddComponent<UI3D>(), "m_blackFade", fade);
-            Host.Set(a_object.GetComponent<UI3D>(), "m_cardZoom", new GameObject("Zoom").AddComponent<CardZoom>());
-        });
+        Scene.AddUI3D(a_ui => Host.Set(a_ui, "m_cardZoom", new GameObject("Zoom").AddComponent<CardZoom>()));
     }
 
     private static CardContainer AddContainer(string a_name, float a_dealDuration = 0f)

@@ -49,6 +49,22 @@ public static class Scene
     }
 
     /// <summary>
+    /// The 3D interface's root, with the black fade it needs.
+    /// </summary>
+    public static UI3D AddUI3D(Action<UI3D> a_setUp = null)
+    {
+        return Build("UI3D", a_object =>
+        {
+            UI3D ui = a_object.AddComponent<UI3D>();
+            Host.Set(ui, "m_blackFade", Build("Fade", a_fade => Host.Set(a_fade.AddComponent<TransitionCounter>(), "m_transition", a_fade.AddComponent<Transition>()), a_object.transform).GetComponent<TransitionCounter>());
+            if (a_setUp != null)
+            {
+                a_setUp(ui);
+            }
+        }).GetComponent<UI3D>();
+    }
+
+    /// <summary>
     /// The input device, attached once and fed by Press.
     /// </summary>
     public static InputDevice Device

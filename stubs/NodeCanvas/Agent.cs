@@ -23,6 +23,16 @@ namespace NodeCanvas.Framework
             get { return m_target as Component; }
         }
 
+        public bool IsNull
+        {
+            get { return m_target == null || (m_target is Object && (Object)m_target == null); }
+        }
+
+        public GameObject gameObject
+        {
+            get { return Component != null ? Component.gameObject : null; }
+        }
+
         internal object Target
         {
             get { return m_target; }

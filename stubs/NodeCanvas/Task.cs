@@ -18,6 +18,7 @@ namespace NodeCanvas.Framework
 
         private ITaskSystem m_ownerSystem;
         internal Agent m_agent;
+        internal IBlackboard m_blackboard;
         internal Node m_node;
 
         /// <summary>
@@ -37,6 +38,16 @@ namespace NodeCanvas.Framework
         public ITaskSystem ownerSystem
         {
             get { return m_ownerSystem; }
+        }
+
+        protected IBlackboard blackboard
+        {
+            get { return m_blackboard; }
+        }
+
+        protected List<IBlackboard> nestedBlackboards
+        {
+            get { return null; }
         }
 
         /// <summary>
@@ -77,7 +88,36 @@ namespace NodeCanvas.Framework
         internal void Bind(Agent a_agent, IBlackboard a_blackboard)
         {
             m_agent = a_agent;
+            m_blackboard = a_blackboard;
             Bind(this, a_blackboard);
+        }
+
+        /// <summary>
+        /// The tasks held in a_task's fields, and theirs in turn.
+        /// </summary>
+        public static IEnumerable<Task> GetTasks(Task a_task)
+        {
+            foreach (FieldInfo field in GetFields(a_task.GetType()))
+            {
+                object value = field.GetValue(a_task);
+                IEnumerable<Task> held = value is Task ? new[] { (Task)value } : value as IEnumerable<Task>;
+                if (held == null)
+                {
+                    continue;
+                }
+                foreach (Task task in held)
+                {
+                    if (task == null)
+                    {
+                        continue;
+                    }
+                    yield return task;
+                    foreach (Task nested in GetTasks(task))
+                    {
+                        yield return nested;
+                    }
+                }
+            }
         }
 
         private static void Bind(object a_target, IBlackboard a_blackboard)

@@ -37,6 +37,14 @@ namespace UnityEngine
             return new AnimationCurve(new Keyframe(a_timeStart, a_valueStart, 0f, slope), new Keyframe(a_timeEnd, a_valueEnd, slope, 0f));
         }
 
+        /// <summary>
+        /// From the first value to the second, starting and ending flat.
+        /// </summary>
+        public static AnimationCurve EaseInOut(float a_timeStart, float a_valueStart, float a_timeEnd, float a_valueEnd)
+        {
+            return new AnimationCurve(new Keyframe(a_timeStart, a_valueStart, 0f, 0f), new Keyframe(a_timeEnd, a_valueEnd, 0f, 0f));
+        }
+
         public float Evaluate(float a_time)
         {
             if (m_keys.Length == 0)

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's Instantiate: copies a GameObject with its children and components,
 // their serialized fields (public or [SerializeField]) as Unity's serializer would, and points the
-// copy's references to objects inside the original at their copies. Awake and OnEnable run once the
-// copy is complete.
+// copy's references to objects inside the original at their copies. Components that receive
+// serialization callbacks are told before they are read and after their copies are filled. Awake and
+// OnEnable run once the copy is complete.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,7 +24,20 @@ namespace UnityEngine
             {
                 if (pair.Key is Component)
                 {
+                    ISerializationCallbackReceiver receiver = pair.Key as ISerializationCallbackReceiver;
+                    if (receiver != null)
+                    {
+                        receiver.OnBeforeSerialize();
+                    }
                     CopyFields(pair.Key, pair.Value, copies);
+                }
+            }
+            foreach (Object part in copies.Values)
+            {
+                ISerializationCallbackReceiver receiver = part as ISerializationCallbackReceiver;
+                if (receiver != null)
+                {
+                    receiver.OnAfterDeserialize();
                 }
             }
 

@@ -51,6 +51,26 @@ namespace UnityEngine
             RefreshActive();
         }
 
+        /// <summary>
+        /// Calls the method of that name taking a_value on each of the object's behaviours; with
+        /// RequireReceiver, a log error when none has it.
+        /// </summary>
+        public void SendMessage(string a_methodName, object a_value, SendMessageOptions a_options)
+        {
+            bool received = false;
+            foreach (Component component in m_components.ToArray())
+            {
+                if (component is MonoBehaviour && a_value != null)
+                {
+                    received |= Host.SendWith(component, a_methodName, a_value);
+                }
+            }
+            if (!received && a_options == SendMessageOptions.RequireReceiver)
+            {
+                Debug.LogError("SendMessage " + a_methodName + " has no receiver!");
+            }
+        }
+
         public T AddComponent<T>() where T : Component
         {
             return (T)AddComponent(typeof(T));
@@ -166,5 +186,11 @@ namespace UnityEngine
                 child.gameObject.RefreshActive();
             }
         }
+    }
+
+    public enum SendMessageOptions
+    {
+        RequireReceiver,
+        DontRequireReceiver
     }
 }

@@ -6,6 +6,47 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float PI = (float)Math.PI;
+        public const float Deg2Rad = PI / 180f;
+
+        public static float Tan(float a_value)
+        {
+            return (float)Math.Tan(a_value);
+        }
+
+        /// <summary>
+        /// Where a_value lies from a_from (0) to a_to (1), clamped; 0 when the two are equal.
+        /// </summary>
+        public static float InverseLerp(float a_from, float a_to, float a_value)
+        {
+            return a_from == a_to ? 0f : Clamp01((a_value - a_from) / (a_to - a_from));
+        }
+
+        /// <summary>
+        /// Moves a_current toward a_target as a critically damped spring that takes about
+        /// a_smoothTime to get there, without overshooting; a_velocity carries the speed from call to
+        /// call, and each call covers this frame's time.
+        /// </summary>
+        public static float SmoothDamp(float a_current, float a_target, ref float a_velocity, float a_smoothTime)
+        {
+            float deltaTime = Time.deltaTime;
+            if (deltaTime <= 0f)
+            {
+                return a_current;
+            }
+            float omega = 2f / Max(0.0001f, a_smoothTime);
+            float x = omega * deltaTime;
+            float decay = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
+            float change = a_current - a_target;
+            float temp = (a_velocity + omega * change) * deltaTime;
+            a_velocity = (a_velocity - omega * temp) * decay;
+            float result = a_target + (change + temp) * decay;
+            if ((a_target - a_current > 0f) == (result > a_target))
+            {
+                result = a_target;
+                a_velocity = 0f;
+            }
+            return result;
+        }
 
         public static float Sin(float a_value)
         {

@@ -77,6 +77,53 @@ namespace UnityEngine
             return AngleAxis((float)angle, axis);
         }
 
+        /// <summary>
+        /// The rotation a_t of the way from a_from to a_to along the shorter arc, a_t clamped to 0..1.
+        /// </summary>
+        public static Quaternion Slerp(Quaternion a_from, Quaternion a_to, float a_t)
+        {
+            a_t = Mathf.Clamp01(a_t);
+            double dot = a_from.x * a_to.x + a_from.y * a_to.y + a_from.z * a_to.z + a_from.w * a_to.w;
+            float sign = dot < 0.0 ? -1f : 1f;
+            dot = Math.Min(1.0, Math.Abs(dot));
+            double angle = Math.Acos(dot);
+            double sin = Math.Sin(angle);
+            float wFrom = sin < 1e-6 ? 1f - a_t : (float)(Math.Sin((1.0 - a_t) * angle) / sin);
+            float wTo = (sin < 1e-6 ? a_t : (float)(Math.Sin(a_t * angle) / sin)) * sign;
+            return new Quaternion(a_from.x * wFrom + a_to.x * wTo, a_from.y * wFrom + a_to.y * wTo, a_from.z * wFrom + a_to.z * wTo, a_from.w * wFrom + a_to.w * wTo);
+        }
+
+        /// <summary>
+        /// a_z degrees about z, then a_x about x, then a_y about y.
+        /// </summary>
+        public static Quaternion Euler(float a_x, float a_y, float a_z)
+        {
+            return AngleAxis(a_y, new Vector3(0f, 1f, 0f)) * AngleAxis(a_x, new Vector3(1f, 0f, 0f)) * AngleAxis(a_z, new Vector3(0f, 0f, 1f));
+        }
+
+        /// <summary>
+        /// Whether the two turn things the same way, to within a rounding error.
+        /// </summary>
+        public static bool operator ==(Quaternion a_left, Quaternion a_right)
+        {
+            return Math.Abs(a_left.x * a_right.x + a_left.y * a_right.y + a_left.z * a_right.z + a_left.w * a_right.w) > 0.999999f;
+        }
+
+        public static bool operator !=(Quaternion a_left, Quaternion a_right)
+        {
+            return !(a_left == a_right);
+        }
+
+        public override bool Equals(object a_other)
+        {
+            return a_other is Quaternion && this == (Quaternion)a_other;
+        }
+
+        public override int GetHashCode()
+        {
+            return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2 ^ w.GetHashCode() >> 1;
+        }
+
         public static Quaternion Inverse(Quaternion a_rotation)
         {
             return new Quaternion(-a_rotation.x, -a_rotation.y, -a_rotation.z, a_rotation.w);

@@ -310,9 +310,31 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         [SerializeField]
+        private float m_fieldOfView = 60f;
+        [SerializeField]
         private float m_orthographicSize = 5f;
         [SerializeField]
         private RenderTexture m_targetTexture;
+
+        /// <summary>
+        /// The vertical field of view in degrees.
+        /// </summary>
+        public float fieldOfView
+        {
+            get { return m_fieldOfView; }
+            set { m_fieldOfView = value; }
+        }
+
+        /// <summary>
+        /// Where a world point falls in the camera's perspective view: x and y from 0 to 1 across
+        /// the view, z the depth in front of the camera.
+        /// </summary>
+        public Vector3 WorldToViewportPoint(Vector3 a_worldPoint)
+        {
+            Vector3 local = Quaternion.Inverse(transform.rotation) * (a_worldPoint - transform.position);
+            float halfHeight = local.z * Mathf.Tan(m_fieldOfView * 0.5f * Mathf.Deg2Rad);
+            return new Vector3(0.5f + 0.5f * local.x / (halfHeight * aspect), 0.5f + 0.5f * local.y / halfHeight, local.z);
+        }
 
         public float orthographicSize
         {

@@ -82,6 +82,14 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// The direction the transform faces: its z axis in world space.
+        /// </summary>
+        public Vector3 forward
+        {
+            get { return rotation * new Vector3(0f, 0f, 1f); }
+        }
+
         public void SetPositionAndRotation(Vector3 a_position, Quaternion a_rotation)
         {
             position = a_position;

@@ -39,6 +39,31 @@ namespace UnityEngine
             return new Vector2(a_vector.x * a_scale, a_vector.y * a_scale);
         }
 
+        public float sqrMagnitude
+        {
+            get { return x * x + y * y; }
+        }
+
+        public static bool operator ==(Vector2 a_left, Vector2 a_right)
+        {
+            return (a_left - a_right).sqrMagnitude < 1e-10f;
+        }
+
+        public static bool operator !=(Vector2 a_left, Vector2 a_right)
+        {
+            return !(a_left == a_right);
+        }
+
+        public override bool Equals(object a_other)
+        {
+            return a_other is Vector2 && this == (Vector2)a_other;
+        }
+
+        public override int GetHashCode()
+        {
+            return x.GetHashCode() ^ y.GetHashCode() << 2;
+        }
+
         public override string ToString()
         {
             return string.Format("({0:F1}, {1:F1})", x, y);
@@ -88,6 +113,24 @@ namespace UnityEngine
                 float length = magnitude;
                 return length > 1e-5f ? this / length : zero;
             }
+        }
+
+        public void Normalize()
+        {
+            this = normalized;
+        }
+
+        public static Vector3 Lerp(Vector3 a_from, Vector3 a_to, float a_t)
+        {
+            return a_from + (a_to - a_from) * Mathf.Clamp01(a_t);
+        }
+
+        /// <summary>
+        /// Mathf.SmoothDamp on each axis.
+        /// </summary>
+        public static Vector3 SmoothDamp(Vector3 a_current, Vector3 a_target, ref Vector3 a_velocity, float a_smoothTime)
+        {
+            return new Vector3(Mathf.SmoothDamp(a_current.x, a_target.x, ref a_velocity.x, a_smoothTime), Mathf.SmoothDamp(a_current.y, a_target.y, ref a_velocity.y, a_smoothTime), Mathf.SmoothDamp(a_current.z, a_target.z, ref a_velocity.z, a_smoothTime));
         }
 
         public static Vector3 Cross(Vector3 a_left, Vector3 a_right)

@@ -1,0 +1,7 @@
+/// <summary>
+/// Something that runs its own tasks with a card processor.
+/// </summary>
+public interface ICardProcessorOwner
+{
+    CardProcessor CardProcessor { get; }
+}

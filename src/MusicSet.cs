@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A set of music tracks played together.
+/// </summary>
+public class MusicSet : ScriptableObject
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The event of map slots revealed, for any listener.
+/// </summary>
+public class SimpleEventOnMapReveal
+{
+}

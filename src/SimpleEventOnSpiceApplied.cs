@@ -1,0 +1,6 @@
+/// <summary>
+/// The event of a spice applied, for any listener.
+/// </summary>
+public class SimpleEventOnSpiceApplied
+{
+}
