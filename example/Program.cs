@@ -19,6 +19,7 @@ public static class Program
         BuildManagers();
         BuildUI();
         BuildTable();
+        BuildCombat();
         BuildGame();
 
         string line;
@@ -188,6 +189,20 @@ public static class Program
                 decks.Add(new DeckManager.DefaultContainer { Type = type, Container = Add<CardContainer>(type + "Deck", a_decks.transform) });
             }
             Host.Set(a_decks, "m_defaultContainers", decks);
+        });
+    }
+
+    /// <summary>
+    /// A level's combat: the creatures that can be targeted, and the AI's rings, radii and timers.
+    /// </summary>
+    private static void BuildCombat()
+    {
+        Add<CombatManager>("CombatManager", null);
+        Add<AIManager>("AIManager", null, a_manager =>
+        {
+            Host.Set(a_manager, "m_normalAIData", new AIManager.AIManagerData());
+            Host.Set(a_manager, "m_factionAIData", new AIManager.FactionRadius[0]);
+            Host.Set(a_manager, "m_timers", new[] { new AITimer { id = "attack" } });
         });
     }
 

@@ -27,6 +27,17 @@ public class AssetManager : MonoBehaviour
     private static AssetManager m_instance;
     public static AssetManager Instance { get { return m_instance; } }
 
+    [SerializeField]
+    private List<AIRef> m_aiRefs = new List<AIRef>();
+
+    /// <summary>
+    /// The enemy types.
+    /// </summary>
+    public IAssetQuery<AIRef> AIRefs
+    {
+        get { return new AssetQuery<AIRef>(m_aiRefs); }
+    }
+
     private void Awake()
     {
         m_instance = this;

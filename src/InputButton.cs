@@ -1,5 +1,5 @@
 /// <summary>
-/// The buttons that the interface reacts to.
+/// The buttons that the interface and combat react to.
 /// </summary>
 public enum InputButton
 {
@@ -8,5 +8,7 @@ public enum InputButton
     Left,
     Right,
     Select,
-    Back
+    Back,
+    Weapon,
+    Artifact
 }

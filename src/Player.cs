@@ -57,6 +57,14 @@ public class Player : MonoBehaviour
         get { return m_inventoryData; }
     }
 
+    /// <summary>
+    /// The player's character in the level.
+    /// </summary>
+    public PlayerController PlayerController
+    {
+        get { return PlayerController.Instance; }
+    }
+
     public ModifiableFloatStat GetDefenceStat(DefenceType a_type)
     {
         return m_defences[a_type];

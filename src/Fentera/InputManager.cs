@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using InControl;
 using UnityEngine;
 
@@ -20,6 +21,8 @@ namespace Fentera
         private static InputDeviceClass s_activeDeviceClass;
 
         private readonly PlayerActionSet m_combatActionSet = new PlayerActionSet();
+        private readonly Dictionary<InputButton, float> m_pressTimes = new Dictionary<InputButton, float>();
+        private readonly HashSet<InputButton> m_held = new HashSet<InputButton>();
         private Vector2 m_lastMove;
         private readonly PlayerActionSet m_uiActionSet = new PlayerActionSet();
 
@@ -48,6 +51,33 @@ namespace Fentera
         }
 
         /// <summary>
+        /// The axis turned from the screen into the level, x east and y north. The level's camera
+        /// looks north, so up on the stick is already north.
+        /// </summary>
+        public Vector2 GetRelativeAxis(InputAxis a_axis)
+        {
+            return GetAxis(a_axis);
+        }
+
+        /// <summary>
+        /// Seconds since the combat button was last pressed; the greatest float when it has not been,
+        /// or its press has been cleared.
+        /// </summary>
+        public float GetTimeSinceButtonPressed(InputButton a_button)
+        {
+            float time;
+            return m_pressTimes.TryGetValue(a_button, out time) ? Time.time - time : float.MaxValue;
+        }
+
+        /// <summary>
+        /// Forgets the last press of the button, so that it is used once.
+        /// </summary>
+        public void ClearButtonPressed(InputButton a_button)
+        {
+            m_pressTimes.Remove(a_button);
+        }
+
+        /// <summary>
         /// The axis as it was read at this frame's update.
         /// </summary>
         public Vector2 GetLastAxis(InputAxis a_axis)
@@ -55,9 +85,28 @@ namespace Fentera
             return m_lastMove;
         }
 
+        /// <summary>
+        /// Reads the axis, and notes the time of each combat button's press as it begins.
+        /// </summary>
         private void Update()
         {
             m_lastMove = GetAxis(InputAxis.Move);
+            foreach (PlayerAction action in m_combatActionSet.Actions)
+            {
+                InputButton button;
+                if (!Enum.TryParse(action.Name, out button))
+                {
+                    continue;
+                }
+                if (!action.Bindings.Exists(a_control => InControl.InputManager.ActiveDevice.GetControl(a_control).IsPressed))
+                {
+                    m_held.Remove(button);
+                }
+                else if (m_held.Add(button))
+                {
+                    m_pressTimes[button] = Time.time;
+                }
+            }
         }
 
         private void Awake()

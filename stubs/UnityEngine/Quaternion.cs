@@ -66,6 +66,30 @@ namespace UnityEngine
             return new Quaternion((forward.x + right.z) / t, (forward.y + up.z) / t, 0.25f * t, (right.y - up.x) / t);
         }
 
+        public static Quaternion LookRotation(Vector3 a_forward)
+        {
+            return LookRotation(a_forward, Vector3.up);
+        }
+
+        /// <summary>
+        /// a_from turned toward a_to by a_maxDegrees at most, along the shorter way.
+        /// </summary>
+        public static Quaternion RotateTowards(Quaternion a_from, Quaternion a_to, float a_maxDegrees)
+        {
+            double dot = a_from.x * a_to.x + a_from.y * a_to.y + a_from.z * a_to.z + a_from.w * a_to.w;
+            float sign = dot < 0.0 ? -1f : 1f;
+            double half = Math.Acos(Math.Min(1.0, Math.Abs(dot)));
+            double angle = half * 360.0 / Math.PI;
+            if (angle <= a_maxDegrees || half < 1e-6)
+            {
+                return a_to;
+            }
+            double t = a_maxDegrees / angle;
+            float from = (float)(Math.Sin((1.0 - t) * half) / Math.Sin(half));
+            float to = sign * (float)(Math.Sin(t * half) / Math.Sin(half));
+            return new Quaternion(a_from.x * from + a_to.x * to, a_from.y * from + a_to.y * to, a_from.z * from + a_to.z * to, a_from.w * from + a_to.w * to);
+        }
+
         private static Quaternion FromToForward(Vector3 a_forward)
         {
             Vector3 axis = Vector3.Cross(new Vector3(0f, 0f, 1f), a_forward);

@@ -68,6 +68,11 @@ namespace UnityEngine
             set { m_localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
         }
 
+        public Vector3 forward
+        {
+            get { return rotation * new Vector3(0f, 0f, 1f); }
+        }
+
         public Vector3 lossyScale
         {
             get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); }

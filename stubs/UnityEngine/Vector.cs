@@ -19,6 +19,11 @@ namespace UnityEngine
             get { return new Vector2(0f, 0f); }
         }
 
+        public float sqrMagnitude
+        {
+            get { return x * x + y * y; }
+        }
+
         public static Vector2 operator +(Vector2 a_left, Vector2 a_right)
         {
             return new Vector2(a_left.x + a_right.x, a_left.y + a_right.y);
@@ -78,6 +83,16 @@ namespace UnityEngine
             get { return (float)Math.Sqrt(x * x + y * y + z * z); }
         }
 
+        public float sqrMagnitude
+        {
+            get { return x * x + y * y + z * z; }
+        }
+
+        public void Normalize()
+        {
+            this = normalized;
+        }
+
         /// <summary>
         /// This vector at length 1; a vector too short to scale gives zero.
         /// </summary>
@@ -123,6 +138,11 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a_left, Vector3 a_right)
         {
             return new Vector3(a_left.x - a_right.x, a_left.y - a_right.y, a_left.z - a_right.z);
+        }
+
+        public static Vector3 operator -(Vector3 a_vector)
+        {
+            return new Vector3(-a_vector.x, -a_vector.y, -a_vector.z);
         }
 
         public static Vector3 operator *(Vector3 a_vector, float a_scale)

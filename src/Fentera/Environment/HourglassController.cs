@@ -35,7 +35,7 @@ namespace Fentera.Environment
         /// Only enabled instances subscribe, so disabled ones pick up the current state when they
         /// are enabled again.
         /// </summary>
-        private static Action UpdateSandRequired;
+        private static System.Action UpdateSandRequired;
 
         public static float Progress
         {

@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// When the AI attacks.
+/// </summary>
+[Serializable]
+public class AIAttackTiming
+{
+}

@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// The rhythm of the AI's attacks.
+/// </summary>
+[Serializable]
+public class AIBeatData
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The class of an enemy type.
+/// </summary>
+public enum AIClassType
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The creature guards against hits.
+/// </summary>
+public class ActionBlock : global::Fentera.Action
+{
+}

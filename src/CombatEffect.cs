@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Deals an ability's hits.
+/// </summary>
+public static class CombatEffect
+{
+    /// <summary>
+    /// Damages the target and every creature whose collider is within the ability's radius of the
+    /// point hit, those of them that the source may attack.
+    /// </summary>
+    public static void Apply(Ability a_ability, CombatTarget a_target, Transform a_source)
+    {
+        Targetable source = a_source.GetComponent<Targetable>();
+        List<Targetable> hits = new List<Targetable>();
+        if (a_target.Targetable != null)
+        {
+            hits.Add(a_target.Targetable);
+        }
+        foreach (Collider collider in Physics.OverlapSphere(a_target.Position, a_ability.Radius))
+        {
+            Targetable targetable = TargetUtils.GetTargetable(collider);
+            if (targetable != null && !hits.Contains(targetable))
+            {
+                hits.Add(targetable);
+            }
+        }
+        foreach (Targetable targetable in hits)
+        {
+            if (source.CanAttack(targetable))
+            {
+                targetable.Destroyable.TakeDamage(a_ability.Damage);
+            }
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The combat of a level: the creatures that can be targeted and the projectiles in flight.
+/// </summary>
+public class CombatManager : MonoBehaviour
+{
+    private static CombatManager m_instance;
+    public static CombatManager Instance { get { return m_instance; } }
+
+    private readonly List<Targetable> m_targets = new List<Targetable>();
+    private readonly List<CombatProxyProjectile> m_projectiles = new List<CombatProxyProjectile>();
+
+    public List<Targetable> Targets
+    {
+        get { return m_targets; }
+    }
+
+    public List<CombatProxyProjectile> Projectiles
+    {
+        get { return m_projectiles; }
+    }
+
+    private void Awake()
+    {
+        m_instance = this;
+    }
+
+    private void OnDestroy()
+    {
+        m_instance = null;
+    }
+}

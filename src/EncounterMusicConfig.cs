@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The music of an encounter.
+/// </summary>
+public class EncounterMusicConfig : ScriptableObject
+{
+}

@@ -1,5 +1,0 @@
-// The game's cameras. Files import this namespace, though none of the types they use from the game
-// is in it yet, so it is declared here with nothing in it.
-namespace Fentera.Cameras
-{
-}

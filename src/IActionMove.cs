@@ -1,0 +1,6 @@
+/// <summary>
+/// An action that moves its creature.
+/// </summary>
+public interface IActionMove
+{
+}

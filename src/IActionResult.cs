@@ -1,0 +1,6 @@
+/// <summary>
+/// An action that ends with a result.
+/// </summary>
+public interface IActionResult
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// An action aimed at a target.
+/// </summary>
+public interface IActionTarget
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Something that an introduction can show.
+/// </summary>
+public interface IShowcaseable
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Something that can check its own set-up.
+/// </summary>
+public interface IValidatable
+{
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+
+/// <summary>
+/// The player's fighting: the helpers that aim throws, and how far into its combo the last attack was.
+/// </summary>
+public class PlayerCombat : MonoBehaviour
+{
+    [SerializeField]
+    private PlayerCombatThrowHelper m_targetHelperPrefab;
+    [SerializeField]
+    private PlayerCombatThrowHelper m_throwHelperPrefab;
+    [SerializeField]
+    private TemporaryCameraTarget m_temporaryCameraTargetPrefab;
+
+    private int m_lastAttack = -1;
+
+    /// <summary>
+    /// Aims a throw at one creature.
+    /// </summary>
+    public PlayerCombatThrowHelper TargetHelperPrefab
+    {
+        get { return m_targetHelperPrefab; }
+    }
+
+    /// <summary>
+    /// Aims a throw at an area.
+    /// </summary>
+    public PlayerCombatThrowHelper ThrowHelperPrefab
+    {
+        get { return m_throwHelperPrefab; }
+    }
+
+    /// <summary>
+    /// What the camera looks at where a throw lands.
+    /// </summary>
+    public TemporaryCameraTarget TemporaryCameraTargetPrefab
+    {
+        get { return m_temporaryCameraTargetPrefab; }
+    }
+
+    /// <summary>
+    /// The next attack starts its combo from the beginning.
+    /// </summary>
+    public void ResetLastAttack()
+    {
+        m_lastAttack = -1;
+    }
+}

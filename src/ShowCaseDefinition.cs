@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The prefab of the scene that introduces an enemy.
+/// </summary>
+public class ShowCaseDefinition : MonoBehaviour
+{
+}

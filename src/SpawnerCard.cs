@@ -1,0 +1,6 @@
+/// <summary>
+/// A card that spawns creatures into a fight.
+/// </summary>
+public class SpawnerCard : Card
+{
+}
