@@ -1,10 +1,7 @@
 /// <summary>
-/// An action of lying on the ground, or of getting up from it.
+/// An action of a creature lying on the ground.
 /// </summary>
 public interface IActionProne
 {
-    /// <summary>
-    /// Whether it still holds the creature down; false once it is getting up.
-    /// </summary>
     bool IsProne { get; }
 }
