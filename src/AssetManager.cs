@@ -35,6 +35,17 @@ public class AssetManager : MonoBehaviour
         get { return new AssetQuery<Spice>(m_spices); }
     }
 
+    [SerializeField]
+    private List<AIRef> m_aiRefs = new List<AIRef>();
+
+    /// <summary>
+    /// The enemy types.
+    /// </summary>
+    public IAssetQuery<AIRef> AIRefs
+    {
+        get { return new AssetQuery<AIRef>(m_aiRefs); }
+    }
+
     private void Awake()
     {
         m_instance = this;

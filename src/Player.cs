@@ -75,6 +75,14 @@ public class Player : MonoBehaviour
         return end;
     }
 
+    /// <summary>
+    /// The player's character in the level.
+    /// </summary>
+    public PlayerController PlayerController
+    {
+        get { return PlayerController.Instance; }
+    }
+
     public ModifiableFloatStat GetDefenceStat(DefenceType a_type)
     {
         return m_defences[a_type];

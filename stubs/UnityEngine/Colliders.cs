@@ -1,13 +1,9 @@
-// Stand-in for the Unity engine's colliders and rigidbodies: nothing is simulated; a box keeps its
+// Stand-in for the Unity engine's box collider and rigidbody: nothing is simulated; a box keeps its
 // size and centre, and a body keeps whether it is kinematic and the impulses pushed into it.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Collider : Component
-    {
-    }
-
     public class BoxCollider : Collider
     {
         public Vector3 size = Vector3.one;

@@ -68,6 +68,11 @@ namespace UnityEngine
             set { m_localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
         }
 
+        public Vector3 forward
+        {
+            get { return rotation * new Vector3(0f, 0f, 1f); }
+        }
+
         public Vector3 lossyScale
         {
             get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); }
@@ -80,14 +85,6 @@ namespace UnityEngine
                 Matrix4x4 local = Matrix4x4.TRS(m_localPosition, m_localRotation, m_localScale);
                 return m_parent == null ? local : m_parent.localToWorldMatrix * local;
             }
-        }
-
-        /// <summary>
-        /// The direction the transform faces: its z axis in world space.
-        /// </summary>
-        public Vector3 forward
-        {
-            get { return rotation * new Vector3(0f, 0f, 1f); }
         }
 
         public void SetPositionAndRotation(Vector3 a_position, Quaternion a_rotation)
