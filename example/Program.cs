@@ -27,7 +27,8 @@ public static class Program
         BuildCombat();
         BuildGame();
         BuildMap();
-        Game.Instance.SetActiveGameState<GameState_Map>();
+        BuildBoot();
+        Game.Instance.SetActiveGameState<GameState_StartScreen>();
 
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -402,5 +403,90 @@ public static class Program
             Host.Set(a_state, "m_skipSelectableGroup", group);
             Host.Set(a_state, "m_skipDelay", 1f);
         });
+    }
+
+    /// <summary>
+    /// A dialogue prefab with a_options options, each leading right to the next.
+    /// </summary>
+    private static Dialogue AddDialogue(string a_name, int a_options)
+    {
+        Dialogue dialogue = AddDialogue(a_name, s_prefabs);
+        UISelectable previous = dialogue.SelectableGroup.DefaultSelectable = dialogue.GetComponentInChildren<UISelectable>(true);
+        List<UISelectable> options = new List<UISelectable> { previous };
+        for (int i = 1; i < a_options; ++i)
+        {
+            UISelectable option = Add<UISelectable>("Option" + i, dialogue.transform);
+            dialogue.SelectableGroup.Add(option);
+            previous.selectOnRight = option;
+            option.selectOnLeft = previous;
+            options.Add(previous = option);
+        }
+        Host.Set(dialogue, "m_options", options.ToArray());
+        return dialogue;
+    }
+
+    /// <summary>
+    /// A row of the slot menu: the slot, its delete button to the right and its mod button below.
+    /// </summary>
+    private static UISaveSlotContainer AddSlotRow()
+    {
+        return Add<UISaveSlotContainer>("SlotRow", s_prefabs, a_row =>
+        {
+            Host.Set(a_row, "m_selectableGroup", a_row.gameObject.AddComponent<UISelectableGroup>());
+            foreach (string field in new[] { "m_selectable", "m_deleteButtonSelectable_Standalone", "m_deleteButtonSelectable_Other", "m_modButtonSelectable" })
+            {
+                Host.Set(a_row, field, Add<UISelectable>(field.Substring(2), a_row.transform, a_part => a_part.gameObject.AddComponent<UIButtonColor>()));
+            }
+            foreach (string field in new[] { "m_SlotNameLabel", "m_SlotDateLabel", "m_SubheadingLabel", "m_PercentLabel" })
+            {
+                Host.Set(a_row, field, AddLabel(Add(field.Substring(2), a_row.transform)));
+            }
+            Host.Set(a_row, "m_HighlightSprite", Add("Highlight", a_row.transform));
+            Host.Set(a_row, "m_ChallengeSpriteIcon", a_row.gameObject.AddComponent<UISprite>());
+            Host.Set(a_row, "m_percentCompleteSprite", Add<UISprite>("PercentSprite", a_row.transform));
+            Host.Set(a_row, "m_ModPing", Add<UIPanel>("ModPing", a_row.transform));
+            Host.Set(a_row, "m_EmptyString", new StringLink { Key = "slot_empty" });
+            Host.Set(a_row, "m_ChallengeMapString", new StringLink { Key = "slot_map" });
+        });
+    }
+
+    /// <summary>
+    /// The boot: the title screen and its menus, the save-slot menu with its dialogues, the player,
+    /// the challenges and the managers that boot reads, and the states from the title screen to
+    /// where a run starts.
+    /// </summary>
+    private static void BuildBoot()
+    {
+        ChallengeCard firstChallenge = Add<ChallengeCard>("FirstChallenge", s_prefabs);
+        Add<ChallengeManager>("ChallengeManager", null, a_manager => Host.Set(a_manager, "m_tiers", new List<ChallengeManager.ChallengeTier> { new ChallengeManager.ChallengeTier { Challenges = { firstChallenge } } }));
+        foreach (Type manager in new[] { typeof(Player), typeof(StartScreenController), typeof(UIModels), typeof(AddonManager), typeof(ModManager), typeof(AchievementManager), typeof(SteamManager), typeof(Fentera.EnvironmentalStates.CaravanEnvironmentStateManager) })
+        {
+            Add(manager.Name, null, a_object => a_object.AddComponent(manager));
+        }
+        Host.Set(MenuManager.Instance, "m_modConfigMenu", AddMenu<Menu>("ModConfigMenu", MenuManager.Instance.transform));
+        Add<UISaveSlotSelector>("SaveSlotSelector", null, a_selector =>
+        {
+            Menu menu = AddMenu<Menu>("SaveSlotMenu", a_selector.transform);
+            Host.Set(a_selector, "m_Menu", menu);
+            Host.Set(a_selector, "m_SelectableGroup", menu.SelectableGroup);
+            Host.Set(a_selector, "m_ItemContainer", menu.transform);
+            Host.Set(a_selector, "m_SaveSlotSelectorPrefab", AddSlotRow());
+            Host.Set(a_selector, "m_backButtonSelectable", Add<UISelectable>("Back", menu.transform));
+            Host.Set(a_selector, "m_deleteConfirmationPopup", AddDialogue("DeleteDialogue", 2));
+            Host.Set(a_selector, "m_modConfirmationPopup", AddDialogue("ModDialogue", 2));
+            Host.Set(a_selector, "m_modWorkshopConfirmationPopup", AddDialogue("WorkshopDialogue", 1));
+        });
+        Transform game = Game.Instance.transform;
+        Add<GameState_StartScreen>("GameState_StartScreen", game, a_state =>
+        {
+            Host.Set(a_state, "m_idleMenu", AddMenu<Menu>("IdleMenu", a_state.transform));
+            Host.Set(a_state, "m_outMenu", AddMenu<Menu>("OutMenu", a_state.transform));
+        });
+        Add<GameState_Profile>("GameState_Profile", game, a_state => Host.Set(a_state, "m_profileUpdateDialoguePrefab", AddDialogue("UpdateDialogue", 1)));
+        Add<GameState_Start>("GameState_Start", game);
+        Add<GameState_TokenUnlock>("GameState_TokenUnlock", game, a_state => Host.Set(a_state, "m_menu", AddMenu<Menu>("TokenUnlockMenu", a_state.transform)));
+        Add<GameState_Intro>("GameState_Intro", game);
+        Add<GameState_Attract>("GameState_Attract", game);
+        Add<GameState_ChallengeMap>("GameState_ChallengeMap", game);
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -44,6 +45,25 @@ public class AssetManager : MonoBehaviour
     public IAssetQuery<AIRef> AIRefs
     {
         get { return new AssetQuery<AIRef>(m_aiRefs); }
+    }
+
+    /// <summary>
+    /// Whether mods' assets are loading.
+    /// </summary>
+    public bool IsLoading { get; private set; }
+
+    /// <summary>
+    /// Loads the assets of the installed mods, a frame each; the mods here bring no assets.
+    /// </summary>
+    public IEnumerator LoadModAssets()
+    {
+        IsLoading = true;
+        foreach (string mod in ModManager.Instance != null ? ModManager.Instance.Mods : new List<string>())
+        {
+            Debug.Log("Loading the assets of " + mod);
+            yield return null;
+        }
+        IsLoading = false;
     }
 
     private void Awake()

@@ -136,7 +136,7 @@ public class Card : MonoBehaviour
         Card card = Instantiate(a_prefab);
         card.name = a_prefab.name;
         s_instances.Add(card);
-        if (ProfileManager.Instance != null && !IsSeen(card, ProfileManager.Instance.Profile))
+        if (ProfileManager.Instance != null && ProfileManager.Instance.Profile != null && !IsSeen(card, ProfileManager.Instance.Profile))
         {
             ProfileManager.Instance.Profile.SeenCards.Add(card.CardData.Id);
         }
@@ -281,6 +281,14 @@ public class Card : MonoBehaviour
     public virtual CardData Save()
     {
         return new CardData(CardData);
+    }
+
+    /// <summary>
+    /// Sends the card back to its deck.
+    /// </summary>
+    public void Back()
+    {
+        Deal(this, DeckManager.Instance.GetDefaultContainer(CardType));
     }
 
     public void PopHighlight(bool a_on)

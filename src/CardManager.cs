@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,6 +12,35 @@ public class CardManager : MonoBehaviour
 
     [SerializeField]
     private List<Card> m_cards = new List<Card>();
+
+    /// <summary>
+    /// The card templates, which load before the table is played.
+    /// </summary>
+    public class CardTemplates
+    {
+        /// <summary>
+        /// The templates ship with the scene here, so they are ready a frame later.
+        /// </summary>
+        public IEnumerator PreloadCardTemplates()
+        {
+            yield return null;
+        }
+    }
+
+    private readonly CardTemplates m_templates = new CardTemplates();
+
+    public CardTemplates Templates
+    {
+        get { return m_templates; }
+    }
+
+    /// <summary>
+    /// The campfire's art ships with the scene here, so it is ready a frame later.
+    /// </summary>
+    public IEnumerator PreloadCampfireArt()
+    {
+        yield return null;
+    }
 
     public Card GetCardById(string a_id)
     {

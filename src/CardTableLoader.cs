@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Loads the card table's scene: the default table, or the one a challenge sets.
+/// Chooses the card table's scene: the default table, or the one the challenge being played sets.
 /// </summary>
 public class CardTableLoader : MonoBehaviour
 {
@@ -9,14 +9,34 @@ public class CardTableLoader : MonoBehaviour
     public static CardTableLoader Instance { get { return m_instance; } }
 
     [SerializeField]
-    private bool m_isDefault = true;
+    private CardTableScene m_defaultScene = new CardTableScene();
+
+    private CardTableScene m_cardTableScene;
 
     /// <summary>
-    /// Whether the default table is loaded.
+    /// Whether the default table is the one chosen.
     /// </summary>
     public bool IsDefault
     {
-        get { return m_isDefault; }
+        get { return CardTableScene == m_defaultScene; }
+    }
+
+    public CardTableScene CardTableScene
+    {
+        get { return m_cardTableScene ?? m_defaultScene; }
+    }
+
+    /// <summary>
+    /// Whether the scene is not the one chosen now.
+    /// </summary>
+    public bool SceneChangeRequired(CardTableScene a_scene)
+    {
+        return a_scene.SceneName != CardTableScene.SceneName;
+    }
+
+    public void AssignChallengeScene(ChallengePrefab a_challenge)
+    {
+        m_cardTableScene = a_challenge.ChallengeSetup.CardTableScene;
     }
 
     private void Awake()

@@ -10,6 +10,16 @@ public class Challenge : MonoBehaviour
 
     [SerializeField]
     private bool m_isScored = false;
+    [SerializeField]
+    private ChallengeCard m_card;
+
+    /// <summary>
+    /// The card of the challenge.
+    /// </summary>
+    public ChallengeCard Card
+    {
+        get { return m_card; }
+    }
 
     /// <summary>
     /// A scored challenge is played for points rather than against the clock.

@@ -13,6 +13,36 @@ public class ChallengeCard : Card
     private bool m_canGiveTokens = true;
     [SerializeField]
     private bool m_canGiveRewards = true;
+    [SerializeField]
+    private ChallengePrefab m_challengePrefab;
+    [SerializeField]
+    private PlatformPresence m_platformPresence = new PlatformPresence();
+
+    /// <summary>
+    /// The tier of challenges it appears in.
+    /// </summary>
+    public int Tier { get; set; }
+
+    public ChallengePrefab ChallengePrefab
+    {
+        get { return m_challengePrefab; }
+    }
+
+    /// <summary>
+    /// What the platform shows of a player on this challenge.
+    /// </summary>
+    public PlatformPresence PlatformPresence
+    {
+        get { return m_platformPresence; }
+    }
+
+    /// <summary>
+    /// The library its texts are read from.
+    /// </summary>
+    public StringLibrary StringLibrary
+    {
+        get { return UIManager.StringLibrary; }
+    }
 
     public TokenOwner TokenOwner
     {

@@ -16,7 +16,7 @@ public class ColorblindMapping
 
     public Color GetCurrentColor()
     {
-        bool colorblind = ProfileManager.Instance != null && ProfileManager.Instance.Profile.KeyData.GetInt(Key, 0) != 0;
+        bool colorblind = ProfileManager.Instance != null && ProfileManager.Instance.Profile != null && ProfileManager.Instance.Profile.KeyData.GetInt(Key, 0) != 0;
         return colorblind ? m_colorblindColor : m_color;
     }
 }

@@ -10,7 +10,7 @@ public class EquipmentStats : MonoBehaviour
     private static EquipmentStats m_instance;
     public static EquipmentStats Instance { get { return m_instance; } }
 
-    private readonly List<EquipmentData> m_data = new List<EquipmentData>();
+    private List<EquipmentData> m_data = new List<EquipmentData>();
 
     /// <summary>
     /// The count of that stat of that card, started at 0 on first use.
@@ -24,6 +24,14 @@ public class EquipmentStats : MonoBehaviour
             m_data.Add(data);
         }
         return data;
+    }
+
+    /// <summary>
+    /// Keeps the counts in the profile's data from now on.
+    /// </summary>
+    public void LoadGlobalData(List<EquipmentData> a_data)
+    {
+        m_data = a_data;
     }
 
     private void Awake()

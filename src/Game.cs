@@ -52,6 +52,7 @@ public class Game : MonoBehaviour
             m_activeGameState.Exit();
         }
         m_activeGameState = GetComponentInChildren<T>(true);
+        Debug.Log("Game: entering " + m_activeGameState.name);
         m_activeGameState.Enter();
         if (OnGameStateEntered != null)
         {

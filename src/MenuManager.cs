@@ -23,6 +23,8 @@ public class MenuManager : MonoBehaviour
     [SerializeField]
     private Menu m_mapMenu;
     [SerializeField]
+    private Menu m_modConfigMenu;
+    [SerializeField]
     private PauseMenuManager m_pauseMenuManager;
 
     private readonly Dictionary<StackPriority, List<Menu>> m_stacks = new Dictionary<StackPriority, List<Menu>>();
@@ -41,6 +43,14 @@ public class MenuManager : MonoBehaviour
     public Menu MapMenu
     {
         get { return m_mapMenu; }
+    }
+
+    /// <summary>
+    /// The warning that a save uses mods.
+    /// </summary>
+    public Menu ModConfigMenu
+    {
+        get { return m_modConfigMenu; }
     }
 
     public PauseMenuManager PauseMenuManager

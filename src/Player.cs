@@ -13,6 +13,8 @@ public class Player : MonoBehaviour
 
     [SerializeField]
     private CompanionCard m_companionCard;
+    [SerializeField]
+    private float m_startingHealth = 10f;
 
     private IntStat m_gold;
     private IntStat m_food;
@@ -58,6 +60,24 @@ public class Player : MonoBehaviour
     }
 
     public PlayerDeathType DeathType { get; private set; }
+
+    public void ClearInventory()
+    {
+        m_inventoryData = new InventoryData();
+    }
+
+    /// <summary>
+    /// Starts a run: no gold, food or fame, and full health at the starting health.
+    /// </summary>
+    public void Init()
+    {
+        DeathType = PlayerDeathType.None;
+        m_gold.Set(0, null, null);
+        m_food.Set(0, null, null);
+        m_fame.Set(0, null, null);
+        m_maxHealth.Init(m_startingHealth);
+        m_health.Set(m_startingHealth, null, null);
+    }
 
     /// <summary>
     /// Ends the run if the player can go no further: out of health from wounds, out of food from

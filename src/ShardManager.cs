@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using Fentera.Data;
 using UnityEngine;
 
 /// <summary>
@@ -12,11 +13,43 @@ public class ShardManager : MonoBehaviour
     public static ShardManager Instance { get { return m_instance; } }
 
     private readonly List<ShardCardTemplateComponent> m_templates = new List<ShardCardTemplateComponent>();
-    private Card m_currentBet;
+    private readonly List<string> m_pendingShards = new List<string>();
+    private string m_currentBet;
 
+    [SerializeField]
+    private float m_animationTime = 0.5f;
+
+    /// <summary>
+    /// The instance id of the card the shards are bet on, if any.
+    /// </summary>
     public bool HasBet
     {
-        get { return m_currentBet != null; }
+        get { return !string.IsNullOrEmpty(m_currentBet); }
+    }
+
+    /// <summary>
+    /// The bet of the saved run, or none without one.
+    /// </summary>
+    public void LoadShards(SaveData a_saveData)
+    {
+        m_currentBet = a_saveData != null ? a_saveData.ShardBet : null;
+    }
+
+    /// <summary>
+    /// The shards won are activated one after another, unless the run ended in a death, which loses
+    /// them.
+    /// </summary>
+    public IEnumerator ActivatePending(PlayerDeathType a_deathType)
+    {
+        foreach (string shard in m_pendingShards)
+        {
+            if (a_deathType == PlayerDeathType.None)
+            {
+                Debug.Log("Shard activated: " + shard);
+            }
+            yield return new WaitForSeconds(m_animationTime);
+        }
+        m_pendingShards.Clear();
     }
 
     public void Add(ShardCardTemplateComponent a_template)

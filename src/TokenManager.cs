@@ -14,7 +14,15 @@ public class TokenManager : MonoBehaviour
 
     private readonly List<TokenCardTemplateComponent> m_templates = new List<TokenCardTemplateComponent>();
     private readonly List<Token> m_pendingChallengeTokens = new List<Token>();
+    private readonly List<Token> m_claimedTokens = new List<Token>();
     private Token m_currentBet;
+
+    [SerializeField]
+    private CardContainer m_displayContainer;
+    [SerializeField]
+    private CardContainer m_betContainer;
+    [SerializeField]
+    private float m_animationTime = 0.5f;
 
     /// <summary>
     /// Tokens won and not yet given.
@@ -27,6 +35,75 @@ public class TokenManager : MonoBehaviour
     public bool HasBet
     {
         get { return m_currentBet != null; }
+    }
+
+    public bool AnyPendingActivations
+    {
+        get { return m_pendingChallengeTokens.Count > 0; }
+    }
+
+    /// <summary>
+    /// Whether a token of the challenge being played has not been claimed yet.
+    /// </summary>
+    public bool HasUnclaimedChallengeTokens
+    {
+        get
+        {
+            ChallengeCard card = Challenge.Instance != null ? Challenge.Instance.Card : null;
+            return card != null && ((card.TokenOwner != null && !m_claimedTokens.Contains(card.TokenOwner.TokenInstance)) || (card.ChallengeRewardToken != null && !m_claimedTokens.Contains(card.ChallengeRewardToken.TokenInstance)));
+        }
+    }
+
+    /// <summary>
+    /// Where a card goes to show its tokens: the bet's place, or the display.
+    /// </summary>
+    public CardContainer GetContainerForCard(Card a_card, bool a_bet)
+    {
+        return a_bet ? m_betContainer : m_displayContainer;
+    }
+
+    /// <summary>
+    /// The tokens won become the player's, one after another, unless the run ended in a death,
+    /// which loses them.
+    /// </summary>
+    public IEnumerator ActivatePending(PlayerDeathType a_deathType)
+    {
+        foreach (Token token in m_pendingChallengeTokens)
+        {
+            if (a_deathType == PlayerDeathType.None)
+            {
+                m_claimedTokens.Add(token);
+            }
+            yield return new WaitForSeconds(m_animationTime);
+        }
+        m_pendingChallengeTokens.Clear();
+    }
+
+    /// <summary>
+    /// Plays the bet being lost on the card, then calls back.
+    /// </summary>
+    public IEnumerator PlayLoseBetAnimation(Card a_card, Action a_callback = null)
+    {
+        yield return new WaitForSeconds(m_animationTime);
+        if (a_callback != null)
+        {
+            a_callback();
+        }
+    }
+
+    /// <summary>
+    /// The challenge is over: the cards that show its tokens show what is claimed now.
+    /// </summary>
+    public void OnChallengeComplete()
+    {
+        ChallengeCard card = Challenge.Instance != null ? Challenge.Instance.Card : null;
+        if (card != null)
+        {
+            foreach (TokenCardTemplateComponent template in m_templates.ToArray())
+            {
+                template.OnCardWin(card);
+            }
+        }
     }
 
     public void Add(TokenCardTemplateComponent a_template)

@@ -29,6 +29,8 @@ public class UIManager : MonoBehaviour
         { "stat_companionmaxhealth", "Companion Max Health" },
         { "setting_on", "On" },
         { "setting_off", "Off" },
+        { "slot_empty", "Empty" },
+        { "slot_map", "Map" },
         { "action_weapon", "Weapon" },
         { "action_artifact", "Artifact" },
         { "action_pause", "Pause" },

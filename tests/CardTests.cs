@@ -326,8 +326,8 @@ public class CardTests
     [Fact]
     public void TheTraitTableMakesAnIconForEachTraitAndMatchesOnlySeenCardsWithThatTrait()
     {
-        new GameObject("Profile").AddComponent<ProfileManager>();
         Scene.FreshDataPath();
+        Scene.AddProfile();
         Trait brave = ScriptableObject.CreateInstance<Trait>();
         Trait sly = ScriptableObject.CreateInstance<Trait>();
         Card prefab = Prefab<Card>("Knight");

@@ -21,7 +21,7 @@ public class InputTests
         Host.Set(m_menuManager, "m_dialogueRoot", m_dialogueRoot);
         new GameObject("UIManager").AddComponent<UIManager>();
         new GameObject("UIInputManager").AddComponent<UIInputManager>();
-        new GameObject("ProfileManager").AddComponent<ProfileManager>();
+        Scene.AddProfile();
         new GameObject("InputManager").AddComponent<Fentera.InputManager>();
         UISelection.UnlockGroup(new GameObject("Unblock").AddComponent<UISelectableGroup>());
         m_game = new GameObject("Game").AddComponent<Game>();
@@ -273,7 +273,7 @@ public class InputTests
         Assert.Equal("Off", label.text);
         Object.Destroy(ProfileManager.Instance.gameObject);
         Host.Frame();
-        new GameObject("ProfileManager").AddComponent<ProfileManager>();
+        Scene.AddProfile();
         Assert.Equal(0, ProfileManager.Instance.Profile.KeyData.GetInt("VIBRATION", 1));
         screen.Refresh();
         Assert.False(xboxPanel.activeSelf);

@@ -26,10 +26,11 @@ public class MapTests
         DebugMenu_Cheats.FreeRoam = false;
         m_assets = new GameObject("Assets");
         m_assets.SetActive(false);
-        foreach (System.Type manager in new[] { typeof(UIInputManager), typeof(ProfileManager), typeof(EventManager), typeof(Voice), typeof(MusicManager), typeof(CardTableLoader), typeof(PoolManager) })
+        foreach (System.Type manager in new[] { typeof(UIInputManager), typeof(EventManager), typeof(Voice), typeof(MusicManager), typeof(CardTableLoader), typeof(PoolManager) })
         {
             new GameObject(manager.Name).AddComponent(manager);
         }
+        Scene.AddProfile();
         Player player = new GameObject("Player").AddComponent<Player>();
         player.Health.Set(10f, null, null);
         m_blackboard = new GameObject("Graph").AddComponent<Blackboard>();
@@ -69,12 +70,7 @@ public class MapTests
             Host.Set(map, "m_pathFinder", a_object.AddComponent<SimplePathFinder>());
         }).GetComponent<Map>();
         Scene.Build("UI2D", a_object => Host.Set(a_object.AddComponent<UI2D>(), "m_revealMapLayoutSlots", a_object.AddComponent<RevealMapLayoutSlots>()));
-        FixedCamera start = Scene.Build("Start", a_object => Host.Set(a_object.AddComponent<FixedCamera>(), "m_camera", a_object.AddComponent<Camera>())).GetComponent<FixedCamera>();
-        Scene.Build("CardCamera", a_object =>
-        {
-            Host.Set(a_object.AddComponent<CardCamera>(), "m_startCamera", start);
-            Host.Set(a_object.GetComponent<CardCamera>(), "m_mapCamera", start);
-        });
+        Scene.AddCardCamera();
         Scene.AddUI3D();
         m_game = new GameObject("Game").AddComponent<Game>();
         Scene.Build("GameState_Map", a_object =>

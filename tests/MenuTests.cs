@@ -16,7 +16,7 @@ public class MenuTests
         m_menuManager = new GameObject("MenuManager").AddComponent<MenuManager>();
         m_uiManager = new GameObject("UIManager").AddComponent<UIManager>();
         new GameObject("UIInputManager").AddComponent<UIInputManager>();
-        new GameObject("ProfileManager").AddComponent<ProfileManager>();
+        Scene.AddProfile();
         UISelection.UnlockGroup(new GameObject("Unblock").AddComponent<UISelectableGroup>());
     }
 
@@ -314,13 +314,13 @@ public class MenuTests
         Host.Set(keyToggle, "m_defaultValue", false);
         m_menuManager.Push(menu);
         Host.Frame();
-        Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "profile.json")));
+        Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "slot0.json")));
 
         Scene.Press(InputControlType.DPadLeft);
         Assert.Equal("On", toggle.GetComponent<UILabel>().text);
         Object.Destroy(ProfileManager.Instance.gameObject);
         Host.Frame();
-        new GameObject("ProfileManager").AddComponent<ProfileManager>();
+        Scene.AddProfile();
         Assert.Equal(1, ProfileManager.Instance.Profile.KeyData.GetInt(ColorblindMapping.Key, 0));
 
         ColorblindMapping mapping = new ColorblindMapping();

@@ -65,6 +65,19 @@ public static class Scene
     }
 
     /// <summary>
+    /// The card camera, its start and map viewpoints one camera at the origin.
+    /// </summary>
+    public static CardCamera AddCardCamera()
+    {
+        FixedCamera start = Build("Start", a_object => Host.Set(a_object.AddComponent<FixedCamera>(), "m_camera", a_object.AddComponent<Camera>())).GetComponent<FixedCamera>();
+        return Build("CardCamera", a_object =>
+        {
+            Host.Set(a_object.AddComponent<CardCamera>(), "m_startCamera", start);
+            Host.Set(a_object.GetComponent<CardCamera>(), "m_mapCamera", start);
+        }).GetComponent<CardCamera>();
+    }
+
+    /// <summary>
     /// The input device, attached once and fed by Press.
     /// </summary>
     public static InputDevice Device
@@ -88,6 +101,16 @@ public static class Scene
         Host.Frame();
         Device.GetControl(a_control).UpdateWithState(false);
         Host.Frame();
+    }
+
+    /// <summary>
+    /// The profile manager, playing slot 0.
+    /// </summary>
+    public static ProfileManager AddProfile()
+    {
+        ProfileManager profiles = new GameObject("ProfileManager").AddComponent<ProfileManager>();
+        profiles.SetPlayerProfile(0);
+        return profiles;
     }
 
     /// <summary>

@@ -8,4 +8,17 @@ public static class Analytics
     {
         Debug.Log("Analytics: cache trial outcomes of " + a_card.name);
     }
+
+    /// <summary>
+    /// Starts a new session of events.
+    /// </summary>
+    public static void Reset()
+    {
+        Debug.Log("Analytics: reset");
+    }
+
+    public static void PostChallengeContinue()
+    {
+        Debug.Log("Analytics: challenge continued");
+    }
 }

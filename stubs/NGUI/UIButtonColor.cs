@@ -16,7 +16,13 @@ public class UIButtonColor : MonoBehaviour
     public State state
     {
         get { return m_state; }
+        set { m_state = value; }
     }
+
+    /// <summary>
+    /// Whether the button can be pressed.
+    /// </summary>
+    public bool isEnabled { get; set; }
 
     /// <summary>
     /// Nothing is drawn, so the change is immediate either way.

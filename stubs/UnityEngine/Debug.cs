@@ -11,6 +11,11 @@ namespace UnityEngine
             Console.WriteLine(a_message);
         }
 
+        public static void LogFormat(string a_format, params object[] a_arguments)
+        {
+            Console.WriteLine(a_format, a_arguments);
+        }
+
         public static void LogWarning(object a_message, Object a_context = null)
         {
             Console.WriteLine("Warning: " + a_message);

@@ -4,11 +4,18 @@ using Newtonsoft.Json;
 namespace Fentera.Data
 {
     /// <summary>
-    /// A player's profile, as saved.
+    /// A player's profile, as saved: the version it was saved by, its settings, its run in
+    /// progress if any, the challenges played, the equipment counts and the caravan's state.
     /// </summary>
     public class ProfileData
     {
+        public int Version;
         public KeyData KeyData = new KeyData();
+        public SaveData SaveData;
+        public List<ChallengeResultData> ChallengeData = new List<ChallengeResultData>();
+        public List<EquipmentData> EquipmentData = new List<EquipmentData>();
+        public int CaravanEnvironmentState;
+        public List<string> Addons = new List<string>();
 
         /// <summary>
         /// The ids of the cards the player has been shown.
