@@ -244,6 +244,59 @@ public static class Program
         Transform game = Add<Game>("Game", null).transform;
         Add<GameState_Level_Play>("GameState_Level_Play", game, a_state => Host.Set(a_state, "m_playMenu", playMenu));
         Add<GameState_Level_Pause>("GameState_Level_Pause", game, a_state => Host.Set(a_state, "m_pauseMenu", pauseMenu));
+        BuildEnd(playMenu, menus, game);
+    }
+
+    /// <summary>
+    /// The end of a level and of a run: the managers that put the table back, the end-run menus and
+    /// the score menu, and the states that show them.
+    /// </summary>
+    private static void BuildEnd(Menu a_playMenu, Transform a_menus, Transform a_game)
+    {
+        foreach (Type manager in new[] { typeof(LevelManager), typeof(EncounterMusicManager), typeof(Fentera.EnvironmentalStates.EnvironmentStateManager) })
+        {
+            Add(manager.Name, null, a_object => a_object.AddComponent(manager));
+        }
+        Add<Dealer>("Dealer", null, a_dealer => Host.Set(a_dealer, "m_prop", a_dealer.gameObject.AddComponent<AnimatedProp>()));
+        Add<LightingManager>("LightingManager", null, a_lights => Host.Set(a_lights, "m_caravanOff", new LightingManager.Preset { Lights = Add<LightGroup>("CaravanLights", a_lights.transform) }));
+        Menu scoreMenu = AddMenu<Menu>("ScoreMenu", a_menus);
+        Add<UIScoreDisplay>("Scores", scoreMenu.transform, a_scores =>
+        {
+            Host.Set(a_scores, "m_scoreLabel", AddLabel(Add("Score", a_scores.transform)));
+            Host.Set(a_scores, "m_highScoreLabel", AddLabel(Add("HighScore", a_scores.transform)));
+            Host.Set(a_scores, "m_background", Add("Background", a_scores.transform));
+            foreach (string field in new[] { "m_restart", "m_continue" })
+            {
+                UISelectable button = Add<UISelectable>(field.Substring(2), a_scores.transform);
+                scoreMenu.SelectableGroup.Add(button);
+                Host.Set(a_scores, field, button);
+            }
+        });
+        Host.Set(MenuManager.Instance, "m_scoreMenu", scoreMenu);
+        Dictionary<string, EndRunMenu> endMenus = new Dictionary<string, EndRunMenu>();
+        foreach (string field in new[] { "m_deathWoundsMenu", "m_deathStarvationMenu", "m_forfeitMenu", "m_challengeFailMenu" })
+        {
+            endMenus[field] = AddMenu<EndRunMenu>(field.Substring(2), a_menus);
+        }
+        Add<GameState_Level_Out>("GameState_Level_Out", a_game, a_state =>
+        {
+            Host.Set(a_state, "m_defaultMenu", a_playMenu);
+            Host.Set(a_state, "m_deathWoundsMenu", endMenus["m_deathWoundsMenu"]);
+            Host.Set(a_state, "m_forfeitMenu", endMenus["m_forfeitMenu"]);
+            Host.Set(a_state, "m_cardTableAudioListener", a_state.gameObject.AddComponent<AudioListener>());
+        });
+        Add<GameState_Post>("GameState_Post", a_game, a_state =>
+        {
+            Host.Set(a_state, "m_defaultMenu", a_playMenu);
+            foreach (KeyValuePair<string, EndRunMenu> menu in endMenus)
+            {
+                Host.Set(a_state, menu.Key, menu.Value);
+            }
+            Host.Set(a_state, "m_blackBackgroundTransition", Add<Transition>("BlackBackground", a_state.transform));
+            Host.Set(a_state, "m_bleedTransition", Add<Transition>("Bleed", a_state.transform));
+            Host.Set(a_state, "m_challengeRewardMusic", ScriptableObject.CreateInstance<MusicSet>());
+            Host.Set(a_state, "m_cardTableDiscard", a_state.gameObject.AddComponent<CardTableDiscard>());
+        });
     }
 
     /// <summary>

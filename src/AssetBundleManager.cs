@@ -35,6 +35,15 @@ public class AssetBundleManager : MonoBehaviour
     }
 
     /// <summary>
+    /// Releases a bundle once its scene is unloaded; the bundles are the scene here, so it is
+    /// logged.
+    /// </summary>
+    public void UnloadAssetBundle(string a_bundle, bool a_unloadAllLoadedObjects, bool a_force)
+    {
+        Debug.Log("Asset bundle unloaded: " + a_bundle);
+    }
+
+    /// <summary>
     /// Logs the loads still running.
     /// </summary>
     public void LogInProgressOperations()

@@ -144,6 +144,16 @@ public class Card : MonoBehaviour
         return card;
     }
 
+    /// <summary>
+    /// The saved card made again from its prefab, keeping its saved instance.
+    /// </summary>
+    public static Card Create(CardData a_data, CardContainer a_container, bool a_instant)
+    {
+        Card card = Create(CardManager.Instance.GetCardById(a_data.Id), a_container, a_instant);
+        card.m_cardData = new CardData(a_data);
+        return card;
+    }
+
     public static void Deal(Card a_card, CardContainer a_container)
     {
         Deal(a_card, a_container, null);
@@ -289,6 +299,17 @@ public class Card : MonoBehaviour
     public void Back()
     {
         Deal(this, DeckManager.Instance.GetDefaultContainer(CardType));
+    }
+
+    /// <summary>
+    /// Plays the card's effect of that name on its model.
+    /// </summary>
+    public void TriggerEffect(string a_name)
+    {
+        if (m_cardTemplate != null && m_cardTemplate.AnimatedProp != null)
+        {
+            m_cardTemplate.AnimatedProp.TriggerEffect(a_name);
+        }
     }
 
     public void PopHighlight(bool a_on)

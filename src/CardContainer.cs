@@ -116,6 +116,59 @@ public class CardContainer : MonoBehaviour
     }
 
     /// <summary>
+    /// Puts the given cards, or all when null, in their places at once.
+    /// </summary>
+    public void RepositionCards(List<Card> a_cards)
+    {
+        RepositionCards(a_cards ?? m_cards, 0f, 0f, null);
+    }
+
+    /// <summary>
+    /// Flies every card to its place over a_duration after a_delay.
+    /// </summary>
+    public void RepositionCards(float a_duration, float a_delay)
+    {
+        RepositionCards(m_cards, a_duration, a_delay, null);
+    }
+
+    /// <summary>
+    /// Discards every card it holds; the batch, or null when it holds none.
+    /// </summary>
+    public CardBatchDeal DiscardAll(Action<CardBatchDeal.Data> a_callback)
+    {
+        return m_cards.Count == 0 ? null : Card.Discard(new CardBatchDeal.Data { Cards = new List<Card>(m_cards), Callback = a_callback });
+    }
+
+    /// <summary>
+    /// Puts a card at its place in a layout under a parent, over the data's duration, whatever
+    /// container holds it.
+    /// </summary>
+    public static void ArrangeCard(ArrangeData a_data)
+    {
+        int index = a_data.Cards.IndexOf(a_data.Card);
+        a_data.Card.transform.parent = a_data.Parent;
+        MotionTarget motion = new MotionTarget(a_data.Card.transform, a_data.Layout.GetPosition(a_data.Card, a_data.Cards, index), a_data.Layout.GetRotation(a_data.Card, a_data.Cards, index), a_data.Layout.GetScale(a_data.Card, a_data.Cards), null);
+        if (a_data.Duration > 0f)
+        {
+            a_data.Card.StartCoroutine(Step(motion, a_data.Duration));
+        }
+        else
+        {
+            motion.Step(1f);
+        }
+    }
+
+    private static IEnumerator Step(MotionTarget a_motion, float a_duration)
+    {
+        for (float elapsed = 0f; elapsed < a_duration; elapsed += Time.deltaTime)
+        {
+            a_motion.Step(elapsed / a_duration);
+            yield return null;
+        }
+        a_motion.Step(1f);
+    }
+
+    /// <summary>
     /// Flies the given cards of this container to their places over a_duration after a_delay,
     /// along a_flightPath if one is given.
     /// </summary>

@@ -1,4 +1,7 @@
+using System;
+using System.Collections;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Chooses the card table's scene: the default table, or the one the challenge being played sets.
@@ -7,6 +10,11 @@ public class CardTableLoader : MonoBehaviour
 {
     private static CardTableLoader m_instance;
     public static CardTableLoader Instance { get { return m_instance; } }
+
+    public enum CardTableSceneType
+    {
+        Default
+    }
 
     [SerializeField]
     private CardTableScene m_defaultScene = new CardTableScene();
@@ -32,6 +40,40 @@ public class CardTableLoader : MonoBehaviour
     public bool SceneChangeRequired(CardTableScene a_scene)
     {
         return a_scene.SceneName != CardTableScene.SceneName;
+    }
+
+    /// <summary>
+    /// Loads the chosen scene when it is not loaded; null when it is.
+    /// </summary>
+    public IEnumerator LoadRoutine()
+    {
+        if (SceneManager.GetSceneByName(CardTableScene.SceneName).isLoaded)
+        {
+            return null;
+        }
+        return AssetBundleManager.Instance.LoadLevelAsync(CardTableScene.SceneReference, true, true);
+    }
+
+    /// <summary>
+    /// Chooses the scene of that type and loads it; a_onUnloaded and a_onLoaded are told when the
+    /// old scene has gone and the new one is in.
+    /// </summary>
+    public IEnumerator SetScene(CardTableSceneType a_type, Action a_onUnloaded, Action a_onLoaded)
+    {
+        m_cardTableScene = null;
+        if (a_onUnloaded != null)
+        {
+            a_onUnloaded();
+        }
+        IEnumerator load = LoadRoutine();
+        while (load != null && load.MoveNext())
+        {
+            yield return load.Current;
+        }
+        if (a_onLoaded != null)
+        {
+            a_onLoaded();
+        }
     }
 
     public void AssignChallengeScene(ChallengePrefab a_challenge)

@@ -1,10 +1,28 @@
+using System.Collections.Generic;
+using Fentera.Data;
 using UnityEngine;
 
 /// <summary>
-/// The challenge being played.
+/// The challenge being played: its card, how it is going, the profile's record of it, the player's
+/// deck for it and its dungeon.
 /// </summary>
 public class Challenge : MonoBehaviour
 {
+    public enum StatusType
+    {
+        Fail,
+        Success,
+        SuccessToken
+    }
+
+    /// <summary>
+    /// The cards the player brings.
+    /// </summary>
+    public class DeckData
+    {
+        public List<CardData> CompanionCardData = new List<CardData>();
+    }
+
     private static Challenge m_instance;
     public static Challenge Instance { get { return m_instance; } }
 
@@ -12,6 +30,11 @@ public class Challenge : MonoBehaviour
     private bool m_isScored = false;
     [SerializeField]
     private ChallengeCard m_card;
+    [SerializeField]
+    private Dungeon m_dungeon = new Dungeon();
+
+    private readonly DeckData m_playerDeckData = new DeckData();
+    private ChallengeData m_data;
 
     /// <summary>
     /// The card of the challenge.
@@ -19,6 +42,21 @@ public class Challenge : MonoBehaviour
     public ChallengeCard Card
     {
         get { return m_card; }
+        set
+        {
+            m_card = value;
+            m_data = null;
+        }
+    }
+
+    public ChallengeCard ChallengeCard
+    {
+        get { return m_card; }
+    }
+
+    public string Id
+    {
+        get { return m_card.CardData.Id; }
     }
 
     /// <summary>
@@ -27,6 +65,46 @@ public class Challenge : MonoBehaviour
     public bool IsScored
     {
         get { return m_isScored; }
+    }
+
+    public StatusType Status { get; set; }
+
+    /// <summary>
+    /// The profile's record of the challenge, started on first use.
+    /// </summary>
+    public ChallengeData Data
+    {
+        get
+        {
+            if (m_data == null)
+            {
+                m_data = ProfileManager.Instance.Profile.ChallengeData.Find(a_data => a_data.Id == Id) ?? new ChallengeData { Id = Id };
+            }
+            return m_data;
+        }
+    }
+
+    public DeckData PlayerDeckData
+    {
+        get { return m_playerDeckData; }
+    }
+
+    public Dungeon Dungeon
+    {
+        get { return m_dungeon; }
+    }
+
+    /// <summary>
+    /// Keeps the challenge's record in the profile and saves it.
+    /// </summary>
+    public static void SaveToProfile(Challenge a_challenge)
+    {
+        List<ChallengeData> records = ProfileManager.Instance.Profile.ChallengeData;
+        if (!records.Contains(a_challenge.Data))
+        {
+            records.Add(a_challenge.Data);
+        }
+        ProfileManager.Instance.SaveAsync();
     }
 
     private void Awake()

@@ -23,6 +23,17 @@ public class ChallengeCard : Card
     /// </summary>
     public int Tier { get; set; }
 
+    /// <summary>
+    /// Makes this the card of the challenge being played, starting the challenge if none is, with
+    /// its status and record fresh.
+    /// </summary>
+    public void CreateChallenge()
+    {
+        Challenge challenge = Challenge.Instance != null ? Challenge.Instance : new GameObject("Challenge").AddComponent<Challenge>();
+        challenge.Card = this;
+        challenge.Status = Challenge.StatusType.Fail;
+    }
+
     public ChallengePrefab ChallengePrefab
     {
         get { return m_challengePrefab; }

@@ -17,6 +17,11 @@ public class ChallengeManager : MonoBehaviour
     private static ChallengeManager m_instance;
     public static ChallengeManager Instance { get { return m_instance; } }
 
+    /// <summary>
+    /// Told of each challenge as it ends.
+    /// </summary>
+    public static Action<Challenge> OnChallengeCompleted;
+
     [SerializeField]
     private List<ChallengeTier> m_tiers = new List<ChallengeTier>();
 

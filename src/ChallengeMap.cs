@@ -10,6 +10,16 @@ public class ChallengeMap : MonoBehaviour
 
     [SerializeField]
     private GameObject m_pins;
+    [SerializeField]
+    private CardContainer m_challengeCardContainer;
+
+    /// <summary>
+    /// Where the challenges' cards lie on the map.
+    /// </summary>
+    public CardContainer ChallengeCardContainer
+    {
+        get { return m_challengeCardContainer; }
+    }
 
     public void HidePins()
     {

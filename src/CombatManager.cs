@@ -11,6 +11,7 @@ public class CombatManager : MonoBehaviour
 
     private readonly List<Targetable> m_targets = new List<Targetable>();
     private readonly List<CombatProxyProjectile> m_projectiles = new List<CombatProxyProjectile>();
+    private readonly List<Companion> m_companions = new List<Companion>();
 
     public List<Targetable> Targets
     {
@@ -20,6 +21,14 @@ public class CombatManager : MonoBehaviour
     public List<CombatProxyProjectile> Projectiles
     {
         get { return m_projectiles; }
+    }
+
+    /// <summary>
+    /// The companions fighting in the level.
+    /// </summary>
+    public List<Companion> Companions
+    {
+        get { return m_companions; }
     }
 
     private void Awake()

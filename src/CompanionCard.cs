@@ -13,6 +13,13 @@ public class CompanionCard : Card
 
     [SerializeField]
     private int m_count = 1;
+    [SerializeField]
+    private CompanionType m_companionTypeMask = CompanionType.None;
+
+    public CompanionType CompanionTypeMask
+    {
+        get { return m_companionTypeMask; }
+    }
 
     private CompanionStats m_stats = new CompanionStats();
 

@@ -17,4 +17,9 @@ public static class DebugMenu_Cheats
     /// Completes every spice without running its action.
     /// </summary>
     public static bool SkipSpices;
+
+    /// <summary>
+    /// Keeps scores from being sent to the platform.
+    /// </summary>
+    public static bool DisablePointUploading;
 }

@@ -29,6 +29,18 @@ public class DeckManager : MonoBehaviour
     [SerializeField]
     private CardContainer m_wheelSpinContainer;
     [SerializeField]
+    private CardContainer m_combatIntroContainer;
+    [SerializeField]
+    private CardContainer m_friendlyContainer;
+    [SerializeField]
+    private CardContainer m_enemyContainer;
+    [SerializeField]
+    private CardContainer m_displayContainer;
+    [SerializeField]
+    private CardContainer m_startingDeck;
+    [SerializeField]
+    private StatHand m_statHand;
+    [SerializeField]
     private List<CardContainer> m_tableDecks = new List<CardContainer>();
     [SerializeField]
     private List<DefaultContainer> m_defaultContainers = new List<DefaultContainer>();
@@ -54,6 +66,72 @@ public class DeckManager : MonoBehaviour
     public CardContainer MapDeck
     {
         get { return m_mapDeck; }
+    }
+
+    /// <summary>
+    /// Where the encounter's cards lie while its combat begins.
+    /// </summary>
+    public CardContainer CombatIntroContainer
+    {
+        get { return m_combatIntroContainer; }
+    }
+
+    public CardContainer FriendlyContainer
+    {
+        get { return m_friendlyContainer; }
+    }
+
+    public CardContainer EnemyContainer
+    {
+        get { return m_enemyContainer; }
+    }
+
+    public CardContainer DisplayContainer
+    {
+        get { return m_displayContainer; }
+    }
+
+    /// <summary>
+    /// The deck a new attempt starts with.
+    /// </summary>
+    public CardContainer StartingDeck
+    {
+        get { return m_startingDeck; }
+    }
+
+    public StatHand StatHand
+    {
+        get { return m_statHand; }
+    }
+
+    public void HideDecksAndSpreads(bool a_hide)
+    {
+        foreach (CardContainer deck in m_tableDecks)
+        {
+            deck.gameObject.SetActive(!a_hide);
+        }
+    }
+
+    /// <summary>
+    /// Hides or shows the player's hand, at once if a_instant; nothing animates here.
+    /// </summary>
+    public void HidePlayerHand(bool a_hide, bool a_instant)
+    {
+        m_statHand.ShowHand(!a_hide);
+    }
+
+    /// <summary>
+    /// The spawner cards in the container go back to their decks.
+    /// </summary>
+    public void ReturnSpawnerCards(CardContainer a_container)
+    {
+        foreach (Card card in a_container.Cards.ToArray())
+        {
+            if (card is SpawnerCard)
+            {
+                Card.Deal(card, GetDefaultContainer(card.CardType));
+            }
+        }
     }
 
     public CardContainer WheelSpinContainer

@@ -11,6 +11,7 @@ public class EquipmentStats : MonoBehaviour
     public static EquipmentStats Instance { get { return m_instance; } }
 
     private List<EquipmentData> m_data = new List<EquipmentData>();
+    private List<EquipmentData> m_globalData = new List<EquipmentData>();
 
     /// <summary>
     /// The count of that stat of that card, started at 0 on first use.
@@ -27,11 +28,28 @@ public class EquipmentStats : MonoBehaviour
     }
 
     /// <summary>
-    /// Keeps the counts in the profile's data from now on.
+    /// The profile's counts, which each challenge's add to when it ends.
     /// </summary>
     public void LoadGlobalData(List<EquipmentData> a_data)
     {
-        m_data = a_data;
+        m_globalData = a_data;
+    }
+
+    /// <summary>
+    /// The challenge is over: its counts are added to the profile's and start again.
+    /// </summary>
+    public void ClearChallengeData()
+    {
+        foreach (EquipmentData data in m_data)
+        {
+            EquipmentData global = m_globalData.Find(a_global => a_global.StatType == data.StatType && a_global.CardId == data.CardId);
+            if (global == null)
+            {
+                m_globalData.Add(global = new EquipmentData { StatType = data.StatType, CardId = data.CardId });
+            }
+            global.Count += data.Count;
+        }
+        m_data.Clear();
     }
 
     private void Awake()

@@ -39,7 +39,7 @@ public class GameState_Level_Out : GameState, ITransition, IEndRunGameState
     private EndRunMenu m_forfeitMenu = null;
 
     public static OnCleanupDelegate OnCleanup { get; set; }
-    public static Action<Action> OnPostCleanup { get; set; }
+    public static Action<System.Action> OnPostCleanup { get; set; }
     public static OnCompleteDelegate OnComplete { get; set; }
 
     //-------------------------------------------------------------------------

@@ -27,4 +27,12 @@ public static class InputHintsUI
     {
         s_hints.Remove(a_type);
     }
+
+    /// <summary>
+    /// Stops every hint showing.
+    /// </summary>
+    public static void StopActiveHint()
+    {
+        s_hints.Clear();
+    }
 }

@@ -25,6 +25,10 @@ public class MenuManager : MonoBehaviour
     [SerializeField]
     private Menu m_modConfigMenu;
     [SerializeField]
+    private Menu m_scoreMenu;
+
+    private readonly EndRunMenuManager m_endRunMenuManager = new EndRunMenuManager();
+    [SerializeField]
     private PauseMenuManager m_pauseMenuManager;
 
     private readonly Dictionary<StackPriority, List<Menu>> m_stacks = new Dictionary<StackPriority, List<Menu>>();
@@ -43,6 +47,16 @@ public class MenuManager : MonoBehaviour
     public Menu MapMenu
     {
         get { return m_mapMenu; }
+    }
+
+    public Menu ScoreMenu
+    {
+        get { return m_scoreMenu; }
+    }
+
+    public EndRunMenuManager EndRunMenuManager
+    {
+        get { return m_endRunMenuManager; }
     }
 
     /// <summary>

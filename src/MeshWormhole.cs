@@ -13,6 +13,28 @@ public class MeshWormhole : MonoBehaviour
         Out
     }
 
+    public enum WormholeStyle
+    {
+        Default,
+        Dark
+    }
+
+    public WormholeStyle Style { get; private set; }
+
+    public void SetStyle(WormholeStyle a_style)
+    {
+        Style = a_style;
+    }
+
+    /// <summary>
+    /// Shows the wormhole's mesh ahead of the transition, for as long as a transition takes.
+    /// </summary>
+    public IEnumerator DisplayPreWormholeMesh()
+    {
+        gameObject.SetActive(true);
+        yield return new WaitForSeconds(m_transitionTime);
+    }
+
     [SerializeField]
     private float m_transitionTime = 1f;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Fentera.Data;
 using UnityEngine;
 
 /// <summary>
@@ -61,6 +62,55 @@ public class Player : MonoBehaviour
 
     public PlayerDeathType DeathType { get; private set; }
 
+    public PlayerEndRunType EndRunType { get; private set; }
+
+    /// <summary>
+    /// The score of the run being played.
+    /// </summary>
+    public ScoreData RunScore { get; private set; }
+
+    /// <summary>
+    /// The player's deck.
+    /// </summary>
+    public CardSet DeckCardSet { get; private set; }
+
+    /// <summary>
+    /// In combat the stats queue their changes, to show them once it is over.
+    /// </summary>
+    public void SetStatsCombatMode(bool a_combat)
+    {
+        StatMode mode = a_combat ? StatMode.Queue : StatMode.Direct;
+        m_gold.SetMode(mode);
+        m_food.SetMode(mode);
+        m_fame.SetMode(mode);
+        m_health.SetMode(mode);
+        m_maxHealth.SetMode(mode);
+        foreach (ModifiableFloatStat defence in m_defences.Values)
+        {
+            defence.SetMode(mode);
+        }
+    }
+
+    /// <summary>
+    /// Applies each stat's queued changes in turn, then calls back.
+    /// </summary>
+    public void ApplyQueuedStats(Action a_callback)
+    {
+        List<Action<Action>> queues = new List<Action<Action>> { m_gold.ApplyQueue, m_food.ApplyQueue, m_fame.ApplyQueue, m_health.ApplyQueue, m_maxHealth.ApplyQueue };
+        foreach (ModifiableFloatStat defence in m_defences.Values)
+        {
+            queues.Add(defence.ApplyQueue);
+        }
+        Action next = a_callback;
+        for (int i = queues.Count - 1; i >= 0; --i)
+        {
+            Action<Action> queue = queues[i];
+            Action after = next;
+            next = () => queue(after);
+        }
+        next();
+    }
+
     public void ClearInventory()
     {
         m_inventoryData = new InventoryData();
@@ -72,6 +122,9 @@ public class Player : MonoBehaviour
     public void Init()
     {
         DeathType = PlayerDeathType.None;
+        EndRunType = PlayerEndRunType.Challenge;
+        Challenge challenge = Challenge.Instance;
+        RunScore = new ScoreData { ChallengeCard = challenge != null && challenge.Card != null ? challenge.Id : null, CompanionType = m_companionCard != null ? (int)m_companionCard.CompanionTypeMask : 0 };
         m_gold.Set(0, null, null);
         m_food.Set(0, null, null);
         m_fame.Set(0, null, null);
@@ -90,6 +143,7 @@ public class Player : MonoBehaviour
         if (end)
         {
             DeathType = a_type;
+            EndRunType = a_type == PlayerDeathType.Forfeit ? PlayerEndRunType.Forfeit : PlayerEndRunType.Death;
             a_callback();
         }
         return end;
@@ -111,6 +165,8 @@ public class Player : MonoBehaviour
     private void Awake()
     {
         m_instance = this;
+        DeckCardSet = new CardSet();
+        RunScore = new ScoreData();
         m_gold = NamedStat.Add<NamedIntStat>(transform, "Gold");
         m_food = NamedStat.Add<NamedIntStat>(transform, "Food");
         m_fame = NamedStat.Add<NamedIntStat>(transform, "Fame");

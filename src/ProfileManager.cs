@@ -96,6 +96,15 @@ public class ProfileManager : MonoBehaviour
     }
 
     /// <summary>
+    /// The run is over: the profile keeps no run in progress.
+    /// </summary>
+    public void ClearProgress()
+    {
+        m_profile.SaveData = null;
+        SaveAsync();
+    }
+
+    /// <summary>
     /// Tells the platform what the player is doing: the game state they are in.
     /// </summary>
     public void SetCurrentGamePresence()

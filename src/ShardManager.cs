@@ -36,6 +36,14 @@ public class ShardManager : MonoBehaviour
     }
 
     /// <summary>
+    /// The challenge is over: the bet on it is gone.
+    /// </summary>
+    public void OnChallengeEnd()
+    {
+        m_currentBet = null;
+    }
+
+    /// <summary>
     /// The shards won are activated one after another, unless the run ended in a death, which loses
     /// them.
     /// </summary>
@@ -69,7 +77,10 @@ public class ShardManager : MonoBehaviour
     {
         m_currentBet = null;
         yield return null;
-        a_callback();
+        if (a_callback != null)
+        {
+            a_callback();
+        }
     }
 
     private void Awake()

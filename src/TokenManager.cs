@@ -37,6 +37,48 @@ public class TokenManager : MonoBehaviour
         get { return m_currentBet != null; }
     }
 
+    public Token CurrentBet
+    {
+        get { return m_currentBet; }
+    }
+
+    /// <summary>
+    /// Whether the challenge's tokens float over its card, as they do while they can still be won.
+    /// </summary>
+    public bool TokensFloating { get; private set; }
+
+    public void FloatChallengeTokens(bool a_float)
+    {
+        TokensFloating = a_float;
+    }
+
+    /// <summary>
+    /// The bet is won back: its token waits with the others to be given.
+    /// </summary>
+    public void BetTokenToPending(Token a_bet)
+    {
+        m_pendingChallengeTokens.Add(a_bet);
+        m_currentBet = null;
+    }
+
+    /// <summary>
+    /// Writes into the result the challenge's tokens that are waiting to be given: its owner token
+    /// as the gold token, its reward token as the silver one. a_callback runs after.
+    /// </summary>
+    public void ApplyPendingData(Challenge a_challenge, Fentera.Data.ChallengeResultData a_result, Action a_callback)
+    {
+        ChallengeCard card = a_challenge.Card;
+        if (card.TokenOwner != null && m_pendingChallengeTokens.Contains(card.TokenOwner.TokenInstance))
+        {
+            a_result.GoldTokenId = card.TokenOwner.TokenInstance.name;
+        }
+        a_result.SilverToken = card.ChallengeRewardToken != null && m_pendingChallengeTokens.Contains(card.ChallengeRewardToken.TokenInstance);
+        if (a_callback != null)
+        {
+            a_callback();
+        }
+    }
+
     public bool AnyPendingActivations
     {
         get { return m_pendingChallengeTokens.Count > 0; }
@@ -123,7 +165,10 @@ public class TokenManager : MonoBehaviour
     {
         m_currentBet = null;
         yield return null;
-        a_callback();
+        if (a_callback != null)
+        {
+            a_callback();
+        }
     }
 
     private void Awake()

@@ -8,6 +8,21 @@ public class Voice : MonoBehaviour
     private static Voice m_instance;
     public static Voice Instance { get { return m_instance; } }
 
+    public enum Trigger
+    {
+        None,
+        DieWounds,
+        DieStarvation,
+        DieForfeit,
+        ChallengeScore,
+        Win
+    }
+
+    public void PostTrigger(Trigger a_trigger)
+    {
+        Debug.Log("Voice: " + a_trigger);
+    }
+
     public void OnNewDungeon()
     {
         Debug.Log("Voice: new dungeon");

@@ -267,7 +267,7 @@ public class BootTests
         Assert.Equal(7, Player.Instance.Gold.Get());
 
         profiles.Profile.SaveData = null;
-        profiles.Profile.ChallengeData.Add(new ChallengeResultData("FirstChallenge"));
+        profiles.Profile.ChallengeData.Add(new ChallengeData { Id = "FirstChallenge" });
         Assert.False(GameState_Start.IsFirstRun(profiles.Profile));
         m_game.SetActiveGameState<GameState_Start>();
         Host.Run(3);

@@ -21,4 +21,24 @@ public static class Analytics
     {
         Debug.Log("Analytics: challenge continued");
     }
+
+    public static void PostChallengeStart()
+    {
+        Debug.Log("Analytics: challenge started");
+    }
+
+    public static void PostChallengeResult(Challenge.StatusType a_status)
+    {
+        Debug.Log("Analytics: challenge result " + a_status);
+    }
+
+    public static void PostCombatSuccess()
+    {
+        Debug.Log("Analytics: combat won");
+    }
+
+    public static void PostCombatFailure()
+    {
+        Debug.Log("Analytics: combat lost");
+    }
 }

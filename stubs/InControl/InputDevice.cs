@@ -136,6 +136,11 @@ namespace InControl
             return control;
         }
 
+        public void StopVibration()
+        {
+            Vibrate(0f);
+        }
+
         public void Vibrate(float a_intensity)
         {
             Vibration = a_intensity;

@@ -10,6 +10,15 @@ namespace Fentera.Platform
         /// Whether the platform is still reading or writing, such as signing the user in.
         /// </summary>
         public bool PerformingAsyncIO { get; set; }
+
+        /// <summary>
+        /// Sends a score to the challenge's leaderboard for the companion; there is no server, so it
+        /// is logged.
+        /// </summary>
+        public void SetScore(string a_challenge, string a_companion, int a_score, int a_companionFreeScore)
+        {
+            Debug.Log("Leaderboard " + a_challenge + "_" + a_companion + ": " + a_score + " (" + a_companionFreeScore + " without a companion)");
+        }
     }
 
     public static class PlatformLocator

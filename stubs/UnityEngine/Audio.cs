@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's AudioSource and AudioClip: nothing is heard; a source keeps its clip
-// and its playback position, which the code or a test sets.
+// Stand-in for the Unity engine's AudioSource, AudioClip and AudioListener: nothing is heard; a
+// source keeps its clip and its playback position, which the code or a test sets.
 namespace UnityEngine
 {
     public class AudioClip : Object
@@ -15,6 +15,13 @@ namespace UnityEngine
         {
             return new AudioClip { name = a_name, m_length = (float)a_lengthSamples / a_frequency };
         }
+    }
+
+    /// <summary>
+    /// Where the scene is heard from.
+    /// </summary>
+    public class AudioListener : Behaviour
+    {
     }
 
     public class AudioSource : Behaviour

@@ -41,7 +41,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Resumable in this frame's pass: not already run this frame, and what it waits on is over.
+        /// Resumable in this frame's pass: not already run this frame, and what it waits on (another
+        /// coroutine, a time, a scene load or unload) is over.
         /// </summary>
         internal bool IsReady()
         {
@@ -53,6 +54,11 @@ namespace UnityEngine
             if (inner != null)
             {
                 return inner.m_done;
+            }
+            AsyncOperation operation = m_wait as AsyncOperation;
+            if (operation != null)
+            {
+                return operation.isDone;
             }
             return !(m_wait is WaitForSeconds) || Time.s_time >= m_resumeTime;
         }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class AsyncOperation
+    public class AsyncOperation : YieldInstruction
     {
         private readonly int m_frame = Time.s_frameCount;
 

@@ -10,6 +10,14 @@ namespace Fentera.Cameras
         private static PlayerCamera m_instance;
         public static PlayerCamera Instance { get { return m_instance; } }
 
+        /// <summary>
+        /// The fade over the player camera's picture.
+        /// </summary>
+        public Fentera.PostProcess.CameraFade CameraFadeComponent
+        {
+            get { return GetComponent<Fentera.PostProcess.CameraFade>(); }
+        }
+
         private void Awake()
         {
             m_instance = this;

@@ -12,7 +12,10 @@ namespace Fentera.Data
         public int Version;
         public KeyData KeyData = new KeyData();
         public SaveData SaveData;
-        public List<ChallengeResultData> ChallengeData = new List<ChallengeResultData>();
+        public List<ChallengeData> ChallengeData = new List<ChallengeData>();
+        public ChallengeResultData LastChallengeResult;
+        public List<ScoreData> RunHistory = new List<ScoreData>();
+        public List<ScoreData> HighScores = new List<ScoreData>();
         public List<EquipmentData> EquipmentData = new List<EquipmentData>();
         public int CaravanEnvironmentState;
         public List<string> Addons = new List<string>();

@@ -1,0 +1,10 @@
+using System;
+
+/// <summary>
+/// The kinds of companion, as flags.
+/// </summary>
+[Flags]
+public enum CompanionType
+{
+    None = 0
+}
