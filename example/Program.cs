@@ -174,8 +174,8 @@ public static class Program
     }
 
     /// <summary>
-    /// The card table: its decks and containers, and the managers of the cards' tokens, shards and
-    /// equipment counts.
+    /// The card table: its decks and containers, the managers of the cards' tokens, shards and
+    /// equipment counts, and the trial bosses' manager.
     /// </summary>
     private static void BuildTable()
     {
@@ -183,6 +183,7 @@ public static class Program
         Add<TokenManager>("TokenManager", null);
         Add<ShardManager>("ShardManager", null);
         Add<EquipmentStats>("EquipmentStats", null);
+        Add<TrialBossManager>("TrialBossManager", null, a_manager => Host.Set(a_manager, "m_factionConfigs", new TrialFactionBossConfig[0]));
         Add<CardTable>("CardTable", null, a_table =>
         {
             Host.Set(a_table, "m_prop", a_table.gameObject.AddComponent<AnimatedProp>());
@@ -196,6 +197,7 @@ public static class Program
             Host.Set(a_decks, "m_encounterContainer", Add<CardContainer>("Encounter", a_decks.transform));
             Host.Set(a_decks, "m_mapDeck", Add<CardContainer>("MapDeck", a_decks.transform));
             Host.Set(a_decks, "m_wheelSpinContainer", Add<WheelOfFortune>("Wheel", a_decks.transform).gameObject.AddComponent<CardContainer>());
+            Host.Set(a_decks, "m_trialBossDeck", Add<CardContainer>("TrialBossDeck", a_decks.transform));
             List<DeckManager.DefaultContainer> decks = new List<DeckManager.DefaultContainer>();
             foreach (CardType type in Enum.GetValues(typeof(CardType)))
             {
@@ -206,11 +208,13 @@ public static class Program
     }
 
     /// <summary>
-    /// A level's combat: the creatures that can be targeted, and the AI's rings, radii and timers.
+    /// A level's combat: the creatures that can be targeted, its stats, and the AI's rings, radii and
+    /// timers.
     /// </summary>
     private static void BuildCombat()
     {
         Add<CombatManager>("CombatManager", null);
+        Add<CombatStats>("CombatStats", null);
         Add<AIManager>("AIManager", null, a_manager =>
         {
             Host.Set(a_manager, "m_normalAIData", new AIManager.AIManagerData());

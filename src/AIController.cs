@@ -1,12 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// What drives an enemy in combat: its faction, its power in its team's numbers, and how it fights.
+/// What drives an enemy in combat: its power in its team's numbers, and how it fights.
 /// </summary>
 public class AIController : Controller
 {
-    [SerializeField]
-    private CreatureType m_creatureType;
     [SerializeField]
     private float m_aiPower = 1f;
     [SerializeField]
@@ -15,11 +13,6 @@ public class AIController : Controller
     private bool m_politeCombat;
     [SerializeField]
     private bool m_canBlock;
-
-    public CreatureType CreatureType
-    {
-        get { return m_creatureType; }
-    }
 
     public float AIPower
     {

@@ -4,7 +4,7 @@ using UnityEngine;
 /// What a weapon or artifact does when used: the player's animations for it, the damage it deals
 /// around the point it hits, and its cooldown, which starts once a use has hit.
 /// </summary>
-public class Ability : MonoBehaviour
+public class Ability : MonoBehaviour, ICombatEffectContainer
 {
     [SerializeField]
     private string m_animation = "Ability";
@@ -87,9 +87,21 @@ public class Ability : MonoBehaviour
         set { m_cooldownTime = value; }
     }
 
+    /// <summary>
+    /// Who deals its effect: the player, who wields it.
+    /// </summary>
+    public Targetable Source
+    {
+        get { return PlayerController.Instance.GetComponent<Targetable>(); }
+    }
+
+    /// <summary>
+    /// The player uses it.
+    /// </summary>
     public void Begin(Targetable a_target)
     {
         m_hit = false;
+        PlayerController.Instance.UseAbility(this, a_target);
     }
 
     public void Hit(Targetable a_target)

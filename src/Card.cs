@@ -41,6 +41,8 @@ public class Card : MonoBehaviour
     private TokenAppearance m_tokenAppearance;
     [SerializeField]
     private TokenAppearance m_shardAppearance;
+    [SerializeField]
+    private CardRarity m_rarity = CardRarity.Common;
 
     /// <summary>
     /// The cards made by Create that are still in play, found by their instance ids.
@@ -80,6 +82,11 @@ public class Card : MonoBehaviour
     public CardType CardType
     {
         get { return m_cardType; }
+    }
+
+    public CardRarity Rarity
+    {
+        get { return m_rarity; }
     }
 
     /// <summary>
@@ -208,6 +215,22 @@ public class Card : MonoBehaviour
                 a_callback(a_activated);
             }
         });
+    }
+
+    /// <summary>
+    /// Gives the card another rarity, popping its highlight if a_highlight is set, then calls back.
+    /// </summary>
+    public static void OverrideRarity(Card a_card, CardRarity a_rarity, bool a_highlight, Action<Card> a_callback)
+    {
+        a_card.m_rarity = a_rarity;
+        if (a_highlight)
+        {
+            a_card.PopHighlight(true);
+        }
+        if (a_callback != null)
+        {
+            a_callback(a_card);
+        }
     }
 
     public static Card GetCardInstanceByInstanceId(string a_instanceId)

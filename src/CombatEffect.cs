@@ -2,10 +2,20 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Deals an ability's hits.
+/// Deals an ability's hits; the effect of a hit names the container that carried it.
 /// </summary>
-public static class CombatEffect
+public class CombatEffect
 {
+    private CombatEffect(ICombatEffectContainer a_container)
+    {
+        Container = a_container;
+    }
+
+    /// <summary>
+    /// What carried the effect: the ability that dealt it.
+    /// </summary>
+    public ICombatEffectContainer Container { get; private set; }
+
     /// <summary>
     /// Damages the target and every creature whose collider is within the ability's radius of the
     /// point hit, those of them that the source may attack.
@@ -26,11 +36,16 @@ public static class CombatEffect
                 hits.Add(targetable);
             }
         }
+        CombatEffect effect = new CombatEffect(a_ability);
         foreach (Targetable targetable in hits)
         {
             if (source.CanAttack(targetable))
             {
-                targetable.Destroyable.TakeDamage(a_ability.Damage);
+                if (PlayerController.Instance != null)
+                {
+                    PlayerController.Instance.ReportHit(new Hit { Direction = (targetable.AimTransform.position - a_source.position).normalized, Source = source, Target = targetable, Effect = effect });
+                }
+                targetable.Destroyable.TakeDamage(a_ability.Damage, a_ability);
             }
         }
     }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -20,6 +21,20 @@ public class CombatManager : MonoBehaviour
     public List<CombatProxyProjectile> Projectiles
     {
         get { return m_projectiles; }
+    }
+
+    public event Action<Targetable> OnTargetAdded;
+
+    /// <summary>
+    /// A creature joins the combat.
+    /// </summary>
+    public void AddTarget(Targetable a_target)
+    {
+        m_targets.Add(a_target);
+        if (OnTargetAdded != null)
+        {
+            OnTargetAdded(a_target);
+        }
     }
 
     private void Awake()

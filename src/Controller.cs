@@ -13,6 +13,8 @@ public class Controller : MonoBehaviour
     private List<Destroyable> m_armor = new List<Destroyable>();
     [SerializeField]
     private float m_proneTargetScoreOffset;
+    [SerializeField]
+    private CreatureType m_creatureType;
 
     private float m_stunEndTime;
     private int m_ignoreHits;
@@ -44,6 +46,14 @@ public class Controller : MonoBehaviour
     public float ProneTargetScoreOffset
     {
         get { return m_proneTargetScoreOffset; }
+    }
+
+    /// <summary>
+    /// Its faction.
+    /// </summary>
+    public CreatureType CreatureType
+    {
+        get { return m_creatureType; }
     }
 
     public AnimatorProxy Animator

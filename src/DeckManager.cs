@@ -32,6 +32,8 @@ public class DeckManager : MonoBehaviour
     private List<CardContainer> m_tableDecks = new List<CardContainer>();
     [SerializeField]
     private List<DefaultContainer> m_defaultContainers = new List<DefaultContainer>();
+    [SerializeField]
+    private CardContainer m_trialBossDeck;
 
     public CardContainer OffscreenContainer
     {
@@ -67,6 +69,14 @@ public class DeckManager : MonoBehaviour
     public IEnumerable<CardContainer> TableDecks
     {
         get { return m_tableDecks; }
+    }
+
+    /// <summary>
+    /// Where the cards of a trial's boss and its support are made.
+    /// </summary>
+    public CardContainer TrialBossDeck
+    {
+        get { return m_trialBossDeck; }
     }
 
     public CardContainer GetDefaultContainer(CardType a_type)

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -5,6 +6,21 @@ using UnityEngine;
 /// </summary>
 public class Destroyable : MonoBehaviour
 {
+    /// <summary>
+    /// Damage it took.
+    /// </summary>
+    public struct Damage
+    {
+        public float Amount;
+    }
+
+    public delegate void DestroyDelegate(Destroyable a_destroyable, ICombatEffectContainer a_container);
+    public delegate void ReanimateDelegate(Destroyable a_destroyable);
+
+    public event Action<Destroyable, Damage> OnDamaged;
+    public event DestroyDelegate OnDestroyed;
+    public event ReanimateDelegate OnReanimated;
+
     [SerializeField]
     private float m_maxHealth = 100f;
 
@@ -30,11 +46,38 @@ public class Destroyable : MonoBehaviour
         get { return m_health / m_maxHealth; }
     }
 
-    public void TakeDamage(float a_amount)
+    /// <summary>
+    /// Damage dealt by a_container's effect; the blow that takes the last of its health destroys it.
+    /// </summary>
+    public void TakeDamage(float a_amount, ICombatEffectContainer a_container)
     {
-        if (m_invulnerable <= 0)
+        if (m_invulnerable > 0 || IsDead)
         {
-            m_health = Mathf.Max(0f, m_health - a_amount);
+            return;
+        }
+        m_health = Mathf.Max(0f, m_health - a_amount);
+        if (OnDamaged != null)
+        {
+            OnDamaged(this, new Damage { Amount = a_amount });
+        }
+        if (IsDead && OnDestroyed != null)
+        {
+            OnDestroyed(this, a_container);
+        }
+    }
+
+    /// <summary>
+    /// Brings it back from the dead at full health.
+    /// </summary>
+    public void Reanimate()
+    {
+        if (IsDead)
+        {
+            m_health = m_maxHealth;
+            if (OnReanimated != null)
+            {
+                OnReanimated(this);
+            }
         }
     }
 

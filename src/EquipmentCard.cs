@@ -8,4 +8,22 @@ public class EquipmentCard : Card
         Uses,
         Kills
     }
+
+    /// <summary>
+    /// What the player did that a stat of the equipment counts.
+    /// </summary>
+    public enum ActionType
+    {
+        BashBlock,
+        ArmourBreak,
+        HitUsingThis,
+        PlayerHit,
+        AbilityUse,
+        ProneFinisher,
+        Counter,
+        Reflect,
+        Riposte,
+        KillUsingAnything,
+        KillUsingItem
+    }
 }

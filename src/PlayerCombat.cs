@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -11,6 +12,13 @@ public class PlayerCombat : MonoBehaviour
     private PlayerCombatThrowHelper m_throwHelperPrefab;
     [SerializeField]
     private TemporaryCameraTarget m_temporaryCameraTargetPrefab;
+    [SerializeField]
+    private PlayerCombatFinishers m_prone = new PlayerCombatFinishers();
+    [SerializeField]
+    private PlayerCombatFinishers m_flurry = new PlayerCombatFinishers();
+
+    public event Action<PlayerCombatAttack, Targetable> OnRiposteUsedEvent;
+    public event Action<PlayerCombatAttack, Targetable> OnBlockBashEvent;
 
     private int m_lastAttack = -1;
 
@@ -36,6 +44,44 @@ public class PlayerCombat : MonoBehaviour
     public TemporaryCameraTarget TemporaryCameraTargetPrefab
     {
         get { return m_temporaryCameraTargetPrefab; }
+    }
+
+    /// <summary>
+    /// The finishers on a creature that has been knocked down.
+    /// </summary>
+    public PlayerCombatFinishers Prone
+    {
+        get { return m_prone; }
+    }
+
+    /// <summary>
+    /// The finishers that end a flurry of blows.
+    /// </summary>
+    public PlayerCombatFinishers Flurry
+    {
+        get { return m_flurry; }
+    }
+
+    /// <summary>
+    /// The player strikes back at a_target with a_attack after parrying it.
+    /// </summary>
+    public void Riposte(PlayerCombatAttack a_attack, Targetable a_target)
+    {
+        if (OnRiposteUsedEvent != null)
+        {
+            OnRiposteUsedEvent(a_attack, a_target);
+        }
+    }
+
+    /// <summary>
+    /// The player bashes a_target with a_attack out of a block.
+    /// </summary>
+    public void BlockBash(PlayerCombatAttack a_attack, Targetable a_target)
+    {
+        if (OnBlockBashEvent != null)
+        {
+            OnBlockBashEvent(a_attack, a_target);
+        }
     }
 
     /// <summary>

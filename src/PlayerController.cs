@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -10,6 +11,13 @@ public class PlayerController : Controller
 
     [SerializeField]
     private ModifiableFloat m_attackSpeed = 1f;
+
+    public event Action<Hit> OnHit;
+    public event Action<Hit> OnHitBy;
+    public event Action<Ability, Targetable> OnAbilityUse;
+    public event Action<ICombatEffectContainer, Targetable> OnReflected;
+    public event Action<ICombatEffectContainer, Targetable> OnCountered;
+    public event Action<Targetable> OnCompanionAbility;
 
     /// <summary>
     /// What the player has equipped.
@@ -38,6 +46,66 @@ public class PlayerController : Controller
     public float CalculateAttackSpeed()
     {
         return m_attackSpeed;
+    }
+
+    /// <summary>
+    /// A hit has landed: one the player dealt raises OnHit, one the player took raises OnHitBy.
+    /// </summary>
+    public void ReportHit(Hit a_hit)
+    {
+        Targetable targetable = GetComponent<Targetable>();
+        if (a_hit.Source == targetable && OnHit != null)
+        {
+            OnHit(a_hit);
+        }
+        if (a_hit.Target == targetable && OnHitBy != null)
+        {
+            OnHitBy(a_hit);
+        }
+    }
+
+    /// <summary>
+    /// The player uses the ability of an item, aimed at a_target or at none.
+    /// </summary>
+    public void UseAbility(Ability a_ability, Targetable a_target)
+    {
+        if (OnAbilityUse != null)
+        {
+            OnAbilityUse(a_ability, a_target);
+        }
+    }
+
+    /// <summary>
+    /// The player sends the effect that a_container carried back at a_target.
+    /// </summary>
+    public void Reflect(ICombatEffectContainer a_container, Targetable a_target)
+    {
+        if (OnReflected != null)
+        {
+            OnReflected(a_container, a_target);
+        }
+    }
+
+    /// <summary>
+    /// The player answers the effect that a_container carried with a blow at a_target.
+    /// </summary>
+    public void Counter(ICombatEffectContainer a_container, Targetable a_target)
+    {
+        if (OnCountered != null)
+        {
+            OnCountered(a_container, a_target);
+        }
+    }
+
+    /// <summary>
+    /// The player's companion uses its ability on a_target.
+    /// </summary>
+    public void UseCompanionAbility(Targetable a_target)
+    {
+        if (OnCompanionAbility != null)
+        {
+            OnCompanionAbility(a_target);
+        }
     }
 
     private void Awake()

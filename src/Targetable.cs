@@ -61,6 +61,11 @@ public class Targetable : MonoBehaviour
         get { return GetComponent<Destroyable>(); }
     }
 
+    public AIController AIController
+    {
+        get { return GetComponent<AIController>(); }
+    }
+
     public AITarget AITarget
     {
         get { return GetComponent<AITarget>(); }
@@ -152,7 +157,7 @@ public class Targetable : MonoBehaviour
 
     private void OnEnable()
     {
-        CombatManager.Instance.Targets.Add(this);
+        CombatManager.Instance.AddTarget(this);
     }
 
     private void OnDisable()

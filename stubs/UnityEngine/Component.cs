@@ -48,7 +48,7 @@ namespace UnityEngine
         {
         }
 
-        internal virtual void OnDestroyed()
+        internal virtual void OnHostDestroyed()
         {
         }
     }
@@ -106,7 +106,7 @@ namespace UnityEngine
             RefreshLive();
         }
 
-        internal override void OnDestroyed()
+        internal override void OnHostDestroyed()
         {
             if (m_live)
             {
@@ -173,9 +173,9 @@ namespace UnityEngine
             StopAllCoroutines();
         }
 
-        internal override void OnDestroyed()
+        internal override void OnHostDestroyed()
         {
-            base.OnDestroyed();
+            base.OnHostDestroyed();
             StopAllCoroutines();
             CancelInvoke();
         }

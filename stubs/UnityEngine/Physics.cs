@@ -67,7 +67,7 @@ namespace UnityEngine
             s_active.Remove(this);
         }
 
-        internal override void OnDestroyed()
+        internal override void OnHostDestroyed()
         {
             s_active.Remove(this);
         }

@@ -11,6 +11,11 @@ namespace Fentera.Data
         public string Id;
         public string InstanceId;
 
+        /// <summary>
+        /// Made when needed rather than dealt from a deck.
+        /// </summary>
+        public bool InstantiatedOnDemand;
+
         public CardData()
         {
         }
@@ -19,6 +24,7 @@ namespace Fentera.Data
         {
             Id = a_other.Id;
             InstanceId = a_other.InstanceId;
+            InstantiatedOnDemand = a_other.InstantiatedOnDemand;
         }
     }
 }

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A place in a level that AIs come from.
+/// </summary>
+public class AISpawner : MonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Equipment held as the player's artifact.
+/// </summary>
+public class Artifact : Equipment
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Equipment held as the player's weapon.
+/// </summary>
+public class Weapon : Equipment
+{
+}
