@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -29,6 +30,20 @@ public class CombatManager : MonoBehaviour
     public List<Companion> Companions
     {
         get { return m_companions; }
+    }
+
+    public event Action<Targetable> OnTargetAdded;
+
+    /// <summary>
+    /// A creature joins the combat.
+    /// </summary>
+    public void AddTarget(Targetable a_target)
+    {
+        m_targets.Add(a_target);
+        if (OnTargetAdded != null)
+        {
+            OnTargetAdded(a_target);
+        }
     }
 
     private void Awake()
