@@ -66,21 +66,6 @@ public class Destroyable : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Brings it back from the dead at full health.
-    /// </summary>
-    public void Reanimate()
-    {
-        if (IsDead)
-        {
-            m_health = m_maxHealth;
-            if (OnReanimated != null)
-            {
-                OnReanimated(this);
-            }
-        }
-    }
-
     private void Awake()
     {
         m_health = m_maxHealth;

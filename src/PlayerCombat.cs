@@ -63,28 +63,6 @@ public class PlayerCombat : MonoBehaviour
     }
 
     /// <summary>
-    /// The player strikes back at a_target with a_attack after parrying it.
-    /// </summary>
-    public void Riposte(PlayerCombatAttack a_attack, Targetable a_target)
-    {
-        if (OnRiposteUsedEvent != null)
-        {
-            OnRiposteUsedEvent(a_attack, a_target);
-        }
-    }
-
-    /// <summary>
-    /// The player bashes a_target with a_attack out of a block.
-    /// </summary>
-    public void BlockBash(PlayerCombatAttack a_attack, Targetable a_target)
-    {
-        if (OnBlockBashEvent != null)
-        {
-            OnBlockBashEvent(a_attack, a_target);
-        }
-    }
-
-    /// <summary>
     /// The next attack starts its combo from the beginning.
     /// </summary>
     public void ResetLastAttack()

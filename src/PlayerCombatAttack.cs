@@ -1,18 +1,10 @@
 using System;
 
 /// <summary>
-/// One of the player's attacks; each creature it hits is announced.
+/// One of the player's attacks, which announces each creature it hits.
 /// </summary>
 [Serializable]
 public class PlayerCombatAttack
 {
     public event Action<PlayerCombatAttack, Targetable> OnHit;
-
-    public void Hit(Targetable a_target)
-    {
-        if (OnHit != null)
-        {
-            OnHit(this, a_target);
-        }
-    }
 }

@@ -75,39 +75,6 @@ public class PlayerController : Controller
         }
     }
 
-    /// <summary>
-    /// The player sends the effect that a_container carried back at a_target.
-    /// </summary>
-    public void Reflect(ICombatEffectContainer a_container, Targetable a_target)
-    {
-        if (OnReflected != null)
-        {
-            OnReflected(a_container, a_target);
-        }
-    }
-
-    /// <summary>
-    /// The player answers the effect that a_container carried with a blow at a_target.
-    /// </summary>
-    public void Counter(ICombatEffectContainer a_container, Targetable a_target)
-    {
-        if (OnCountered != null)
-        {
-            OnCountered(a_container, a_target);
-        }
-    }
-
-    /// <summary>
-    /// The player's companion uses its ability on a_target.
-    /// </summary>
-    public void UseCompanionAbility(Targetable a_target)
-    {
-        if (OnCompanionAbility != null)
-        {
-            OnCompanionAbility(a_target);
-        }
-    }
-
     private void Awake()
     {
         m_instance = this;

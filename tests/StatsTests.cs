@@ -130,7 +130,7 @@ public class StatsTests
     }
 
     [Fact]
-    public void FriendsFromTheEncountersSpawnersAreNoEnemiesAndAReanimatedCreatureIsNoLongerAKill()
+    public void FriendsFromTheEncountersSpawnersAreNoEnemies()
     {
         AISpawner spawner = new GameObject("Spawner").AddComponent<AISpawner>();
         Host.Set(new GameObject("Encounter").AddComponent<CombatEncounter>(), "m_friendlySpawners", new List<AISpawner> { spawner });
@@ -142,36 +142,19 @@ public class StatsTests
             creature.Destroyable.TakeDamage(10f, null);
         }
         Assert.Equal(new[] { 1, 2, 1, 1 }, new[] { m_stats.EnemyAISpawned, m_stats.FriendlyAISpawned, m_stats.EnemyAIKilledCount, m_stats.FriendlyAIKilledCount });
-
-        friend.Destroyable.Reanimate();
-        enemy.Destroyable.Reanimate();
-        Assert.Equal(new[] { 0, 0 }, new[] { m_stats.EnemyAIKilledCount, m_stats.FriendlyAIKilledCount });
     }
 
     [Fact]
-    public void ThePlayersBlowsAreCountedByTheTypeOfCreatureStruckAndAnnounced()
+    public void BrokenArmourIsCountedByTheTypeOfCreatureWearingItAndAnnounced()
     {
         List<EquipmentCard.ActionType> announced = new List<EquipmentCard.ActionType>();
         CombatStats.StatIncreaseEvent listen = (a_type, a_id, a_creature) => announced.Add(a_type);
         CombatStats.OnStatIncrease += listen;
-        Targetable enemy = AddAI(CreatureType.Companion);
-        PlayerCombat combat = m_player.Combat;
-        combat.Prone.FinisherAttackAlt.Hit(enemy);
-        combat.Flurry.FinisherAttack.Hit(enemy);
-        combat.Riposte(null, enemy);
-        combat.BlockBash(null, enemy);
-        m_player.Counter(new Effect { Source = enemy }, m_player.GetComponent<Targetable>());
-        m_player.Reflect(new Effect { Source = enemy }, enemy);
-        m_player.UseCompanionAbility(enemy);
-        AddArmour(enemy).TakeDamage(10f, null);
+        AddArmour(AddAI(CreatureType.Companion)).TakeDamage(10f, null);
         CombatStats.OnStatIncrease -= listen;
 
-        int[] companion = { 2 };
-        Assert.Equal(new[] { 1, 1, 1, 1, 1 }, new[] { m_stats.PlayerProneFinisherCount, m_stats.PlayerFlurryFinisherCount, m_stats.PlayerCounterCount, m_stats.PlayerReflectCount, m_stats.CompanionAbilityUse });
-        Assert.Equal(companion, m_stats.PlayerRiposte);
-        Assert.Equal(companion, m_stats.PlayerBlockBash);
-        Assert.Equal(companion, m_stats.PlayerArmourBreak);
-        Assert.Equal(new[] { EquipmentCard.ActionType.ProneFinisher, EquipmentCard.ActionType.Riposte, EquipmentCard.ActionType.BashBlock, EquipmentCard.ActionType.Counter, EquipmentCard.ActionType.Reflect, EquipmentCard.ActionType.ArmourBreak }, announced);
+        Assert.Equal(new[] { 2 }, m_stats.PlayerArmourBreak);
+        Assert.Equal(new[] { EquipmentCard.ActionType.ArmourBreak }, announced);
     }
 
     [Fact]
