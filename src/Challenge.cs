@@ -69,6 +69,35 @@ public class Challenge : MonoBehaviour
 
     public StatusType Status { get; set; }
 
+    public float ScoreMultiplierGlobal { get; set; } = 1f;
+    public float ScoreMultiplierTrials { get; set; } = 1f;
+    public float ScoreMultiplierEquipment { get; set; } = 1f;
+    public float ScoreMultiplierBlessings { get; set; } = 1f;
+    public float ScoreMultiplierCurses { get; set; } = 1f;
+    public float ScoreMultiplierAdventures { get; set; } = 1f;
+
+    /// <summary>
+    /// What a score of a_category is multiplied by: the global multiplier times the category's own.
+    /// </summary>
+    public float GetScoreMultiplier(ScoreCategoryEnum a_category)
+    {
+        switch (a_category)
+        {
+            case ScoreCategoryEnum.Trials:
+                return ScoreMultiplierGlobal * ScoreMultiplierTrials;
+            case ScoreCategoryEnum.Equipment:
+                return ScoreMultiplierGlobal * ScoreMultiplierEquipment;
+            case ScoreCategoryEnum.Blessings:
+                return ScoreMultiplierGlobal * ScoreMultiplierBlessings;
+            case ScoreCategoryEnum.Curses:
+                return ScoreMultiplierGlobal * ScoreMultiplierCurses;
+            case ScoreCategoryEnum.Adventures:
+                return ScoreMultiplierGlobal * ScoreMultiplierAdventures;
+            default:
+                return ScoreMultiplierGlobal;
+        }
+    }
+
     /// <summary>
     /// The profile's record of the challenge, started on first use.
     /// </summary>

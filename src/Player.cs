@@ -70,6 +70,20 @@ public class Player : MonoBehaviour
     public ScoreData RunScore { get; private set; }
 
     /// <summary>
+    /// Adds a score for a_id to the run, scaled by the challenge's multipliers for the category
+    /// when a_applyMultipliers is set, then calls back. a_source is what gave it.
+    /// </summary>
+    public void AddScore(ScoreCategoryEnum a_category, string a_id, int a_value, bool a_applyMultipliers, IStatModSource a_source, Action a_callback)
+    {
+        if (a_applyMultipliers && Challenge.Instance != null)
+        {
+            a_value = Mathf.RoundToInt(a_value * Challenge.Instance.GetScoreMultiplier(a_category));
+        }
+        RunScore.Scores.Add(new ScoreData.Entry { Category = (int)a_category, Id = a_id, Value = a_value });
+        a_callback();
+    }
+
+    /// <summary>
     /// The player's deck.
     /// </summary>
     public CardSet DeckCardSet { get; private set; }
