@@ -9,7 +9,7 @@ using UnityEngine;
 /// container, arriving after the deal's duration; a discard deals it to the discard pile, and a
 /// banish takes it out of the game.
 /// </summary>
-public class Card : MonoBehaviour
+public class Card : MonoBehaviour, IPurchasable
 {
     public class DealData
     {
@@ -43,6 +43,12 @@ public class Card : MonoBehaviour
     private TokenAppearance m_shardAppearance;
     [SerializeField]
     private CardRarity m_rarity = CardRarity.Common;
+    [SerializeField]
+    private float m_goldValue;
+    [SerializeField]
+    private float m_pointsValue;
+    [SerializeField]
+    private ScoreCategoryEnum m_pointsCategory = ScoreCategoryEnum.Generic;
 
     /// <summary>
     /// The cards made by Create that are still in play, found by their instance ids.
@@ -348,6 +354,26 @@ public class Card : MonoBehaviour
     public TokenAppearance GetShardAppearance()
     {
         return m_shardAppearance;
+    }
+
+    /// <summary>
+    /// What the card is worth in the shop's currency.
+    /// </summary>
+    public float Value(ShopState.ShopCurrency a_currency)
+    {
+        return a_currency == ShopState.ShopCurrency.Gold ? m_goldValue : m_pointsValue;
+    }
+
+    /// <summary>
+    /// Gold is the player's; points are the run's score in the card's category.
+    /// </summary>
+    public IStat<int> Stat(ShopState.ShopCurrency a_currency)
+    {
+        if (a_currency == ShopState.ShopCurrency.Gold)
+        {
+            return Player.Instance.Gold;
+        }
+        return new PlayerPointsStat(m_pointsCategory);
     }
 
     private void Start()

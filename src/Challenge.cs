@@ -34,6 +34,7 @@ public class Challenge : MonoBehaviour
     private Dungeon m_dungeon = new Dungeon();
 
     private readonly DeckData m_playerDeckData = new DeckData();
+    private readonly ShopData m_shopData = new ShopData();
     private ChallengeData m_data;
 
     /// <summary>
@@ -121,6 +122,14 @@ public class Challenge : MonoBehaviour
     public Dungeon Dungeon
     {
         get { return m_dungeon; }
+    }
+
+    /// <summary>
+    /// What the shops of this challenge have traded.
+    /// </summary>
+    public ShopData ShopData
+    {
+        get { return m_shopData; }
     }
 
     /// <summary>

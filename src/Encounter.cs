@@ -21,9 +21,19 @@ public class Encounter : MonoBehaviour
     [SerializeField]
     private EncounterCard m_card;
 
+    private Shop m_shop;
+
     public EncounterCard Card
     {
         get { return m_card; }
+    }
+
+    /// <summary>
+    /// The encounter's shop, if it holds one.
+    /// </summary>
+    public Shop Shop
+    {
+        get { return m_shop; }
     }
 
     /// <summary>

@@ -5,7 +5,8 @@ namespace Fentera.Data
 {
     /// <summary>
     /// A player's profile, as saved: the version it was saved by, its settings, its run in
-    /// progress if any, the challenges played, the equipment counts and the caravan's state.
+    /// progress if any, the challenges played, the equipment counts, the caravan's state and the
+    /// shops' trade.
     /// </summary>
     public class ProfileData
     {
@@ -19,6 +20,7 @@ namespace Fentera.Data
         public List<EquipmentData> EquipmentData = new List<EquipmentData>();
         public int CaravanEnvironmentState;
         public List<string> Addons = new List<string>();
+        public ShopData ShopData = new ShopData();
 
         /// <summary>
         /// The ids of the cards the player has been shown.
