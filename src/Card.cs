@@ -43,6 +43,8 @@ public class Card : MonoBehaviour
     private TokenAppearance m_shardAppearance;
     [SerializeField]
     private CardRarity m_rarity = CardRarity.Common;
+    [SerializeField]
+    private int m_scoreValue;
 
     /// <summary>
     /// The cards made by Create that are still in play, found by their instance ids.
@@ -87,6 +89,22 @@ public class Card : MonoBehaviour
     public CardRarity Rarity
     {
         get { return m_rarity; }
+    }
+
+    /// <summary>
+    /// The points the card scores: the modified value in its data once one is set, else its own.
+    /// </summary>
+    public int ScoreValue
+    {
+        get { return CardData.ModifiedScoreValue ?? m_scoreValue; }
+    }
+
+    /// <summary>
+    /// The points the card scores before any modification.
+    /// </summary>
+    public int OriginalScoreValue
+    {
+        get { return m_scoreValue; }
     }
 
     /// <summary>

@@ -69,6 +69,16 @@ public class Challenge : MonoBehaviour
 
     public StatusType Status { get; set; }
 
+    /// <summary>
+    /// Whether the challenge's gold token is won.
+    /// </summary>
+    public bool WinGoldToken { get; set; }
+
+    /// <summary>
+    /// The environment the challenge's levels are played in.
+    /// </summary>
+    public Fentera.EnvironmentalStates.EnvironmentStateType EnvironmentStateType { get; set; }
+
     public float ScoreMultiplierGlobal { get; set; } = 1f;
     public float ScoreMultiplierTrials { get; set; } = 1f;
     public float ScoreMultiplierEquipment { get; set; } = 1f;

@@ -134,6 +134,14 @@ public class TokenManager : MonoBehaviour
     }
 
     /// <summary>
+    /// Plays the tokens being lost from the card, then calls back.
+    /// </summary>
+    public IEnumerator PlayLoseBetAnimation(List<Token> a_tokens, Card a_card, Action a_callback)
+    {
+        return PlayLoseBetAnimation(a_card, a_callback);
+    }
+
+    /// <summary>
     /// The challenge is over: the cards that show its tokens show what is claimed now.
     /// </summary>
     public void OnChallengeComplete()

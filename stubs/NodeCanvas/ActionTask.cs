@@ -1,6 +1,6 @@
 // Stand-in for NodeCanvas's ActionTask and ActionTask<T>, in the form this game's copy has:
 // ExecuteAction binds the agent and blackboard, calls OnExecute, and EndAction ends the action and
-// calls back with its success.
+// calls back with its success, once.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -36,11 +36,16 @@ namespace NodeCanvas.Framework
             EndAction(true);
         }
 
+        /// <summary>
+        /// Ends the action once: ending it again before it is next run does nothing.
+        /// </summary>
         public void EndAction(bool a_success)
         {
-            if (m_callback != null)
+            Action<bool> callback = m_callback;
+            m_callback = null;
+            if (callback != null)
             {
-                m_callback(a_success);
+                callback(a_success);
             }
         }
     }

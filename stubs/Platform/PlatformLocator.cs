@@ -1,5 +1,6 @@
 // Stand-in for the platform that the game runs on (its sign-in, storage and leaderboards): no
-// asynchronous work is pending unless a test sets it, and a score sent to the leaderboard is logged.
+// asynchronous work is pending unless a test sets it, and a score sent to the leaderboard or a count
+// toward an achievement is logged.
 using UnityEngine;
 
 namespace Fentera.Platform
@@ -18,6 +19,15 @@ namespace Fentera.Platform
         public void SetScore(string a_challenge, string a_companion, int a_score, int a_companionFreeScore)
         {
             Debug.Log("Leaderboard " + a_challenge + "_" + a_companion + ": " + a_score + " (" + a_companionFreeScore + " without a companion)");
+        }
+
+        /// <summary>
+        /// Sends the count toward an achievement, which the platform unlocks once it is reached;
+        /// there is no server, so it is logged.
+        /// </summary>
+        public void SetAchievementCount(string a_id, int a_count)
+        {
+            Debug.Log("Achievement " + a_id + ": " + a_count);
         }
     }
 

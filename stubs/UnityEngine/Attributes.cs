@@ -70,4 +70,11 @@ namespace UnityEngine
         {
         }
     }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class CreateAssetMenuAttribute : Attribute
+    {
+        public string fileName { get; set; }
+        public string menuName { get; set; }
+    }
 }

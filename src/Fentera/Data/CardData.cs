@@ -16,6 +16,11 @@ namespace Fentera.Data
         /// </summary>
         public bool InstantiatedOnDemand;
 
+        /// <summary>
+        /// The points the card scores, once changed from its own.
+        /// </summary>
+        public int? ModifiedScoreValue;
+
         public CardData()
         {
         }
@@ -25,6 +30,7 @@ namespace Fentera.Data
             Id = a_other.Id;
             InstanceId = a_other.InstanceId;
             InstantiatedOnDemand = a_other.InstantiatedOnDemand;
+            ModifiedScoreValue = a_other.ModifiedScoreValue;
         }
     }
 }

@@ -21,6 +21,11 @@ namespace Fentera.Data
         public List<string> Addons = new List<string>();
 
         /// <summary>
+        /// The counts toward the platform's achievements, by achievement id.
+        /// </summary>
+        public Dictionary<string, int> AchievementCounts = new Dictionary<string, int>();
+
+        /// <summary>
         /// The ids of the cards the player has been shown.
         /// </summary>
         public List<string> SeenCards = new List<string>();

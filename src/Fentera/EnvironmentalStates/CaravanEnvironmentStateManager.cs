@@ -22,6 +22,7 @@ namespace Fentera.EnvironmentalStates
         public void Show()
         {
             State = s_pendingState;
+            ProfileManager.Instance.Profile.CaravanEnvironmentState = (int)State;
             gameObject.SetActive(true);
         }
 

@@ -5,6 +5,7 @@ namespace Fentera.EnvironmentalStates
     /// </summary>
     public enum EnvironmentStateCaravanType
     {
-        Default
+        Default,
+        Storm
     }
 }
