@@ -46,9 +46,9 @@ public class Card : MonoBehaviour, IPurchasable
     [SerializeField]
     private float m_goldValue;
     [SerializeField]
-    private float m_pointsValue;
-    [SerializeField]
     private ScoreCategoryEnum m_pointsCategory = ScoreCategoryEnum.Generic;
+    [SerializeField]
+    private int m_scoreValue;
 
     /// <summary>
     /// The cards made by Create that are still in play, found by their instance ids.
@@ -93,6 +93,22 @@ public class Card : MonoBehaviour, IPurchasable
     public CardRarity Rarity
     {
         get { return m_rarity; }
+    }
+
+    /// <summary>
+    /// The points the card scores: the modified value in its data once one is set, else its own.
+    /// </summary>
+    public int ScoreValue
+    {
+        get { return CardData.ModifiedScoreValue ?? m_scoreValue; }
+    }
+
+    /// <summary>
+    /// The points the card scores before any modification.
+    /// </summary>
+    public int OriginalScoreValue
+    {
+        get { return m_scoreValue; }
     }
 
     /// <summary>
@@ -357,11 +373,11 @@ public class Card : MonoBehaviour, IPurchasable
     }
 
     /// <summary>
-    /// What the card is worth in the shop's currency.
+    /// What the card is worth in the shop's currency: its gold value, or its score in points.
     /// </summary>
     public float Value(ShopState.ShopCurrency a_currency)
     {
-        return a_currency == ShopState.ShopCurrency.Gold ? m_goldValue : m_pointsValue;
+        return a_currency == ShopState.ShopCurrency.Gold ? m_goldValue : ScoreValue;
     }
 
     /// <summary>

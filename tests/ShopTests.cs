@@ -51,7 +51,7 @@ public class ShopTests
             Host.Set(card, "m_id", "Curse");
             Host.Set(card, "m_cardType", CardType.Pain);
             Host.Set(card, "m_goldValue", 10f);
-            Host.Set(card, "m_pointsValue", 30f);
+            Host.Set(card, "m_scoreValue", 30);
             Host.Set(card, "m_pointsCategory", ScoreCategoryEnum.Curses);
         }).GetComponent<Card>();
     }

@@ -23,6 +23,11 @@ namespace Fentera.Data
         public ShopData ShopData = new ShopData();
 
         /// <summary>
+        /// The counts toward the platform's achievements, by achievement id.
+        /// </summary>
+        public Dictionary<string, int> AchievementCounts = new Dictionary<string, int>();
+
+        /// <summary>
         /// The ids of the cards the player has been shown.
         /// </summary>
         public List<string> SeenCards = new List<string>();
