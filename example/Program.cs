@@ -28,6 +28,7 @@ public static class Program
         BuildGame();
         BuildMap();
         BuildBoot();
+        BuildDeckBuilder();
         Game.Instance.SetActiveGameState<GameState_StartScreen>();
 
         string line;
@@ -545,5 +546,74 @@ public static class Program
         Add<GameState_Intro>("GameState_Intro", game);
         Add<GameState_Attract>("GameState_Attract", game);
         Add<GameState_ChallengeMap>("GameState_ChallengeMap", game);
+    }
+
+    /// <summary>
+    /// The deck builder with its mode and deck, and its hidden menu: the deck info panels, which the
+    /// deck builder's manager shows for the mode, and the filter bar. Nothing in the game sets the
+    /// mode or shows the menu yet.
+    /// </summary>
+    private static void BuildDeckBuilder()
+    {
+        Host.Set(UI2D.Instance, "m_colourScheme", Add<UIColourScheme>("ColourScheme", UI2D.Instance.transform, a_scheme => Host.Set(a_scheme, "m_textColours", new List<UIColourScheme.TextColour> { new UIColourScheme.TextColour { Key = "#PTS", Colour = Color.yellow } })));
+        Menu menu = AddMenu<Menu>("DeckBuilderMenu", null);
+        DeckBuilderDeckInfoBasic basic = Add<DeckBuilderDeckInfoBasic>("BasicInfo", menu.transform, a_info =>
+        {
+            foreach (string field in new[] { "m_title", "m_counter", "m_description", "m_platinumLimitLabel", "m_brimstoneLimitLabel" })
+            {
+                Host.Set(a_info, field, AddLabel(Add(field.Substring(2), a_info.transform)));
+            }
+            Host.Set(a_info, "m_rarityLimitStringLink", new StringLink { Key = "deck_rarity_limit" });
+            Host.Set(a_info, "m_rarityNoLimitLink", new StringLink { Key = "deck_rarity_nolimit" });
+            Host.Set(a_info, "m_limitLabelDefaultColour", Color.white);
+            Host.Set(a_info, "m_limitLabelHighlightColour", Color.yellow);
+        });
+        DeckBuilderDeckInfoCompanion companion = Add<DeckBuilderDeckInfoCompanion>("CompanionInfo", menu.transform, a_info =>
+        {
+            Host.Set(a_info, "m_table", a_info.gameObject.AddComponent<UITable>());
+            foreach (string field in new[] { "m_title", "m_description", "m_name" })
+            {
+                Host.Set(a_info, field, AddLabel(Add(field.Substring(2), a_info.transform)));
+            }
+            GameObject highScore = Add("HighScore", a_info.transform);
+            Host.Set(a_info, "m_highScorePivot", highScore);
+            Host.Set(a_info, "m_highScoreLabel", AddLabel(Add("Score", highScore.transform)));
+            Host.Set(a_info, "m_highScoreIcon", Add<UISprite>("Icon", highScore.transform));
+            Host.Set(a_info, "m_attemptsLabel", AddLabel(Add("Attempts", highScore.transform)));
+            Host.Set(a_info, "m_attemptsStringLink", new StringLink { Key = "deck_attempts" });
+        });
+        Add<DeckBuilderFilterBar>("FilterBar", menu.transform, a_bar =>
+        {
+            Transition transition = a_bar.gameObject.AddComponent<Transition>();
+            Host.Set(transition, "m_auto", true);
+            Host.Set(a_bar, "m_transition", transition);
+            Host.Set(a_bar, "m_controlSet", Add<DeckBuilderFilterBarControlSet>("Bumpers", a_bar.transform, a_set =>
+            {
+                Host.Set(a_set, "m_leftButton", Add<NavBarButton>("Left", a_set.transform, a_button => Host.Set(a_button, "m_button", InputButton.Left)));
+                Host.Set(a_set, "m_rightButton", Add<NavBarButton>("Right", a_set.transform, a_button => Host.Set(a_button, "m_button", InputButton.Right)));
+            }));
+            Host.Set(a_bar, "m_buttonPrefab", Add<DeckBuilderFilterButton>("FilterButton", s_prefabs, a_button =>
+            {
+                Host.Set(a_button, "m_label", AddLabel(a_button.gameObject));
+                Host.Set(a_button, "m_selectable", a_button.gameObject.AddComponent<UISelectable>());
+                Host.Set(a_button, "m_active", Add("Active", a_button.transform));
+            }));
+            Host.Set(a_bar, "m_dividerPrefab", Add("Divider", s_prefabs));
+            Host.Set(a_bar, "m_grid", Add<UIGrid>("Grid", a_bar.transform, a_grid => Host.Set(a_grid, "m_horizontal", true)));
+            Host.Set(a_bar, "m_selectableGroup", a_bar.gameObject.AddComponent<UISelectableGroup>());
+            Host.Set(a_bar, "m_underline", Add<UISprite>("Underline", a_bar.transform));
+        });
+        Add<DeckBuilder>("DeckBuilder", null, a_builder =>
+        {
+            DeckBuilderMode mode = a_builder.gameObject.AddComponent<DeckBuilderMode>();
+            Host.Set(mode, "m_source", Add<CardContainer>("Deck", a_builder.transform));
+            Host.Set(mode, "m_cardLimit", 30);
+            Host.Set(mode, "m_rarityRules", new List<Dungeon.CardRarityRule> { new Dungeon.CardRarityRule { Rarity = CardRarity.Platinum, Limit = 3 } });
+            Host.Set(a_builder, "m_activeMode", mode);
+            DeckBuilderDeckInfoManager infos = a_builder.gameObject.AddComponent<DeckBuilderDeckInfoManager>();
+            Host.Set(infos, "m_menu", menu);
+            Host.Set(infos, "m_basic", basic);
+            Host.Set(infos, "m_companion", companion);
+        });
     }
 }

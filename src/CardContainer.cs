@@ -6,7 +6,8 @@ using UnityEngine;
 /// <summary>
 /// A place on the table that holds cards, such as a deck or a hand, laid out by its layout. A card
 /// dealt to it joins its cards at once and flies to its place over the deal's duration; until the
-/// flights end the container is transitioning. It tells when one of its cards is hovered.
+/// flights end the container is transitioning. It tells when one of its cards is hovered, and when a
+/// card joins or leaves it.
 /// </summary>
 public class CardContainer : MonoBehaviour
 {
@@ -25,6 +26,8 @@ public class CardContainer : MonoBehaviour
     }
 
     public event CardHoveredDelegate OnCardHoveredEvent;
+    public event Action<Card> OnCardAddedEvent;
+    public event Action<Card> OnCardRemovedEvent;
 
     [SerializeField]
     protected List<Card> m_cards = new List<Card>();
@@ -228,6 +231,10 @@ public class CardContainer : MonoBehaviour
         Watch(a_card, true);
         a_card.transform.parent = Layout.transform;
         OnAcquireCard(a_card, m_cards.Count - 1);
+        if (OnCardAddedEvent != null)
+        {
+            OnCardAddedEvent(a_card);
+        }
         Move(a_card, a_duration, 0f, null, a_callback);
     }
 
@@ -244,6 +251,10 @@ public class CardContainer : MonoBehaviour
         }
         OnCardReleased(a_card);
         OnCardRemoved(a_card);
+        if (OnCardRemovedEvent != null)
+        {
+            OnCardRemovedEvent(a_card);
+        }
     }
 
     private void Watch(Card a_card, bool a_watch)

@@ -15,10 +15,20 @@ public class CompanionCard : Card
     private int m_count = 1;
     [SerializeField]
     private CompanionType m_companionTypeMask = CompanionType.None;
+    [SerializeField]
+    private AIRef m_primaryAIRef;
 
     public CompanionType CompanionTypeMask
     {
         get { return m_companionTypeMask; }
+    }
+
+    /// <summary>
+    /// The companion's AI type.
+    /// </summary>
+    public AIRef PrimaryAIRef
+    {
+        get { return m_primaryAIRef; }
     }
 
     private CompanionStats m_stats = new CompanionStats();

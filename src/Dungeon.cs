@@ -9,6 +9,16 @@ using Fentera.Data;
 public class Dungeon
 {
     /// <summary>
+    /// How many cards of a rarity a deck may hold.
+    /// </summary>
+    [Serializable]
+    public struct CardRarityRule
+    {
+        public CardRarity Rarity;
+        public int Limit;
+    }
+
+    /// <summary>
     /// The saved data of the set's cards, which a new attempt starts with.
     /// </summary>
     public List<CardData> CreateStartingDeckData(CardSet a_cardSet)

@@ -20,6 +20,17 @@ public class NavBarControl : MonoBehaviour
         get { return m_tag; }
     }
 
+    /// <summary>
+    /// Shows the effect as the profile keeps it under the tag's name.
+    /// </summary>
+    public void Refresh()
+    {
+        if (ProfileManager.Instance != null && ProfileManager.Instance.Profile != null)
+        {
+            ShowEffect(ProfileManager.Instance.Profile.KeyData.GetInt(m_tag.ToString(), 0) == 1);
+        }
+    }
+
     public void ShowEffect(bool a_show)
     {
         if (m_effect != null)

@@ -138,7 +138,7 @@ public class Player : MonoBehaviour
         DeathType = PlayerDeathType.None;
         EndRunType = PlayerEndRunType.Challenge;
         Challenge challenge = Challenge.Instance;
-        RunScore = new ScoreData { ChallengeCard = challenge != null && challenge.Card != null ? challenge.Id : null, CompanionType = m_companionCard != null ? (int)m_companionCard.CompanionTypeMask : 0 };
+        RunScore = new ScoreData { ChallengeCard = challenge != null && challenge.Card != null ? challenge.Id : null, CompanionCard = m_companionCard != null ? m_companionCard.CardData.Id : null, CompanionType = m_companionCard != null ? (int)m_companionCard.CompanionTypeMask : 0 };
         m_gold.Set(0, null, null);
         m_food.Set(0, null, null);
         m_fame.Set(0, null, null);

@@ -17,6 +17,28 @@ public static class ScoreUtils
     }
 
     /// <summary>
+    /// The last run of the challenge with the companion card and companion types, or null when
+    /// there was none.
+    /// </summary>
+    public static ScoreData GetLastScore(ProfileData a_profile, string a_challengeCard, string a_companionCard, int a_companionTypes)
+    {
+        return a_profile.RunHistory.FindLast(a_run => IsRunOf(a_run, a_challengeCard, a_companionCard, a_companionTypes));
+    }
+
+    /// <summary>
+    /// How many runs of the challenge with the companion card and companion types were played.
+    /// </summary>
+    public static int GetHistory(ProfileData a_profile, string a_challengeCard, string a_companionCard, int a_companionTypes)
+    {
+        return a_profile.RunHistory.FindAll(a_run => IsRunOf(a_run, a_challengeCard, a_companionCard, a_companionTypes)).Count;
+    }
+
+    private static bool IsRunOf(ScoreData a_run, string a_challengeCard, string a_companionCard, int a_companionTypes)
+    {
+        return a_run.ChallengeCard == a_challengeCard && a_run.CompanionCard == a_companionCard && a_run.CompanionType == a_companionTypes;
+    }
+
+    /// <summary>
     /// The profile's high score of the run's challenge and companion, or an empty score when it has
     /// none.
     /// </summary>

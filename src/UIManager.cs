@@ -36,6 +36,9 @@ public class UIManager : MonoBehaviour
         { "action_pause", "Pause" },
         { "action_select", "Select" },
         { "action_back", "Back" },
+        { "deck_rarity_limit", "{0} {1}/{2}" },
+        { "deck_rarity_nolimit", "{0} unlimited" },
+        { "deck_attempts", "Attempts: {0}" },
     });
 
     public static StringLibrary StringLibrary

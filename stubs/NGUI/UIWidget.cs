@@ -1,4 +1,5 @@
-// Stand-in for NGUI's UIWidget: a drawn element of the UI, which keeps its colour, alpha and material.
+// Stand-in for NGUI's UIWidget: a drawn element of the UI, which keeps its colour, alpha, material and
+// width.
 using UnityEngine;
 
 public class UIWidget : UIRect
@@ -7,6 +8,8 @@ public class UIWidget : UIRect
     private Color m_color = Color.white;
     [SerializeField]
     private Material m_material;
+    [SerializeField]
+    private int m_width = 100;
 
     public Color color
     {
@@ -24,5 +27,10 @@ public class UIWidget : UIRect
     {
         get { return m_material; }
         set { m_material = value; }
+    }
+
+    public int width
+    {
+        get { return m_width; }
     }
 }

@@ -21,6 +21,7 @@ namespace Fentera.Data
         }
 
         public string ChallengeCard;
+        public string CompanionCard;
         public int CompanionType;
         public List<Entry> Scores = new List<Entry>();
     }
