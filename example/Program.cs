@@ -6,8 +6,8 @@ using UnityEngine;
 /// <summary>
 /// The start: does the engine's part. It builds what the boot scene holds, then runs the loop, driven
 /// a line at a time by standard input: a number runs that many frames, a control's name runs one
-/// frame with that control held on the input device. At the end of input it runs 600 more frames and
-/// exits.
+/// frame with that control held on the input device, and "chat viewer: text" posts a viewer's line to
+/// the Twitch chat service and runs one frame. At the end of input it runs 600 more frames and exits.
 /// </summary>
 public static class Program
 {
@@ -45,6 +45,12 @@ public static class Program
                 device.GetControl(control).UpdateWithState(true);
                 Host.Frame();
                 device.GetControl(control).UpdateWithState(false);
+            }
+            else if (line.StartsWith("chat ") && line.Contains(":"))
+            {
+                int colon = line.IndexOf(':');
+                TwitchChatService.Post(line.Substring(5, colon - 5).Trim(), line.Substring(colon + 1).Trim());
+                Host.Frame();
             }
             else if (line.Length > 0)
             {
@@ -244,6 +250,7 @@ public static class Program
             Host.Set(a_toggle, "m_offString", new StringLink { Key = "setting_off" });
         });
         BuildPauseMenuPages(pauseMenu, menus);
+        BuildTwitch(pauseMenu);
 
         Transform game = Add<Game>("Game", null).transform;
         Add<GameState_Level_Play>("GameState_Level_Play", game, a_state => Host.Set(a_state, "m_playMenu", playMenu));
@@ -383,6 +390,55 @@ public static class Program
             new PauseMenuManager.State { Name = PauseMenuManager.State.StateName.Controller, Menu = controller },
             new PauseMenuManager.State { Name = PauseMenuManager.State.StateName.Credits, Menu = credits },
         });
+    }
+
+    /// <summary>
+    /// The Twitch chat's manager with its gift options, and its settings dialog, which the pause
+    /// menu's last button opens: each part of the dialog below the one before.
+    /// </summary>
+    private static void BuildTwitch(Menu a_pauseMenu)
+    {
+        UITwitchConfig config = AddMenu<UITwitchConfig>("TwitchConfig", s_prefabs);
+        Host.Set(config, "m_priority", MenuManager.StackPriority.Dialogue);
+        UISelectable above = null;
+        foreach (string field in new[] { "m_usernameInput", "m_oauthInput", "m_oauthLink", "m_connect", "m_encounterVoting", "m_chanceVoting", "m_giftVoting", "m_adventureVoting", "m_bossNaming", "m_ok" })
+        {
+            UISelectable part = Add<UISelectable>(field.Substring(2), config.transform);
+            config.GetComponent<UISelectableGroup>().Add(part);
+            if (above != null)
+            {
+                above.selectOnDown = part;
+                part.selectOnUp = above;
+            }
+            above = part;
+            if (field.EndsWith("Input"))
+            {
+                Host.Set(part.gameObject.AddComponent<LabelInput>(), "m_label", part.gameObject.AddComponent<UILabel>());
+            }
+            Host.Set(config, field, field.EndsWith("Input") ? (object)part.GetComponent<LabelInput>() : part);
+            if (field == "m_connect" || field.EndsWith("Voting") || field.EndsWith("Naming"))
+            {
+                Host.Set(config, field + "CheckSprite", Add<UISprite>("Check", part.transform));
+            }
+        }
+        foreach (string state in new[] { "Disconnected", "Connecting", "Connected" })
+        {
+            Host.Set(config, "m_connect" + state + "Sprite", Add<UISprite>(state, config.transform));
+        }
+        Add<TwitchManager>("TwitchManager", null, a_manager =>
+        {
+            TwitchGiftHandler gifts = a_manager.gameObject.AddComponent<TwitchGiftHandler>();
+            Host.Set(gifts, "m_options", new[]
+            {
+                new TwitchGiftHandler.Option { Keyword = Keyword.Health, Amount = 3, Command = "heal" },
+                new TwitchGiftHandler.Option { Keyword = Keyword.Gold, Amount = 5, Command = "gold" },
+                new TwitchGiftHandler.Option { Keyword = Keyword.Food, Amount = -2, Command = "fast" },
+            });
+            Host.Set(a_manager, "m_giftHandler", gifts);
+            Host.Set(a_manager, "m_configUIPrefab", config);
+        });
+        UISelectable[] items = a_pauseMenu.GetComponentsInChildren<UISelectable>(true);
+        AddButton("Twitch", a_pauseMenu, PauseMenuManager.State.StateName.Pause, items[items.Length - 1]).OverrideOnClick = a_button => UITwitchConfig.Show();
     }
 
     /// <summary>

@@ -198,6 +198,7 @@ public class BossNames : MonoBehaviour
         public BossCreatureSaveData Save()
         {
             BossCreatureSaveData data = new BossCreatureSaveData();
+            data.CreatureType = (int)CreatureType;
             data.NamingIndicesA = GroupA.Save();
             data.NamingIndicesB = GroupB.Save();
             data.NamingIndicesC = GroupC.Save();

@@ -1,10 +1,11 @@
 // Stand-in for NGUI's UITable: lays its active children out in a column, each a row's height plus the
-// padding below the one before.
+// padding below the one before, at once or, when repositionNow is set, on its next update.
 using UnityEngine;
 
 public class UITable : MonoBehaviour
 {
     public Vector2 padding = Vector2.zero;
+    public bool repositionNow;
 
     [SerializeField]
     private float m_rowHeight = 1f;
@@ -19,6 +20,15 @@ public class UITable : MonoBehaviour
                 child.localPosition = new Vector3(0f, y, 0f);
                 y -= m_rowHeight + padding.y;
             }
+        }
+    }
+
+    private void Update()
+    {
+        if (repositionNow)
+        {
+            repositionNow = false;
+            Reposition();
         }
     }
 }

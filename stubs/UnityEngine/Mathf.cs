@@ -138,6 +138,14 @@ namespace UnityEngine
             return Math.Abs(a_value);
         }
 
+        /// <summary>
+        /// 1 for zero and above, -1 below.
+        /// </summary>
+        public static float Sign(float a_value)
+        {
+            return a_value >= 0f ? 1f : -1f;
+        }
+
         public static float Min(float a_left, float a_right)
         {
             return Math.Min(a_left, a_right);

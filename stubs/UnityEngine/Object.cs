@@ -28,6 +28,20 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// Clones a_original under a_parent at the original's local position and rotation.
+        /// </summary>
+        public static T Instantiate<T>(T a_original, Transform a_parent) where T : Object
+        {
+            T copy = (T)Cloning.Clone(a_original, a_parent, false, Vector3.zero, Quaternion.identity);
+            Component original = a_original as Component;
+            Transform source = original != null ? original.transform : ((GameObject)(Object)a_original).transform;
+            Transform target = copy is Component ? ((Component)(Object)copy).transform : ((GameObject)(Object)copy).transform;
+            target.localPosition = source.localPosition;
+            target.localRotation = source.localRotation;
+            return copy;
+        }
+
+        /// <summary>
         /// Clones a_original under a_parent at the given world position and rotation.
         /// </summary>
         public static Object Instantiate(Object a_original, Vector3 a_position, Quaternion a_rotation, Transform a_parent)

@@ -24,6 +24,12 @@ namespace Fentera.Data
         /// The ids of the cards the player has been shown.
         /// </summary>
         public List<string> SeenCards = new List<string>();
+
+        /// <summary>
+        /// The Twitch account that the chat logs in with.
+        /// </summary>
+        public string TwitchUsername;
+        public string TwitchOAuth;
     }
 
     /// <summary>
