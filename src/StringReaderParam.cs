@@ -1,12 +1,12 @@
 /// <summary>
-/// A text as a parameter of another: it reads as the reader's text in its library.
+/// A text as a parameter of another: it reads as the reader's text in the global library.
 /// </summary>
 public class StringReaderParam
 {
     private readonly IStringLibraryReader m_reader;
-    private readonly StringLibrary m_library;
+    private readonly GlobalStringLibrary m_library;
 
-    public StringReaderParam(IStringLibraryReader a_reader, StringLibrary a_library)
+    public StringReaderParam(IStringLibraryReader a_reader, GlobalStringLibrary a_library)
     {
         m_reader = a_reader;
         m_library = a_library;
@@ -14,6 +14,6 @@ public class StringReaderParam
 
     public override string ToString()
     {
-        return m_reader.GetValue(m_library);
+        return m_library.Localise(m_reader.Key);
     }
 }

@@ -31,6 +31,10 @@ public class DeckBuilderTests
             Host.Set(scheme, "m_textColours", new List<UIColourScheme.TextColour> { new UIColourScheme.TextColour { Key = "#PTS", Colour = s_highlight } });
             Host.Set(a_object.AddComponent<UI2D>(), "m_colourScheme", scheme);
         });
+        GlobalStringLibrary library = new GameObject("GlobalStringLibrary").AddComponent<GlobalStringLibrary>();
+        library.Entries.Add(new GlobalStringLibrary.Entry { Key = "rarity_platinum" });
+        library.Entries.Add(new GlobalStringLibrary.Entry { Key = "rarity_brimstone" });
+        library.Locales.Add(new Locale { Values = { "Platinum", "Brimstone" } });
         GameObject prefabs = new GameObject("Prefabs");
         prefabs.SetActive(false);
         m_prefabs = prefabs.transform;
