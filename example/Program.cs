@@ -92,6 +92,17 @@ public static class Program
         return component;
     }
 
+    /// <summary>
+    /// A singleton manager of each type, each on an object of its own named after it.
+    /// </summary>
+    private static void AddManagers(params Type[] a_managers)
+    {
+        foreach (Type manager in a_managers)
+        {
+            Add(manager.Name, null, a_object => a_object.AddComponent(manager));
+        }
+    }
+
     private static UILabel AddLabel(GameObject a_gameObject)
     {
         a_gameObject.AddComponent<UILocalize>();
@@ -265,10 +276,7 @@ public static class Program
     /// </summary>
     private static void BuildEnd(Menu a_playMenu, Transform a_menus, Transform a_game)
     {
-        foreach (Type manager in new[] { typeof(LevelManager), typeof(EncounterMusicManager), typeof(Fentera.EnvironmentalStates.EnvironmentStateManager) })
-        {
-            Add(manager.Name, null, a_object => a_object.AddComponent(manager));
-        }
+        AddManagers(typeof(LevelManager), typeof(EncounterMusicManager), typeof(Fentera.EnvironmentalStates.EnvironmentStateManager));
         Add<Dealer>("Dealer", null, a_dealer => Host.Set(a_dealer, "m_prop", a_dealer.gameObject.AddComponent<AnimatedProp>()));
         Add<LightingManager>("LightingManager", null, a_lights => Host.Set(a_lights, "m_caravanOff", new LightingManager.Preset { Lights = Add<LightGroup>("CaravanLights", a_lights.transform) }));
         Menu scoreMenu = AddMenu<Menu>("ScoreMenu", a_menus);
@@ -467,10 +475,7 @@ public static class Program
             Host.Set(a_camera, "m_mapCamera", mapView);
             Host.Set(a_camera, "m_revealCamera", Add<FixedMovementCamera>("RevealViewpoint", null, a_reveal => Host.Set(a_reveal, "m_camera", Add<Camera>("RevealCamera", a_reveal.transform))));
         });
-        foreach (Type manager in new[] { typeof(Voice), typeof(MusicManager), typeof(CardTableLoader), typeof(EventManager), typeof(AssetManager), typeof(AssetBundleManager) })
-        {
-            Add(manager.Name, null, a_object => a_object.AddComponent(manager));
-        }
+        AddManagers(typeof(Voice), typeof(MusicManager), typeof(CardTableLoader), typeof(EventManager), typeof(AssetManager), typeof(AssetBundleManager));
         EncounterCard cave = Add<EncounterCard>("Cave", s_prefabs, a_card =>
         {
             Host.Set(a_card, "m_id", "Cave");
@@ -573,10 +578,7 @@ public static class Program
     {
         ChallengeCard firstChallenge = Add<ChallengeCard>("FirstChallenge", s_prefabs);
         Add<ChallengeManager>("ChallengeManager", null, a_manager => Host.Set(a_manager, "m_tiers", new List<ChallengeManager.ChallengeTier> { new ChallengeManager.ChallengeTier { Challenges = { firstChallenge } } }));
-        foreach (Type manager in new[] { typeof(Player), typeof(StartScreenController), typeof(UIModels), typeof(AddonManager), typeof(ModManager), typeof(AchievementManager), typeof(SteamManager), typeof(Fentera.EnvironmentalStates.CaravanEnvironmentStateManager) })
-        {
-            Add(manager.Name, null, a_object => a_object.AddComponent(manager));
-        }
+        AddManagers(typeof(Player), typeof(StartScreenController), typeof(UIModels), typeof(AddonManager), typeof(ModManager), typeof(AchievementManager), typeof(SteamManager), typeof(Fentera.EnvironmentalStates.CaravanEnvironmentStateManager));
         Host.Set(MenuManager.Instance, "m_modConfigMenu", AddMenu<Menu>("ModConfigMenu", MenuManager.Instance.transform));
         Add<UISaveSlotSelector>("SaveSlotSelector", null, a_selector =>
         {

@@ -22,10 +22,7 @@ public class BootTests
         Scene.FreshDataPath();
         m_assets = new GameObject("Assets");
         m_assets.SetActive(false);
-        foreach (System.Type manager in new[] { typeof(UIInputManager), typeof(UIManager), typeof(LanguageManager), typeof(Player), typeof(ShardManager), typeof(TokenManager), typeof(EquipmentStats), typeof(AddonManager), typeof(CardTableLoader), typeof(AssetManager), typeof(AssetBundleManager), typeof(CardManager), typeof(SteamManager), typeof(ProfileManager) })
-        {
-            new GameObject(manager.Name).AddComponent(manager);
-        }
+        Scene.AddManagers(typeof(UIInputManager), typeof(UIManager), typeof(LanguageManager), typeof(Player), typeof(ShardManager), typeof(TokenManager), typeof(EquipmentStats), typeof(AddonManager), typeof(CardTableLoader), typeof(AssetManager), typeof(AssetBundleManager), typeof(CardManager), typeof(SteamManager), typeof(ProfileManager));
         UICamera camera = Scene.Build("UICamera", a_object => { a_object.AddComponent<Camera>(); a_object.AddComponent<UICamera>(); }).GetComponent<UICamera>();
         Scene.AddUI3D(a_ui => Host.Set(a_ui, "m_uiCamera", camera));
         Scene.Build("MenuManager", a_object =>

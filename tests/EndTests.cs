@@ -22,10 +22,7 @@ public class EndTests
         Scene.FreshDataPath();
         Scene.AddProfile();
         GameState_Level_Out.OnComplete = () => m_log.Add("complete");
-        foreach (System.Type manager in new[] { typeof(Player), typeof(EncounterMusicManager), typeof(CombatManager), typeof(Voice), typeof(MusicManager), typeof(LevelManager), typeof(EnvironmentStateManager), typeof(AssetBundleManager), typeof(AssetManager), typeof(CardTableLoader), typeof(TokenManager), typeof(ShardManager), typeof(EquipmentStats), typeof(UIInputManager), typeof(AddonManager) })
-        {
-            new GameObject(manager.Name).AddComponent(manager);
-        }
+        Scene.AddManagers(typeof(Player), typeof(EncounterMusicManager), typeof(CombatManager), typeof(Voice), typeof(MusicManager), typeof(LevelManager), typeof(EnvironmentStateManager), typeof(AssetBundleManager), typeof(AssetManager), typeof(CardTableLoader), typeof(TokenManager), typeof(ShardManager), typeof(EquipmentStats), typeof(UIInputManager), typeof(AddonManager));
         Host.Set(TokenManager.Instance, "m_displayContainer", Container("Tokens"));
         LevelManager.Instance.LoadLevel(new LevelManager.Level { SceneName = "crypt" });
         Scene.Build("MenuManager", a_object => Host.Set(a_object.AddComponent<MenuManager>(), "m_scoreMenu", Scene.AddMenu("ScoreMenu")));

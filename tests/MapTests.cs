@@ -26,10 +26,7 @@ public class MapTests
         DebugMenu_Cheats.FreeRoam = false;
         m_assets = new GameObject("Assets");
         m_assets.SetActive(false);
-        foreach (System.Type manager in new[] { typeof(UIInputManager), typeof(EventManager), typeof(Voice), typeof(MusicManager), typeof(CardTableLoader), typeof(PoolManager) })
-        {
-            new GameObject(manager.Name).AddComponent(manager);
-        }
+        Scene.AddManagers(typeof(UIInputManager), typeof(EventManager), typeof(Voice), typeof(MusicManager), typeof(CardTableLoader), typeof(PoolManager));
         Scene.AddProfile();
         Player player = new GameObject("Player").AddComponent<Player>();
         player.Health.Set(10f, null, null);

@@ -104,6 +104,17 @@ public static class Scene
     }
 
     /// <summary>
+    /// A singleton manager of each type, each on an object named after it.
+    /// </summary>
+    public static void AddManagers(params System.Type[] a_managers)
+    {
+        foreach (System.Type manager in a_managers)
+        {
+            new GameObject(manager.Name).AddComponent(manager);
+        }
+    }
+
+    /// <summary>
     /// The profile manager, playing slot 0.
     /// </summary>
     public static ProfileManager AddProfile()
