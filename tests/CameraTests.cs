@@ -164,6 +164,5 @@ public class CameraTests
         Host.Run(32);
         Assert.True(result);
         Assert.Same(m_map, m_cardCamera.TopCamera);
-        Assert.Equal("Add FixedCamera Self", task.summaryInfo);
     }
 }

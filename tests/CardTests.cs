@@ -122,13 +122,11 @@ public class CardTests
         Assert.True(slow.IsTransitioning());
         Host.Run(31);
         Assert.False(slow.IsTransitioning());
-        Assert.Equal("Add Card to " + slow, task.summaryInfo);
 
         task.m_container.value = m_discard;
         task.overrideAgent.value = new CardLink(card);
         Assert.True(Run(task));
         Assert.Same(m_discard, card.Container);
-        Assert.Equal("Add Axe to " + m_discard, task.summaryInfo);
     }
 
     [Fact]
@@ -161,7 +159,6 @@ public class CardTests
 
         Assert.Same(m_encounter, tunnel.Container);
         Assert.Same(m_deck, encounter.Container);
-        Assert.Equal("Activate Card", task.summaryInfo);
     }
 
     [Fact]

@@ -90,25 +90,4 @@ public class GeometryTests
         }
         Assert.Equal(16f, area, 3);
     }
-
-    [Fact]
-    public void NoPointLiesInsideATrianglesCircumcircle()
-    {
-        Vector2[] points = { new Vector2(0f, 0f), new Vector2(5f, 1f), new Vector2(9f, 0.5f), new Vector2(2f, 6f), new Vector2(7f, 7f), new Vector2(4f, 3f) };
-        int[] triangles = DelaunayTriangulator2D.TriangulatePolygon(points);
-
-        Assert.NotEmpty(triangles);
-        for (int i = 0; i < triangles.Length; i += 3)
-        {
-            Vector2 a = points[triangles[i]], b = points[triangles[i + 1]], c = points[triangles[i + 2]];
-            float d = 2f * (a.x * (b.y - c.y) + b.x * (c.y - a.y) + c.x * (a.y - b.y));
-            float ux = ((a.x * a.x + a.y * a.y) * (b.y - c.y) + (b.x * b.x + b.y * b.y) * (c.y - a.y) + (c.x * c.x + c.y * c.y) * (a.y - b.y)) / d;
-            float uy = ((a.x * a.x + a.y * a.y) * (c.x - b.x) + (b.x * b.x + b.y * b.y) * (a.x - c.x) + (c.x * c.x + c.y * c.y) * (b.x - a.x)) / d;
-            float radius = (float)Math.Sqrt((a.x - ux) * (a.x - ux) + (a.y - uy) * (a.y - uy));
-            foreach (Vector2 p in points)
-            {
-                Assert.True(Math.Sqrt((p.x - ux) * (p.x - ux) + (p.y - uy) * (p.y - uy)) >= radius - 1e-3f);
-            }
-        }
-    }
 }

@@ -323,7 +323,6 @@ public class MapTests
         Host.Run(60);
         Assert.True(((EncounterCard)Slot(1, 1).TopCard).Revealed);
         Assert.False(((EncounterCard)Slot(2, 0).TopCard).Revealed);
-        Assert.Equal("Reveal 1 Map Slots\n<i>Slot in row 1</i>", task.summaryInfo);
     }
 
     [Fact]

@@ -2,6 +2,9 @@ using System;
 using System.IO;
 using InControl;
 using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
 /// What the tests build as a scene would hold it.
@@ -132,5 +135,13 @@ public static class Scene
         string path = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", path);
         return path;
+    }
+}
+
+public static class VectorAssert
+{
+    public static void AssertClose(Vector3 a_expected, Vector3 a_actual)
+    {
+        Assert.True((a_expected - a_actual).magnitude < 1e-4f, "expected " + a_expected + ", was " + a_actual);
     }
 }

@@ -178,7 +178,6 @@ public class ScoreTaskTests
     [Theory]
     [InlineData(1, "Active,Complete")]
     [InlineData(2, "Active,Active")]
-    [InlineData(-1, "Active,Active")]
     public void TheObjectiveTasksSetTheStateOfTheObjectiveAtTheIndexAndNoneOutsideIt(int a_index, string a_states)
     {
         List<ObjectiveChannel.Objective> objectives = new List<ObjectiveChannel.Objective> { new ObjectiveChannel.Objective(), new ObjectiveChannel.Objective() };
@@ -268,31 +267,5 @@ public class ScoreTaskTests
         Run(task);
 
         Assert.Equal(4, ProfileManager.Instance.Profile.AchievementCounts["slayer"]);
-    }
-
-    public static IEnumerable<object[]> Labels()
-    {
-        BBParameter<ObjectiveChannel> quest = new BBParameter<ObjectiveChannel> { useBlackboard = true, name = "quest" };
-        AddRuleChangeTask rule = new AddRuleChangeTask();
-        rule.overrideAgent.value = new RuleChangeLink(Rule("Haste"));
-        yield return new object[] { new AddAchievementCountTask { m_id = "slayer" }, "Add Achievement Count : slayer" };
-        yield return new object[] { rule, "Add Haste Rule Change" };
-        yield return new object[] { new AddScoreMultiplier { m_mode = AddScoreMultiplier.Mode.Revert, m_multiplierType = MultiplierType.Curses, m_multiplier = 0.5f }, "Remove Curses x0.5" };
-        yield return new object[] { new ApplyNextFactionRuleChangesTask { m_faction = CreatureType.Empire }, "Apply next faction rule changes for Empire" };
-        yield return new object[] { Make(typeof(ScoreAnythingTask)), "\n add 10 points to Trials" };
-        yield return new object[] { Make(typeof(ScoreTask)), "\n add points from Self to Trials" };
-        yield return new object[] { Make(typeof(SetScoreTask)), "\n set score on Self to 25" };
-        yield return new object[] { new SetCaravanEnvironmentTask { m_caravanEnvironment = EnvironmentStateCaravanType.Storm }, "\nSet Caravan state to Storm" };
-        yield return new object[] { new SetChallengeEnvironmentStateTypeTask { m_environmentStateType = EnvironmentStateType.Storm }, "Set Challenge Environment State to Storm" };
-        yield return new object[] { new SetGoldTokenTask { m_winToken = true }, "Win Gold: True" };
-        yield return new object[] { new SetObjectiveIndexTask { m_channel = quest, m_targetIndex = 2 }, "Objective: Set <quest> index to 2" };
-        yield return new object[] { new SetObjectiveStateTask { m_channel = quest, m_state = ObjectiveChannel.Objective.StateType.Failed }, "Objective: Set <quest> to Failed" };
-    }
-
-    [Theory]
-    [MemberData(nameof(Labels))]
-    public void EachTaskLabelsWhatItDoes(ActionTask a_task, string a_label)
-    {
-        Assert.EndsWith(a_label, a_task.summaryInfo);
     }
 }

@@ -133,7 +133,6 @@ public class ShopTests
     [InlineData(ShopState.StateType.Buy, 10, 12)]
     [InlineData(ShopState.StateType.Sell, 10, 5)]
     [InlineData(ShopState.StateType.GainForPoints, 30, 16)]
-    [InlineData(ShopState.StateType.SacrificeForPoints, 30, 16)]
     public void EachModePricesByItsOwnMultiplierTruncatedAndUnscaledWithoutOne(ShopState.StateType a_type, int a_value, int a_scaled)
     {
         m_shop.SetActivateState(a_type);

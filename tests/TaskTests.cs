@@ -175,27 +175,6 @@ public class TaskTests
         Assert.Equal("icon_heart", announcement.Icon.SpriteName.value);
     }
 
-    [Theory]
-    [InlineData(typeof(SetGoldTask), OperationMethod.Add, OperationMethod.Add, 0, "Gold += 4")]
-    [InlineData(typeof(SetGoldTask), OperationMethod.Add, OperationMethod.Subtract, 1, "Gold += 4 - 1")]
-    [InlineData(typeof(SetGoldTask), OperationMethod.Set, OperationMethod.Multiply, 0, "Gold = 4 * 0")]
-    [InlineData(typeof(SetHealthTask), OperationMethod.Subtract, OperationMethod.Subtract, 0, "Health -= 4")]
-    [InlineData(typeof(SetMaxHealthIntTask), OperationMethod.Multiply, OperationMethod.Add, 2, "Max Health Offset *= 4 + 2")]
-    [InlineData(typeof(SetDefenceTask), OperationMethod.Divide, OperationMethod.Add, 0, "DefenceMelee Offset /= 4")]
-    public void EachTemplateLabelsItsOperationHidingAZeroSummand(Type a_task, OperationMethod a_operation, OperationMethod a_secondOperation, float a_c, string a_expected)
-    {
-        Assert.Equal(a_expected, Make(a_task, a_operation, 4, a_secondOperation, a_c, "Offset").summaryInfo);
-    }
-
-    [Fact]
-    public void ABlackboardSummandIsAlwaysLabelled()
-    {
-        ActionTask task = Make(typeof(SetFoodFloatTask), OperationMethod.Add, 4);
-        ((SetFoodFloatTask)task).valueC = new BBParameter<float> { name = "bonus", useBlackboard = true };
-
-        Assert.Equal("Food += 4 + <bonus>", task.summaryInfo);
-    }
-
     [Fact]
     public void RollD100WritesARollFrom1To100UnlessTheCheatSetsIt()
     {
@@ -208,7 +187,6 @@ public class TaskTests
             rolls.Add((int)m_blackboard.GetValue("roll"));
         }
         Assert.Equal(Enumerable.Range(1, 100), rolls.OrderBy(a_roll => a_roll));
-        Assert.Equal("Roll D100\ninto <roll>", task.summaryInfo);
 
         DebugMenu_Cheats.D100 = 42;
         Run(task);

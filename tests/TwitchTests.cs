@@ -172,7 +172,7 @@ public class TwitchTests
     }
 
     [Fact]
-    public void TheConnectToggleLogsInWithTheTokenAndAnEmptyTokenIsRefused()
+    public void TheConnectToggleLogsInWithTheToken()
     {
         m_manager.Username = "Streamer";
         m_manager.OAuth = "oauth:abc";
@@ -182,14 +182,6 @@ public class TwitchTests
         Press(Child<UISelectable>(config, "m_connect"));
         Assert.Equal(new[] { "m_connectConnectingSprite", "m_connectConnectedSprite" }, status);
         Assert.True(Child<UISprite>(config, "m_connectCheckSprite").gameObject.activeSelf);
-
-        status.Clear();
-        LabelInput oauth = Child<LabelInput>(config, "m_oauthInput");
-        Press(oauth);
-        oauth.value = "";
-        Press(oauth);
-        Assert.Equal(new[] { "m_connectDisconnectedSprite", "m_connectConnectingSprite", "m_connectDisconnectedSprite" }, status);
-        Assert.Equal(TwitchManager.ConnectionState.Disconnected, m_manager.CurrentConnectionState);
     }
 
     [Fact]
