@@ -8,11 +8,6 @@ using BossConfig = TrialFactionBossConfig;
 
 public class StatsTests
 {
-    private class Effect : ICombatEffectContainer
-    {
-        public Targetable Source { get; set; }
-    }
-
     private readonly PlayerController m_player;
     private readonly Ability m_ability;
     private readonly CombatStats m_stats;
