@@ -46,6 +46,7 @@ public static class Program
                 device.GetControl(control).UpdateWithState(true);
                 Host.Frame();
                 device.GetControl(control).UpdateWithState(false);
+                Host.Frame();
             }
             else if (line.StartsWith("chat ") && line.Contains(":"))
             {
@@ -564,6 +565,12 @@ public static class Program
             Host.Set(a_row, "m_ChallengeSpriteIcon", a_row.gameObject.AddComponent<UISprite>());
             Host.Set(a_row, "m_percentCompleteSprite", Add<UISprite>("PercentSprite", a_row.transform));
             Host.Set(a_row, "m_ModPing", Add<UIPanel>("ModPing", a_row.transform));
+            Host.Set(a_row, "m_percentItemPrefab", Add<UISaveSlotPercentItem>("PercentItem", s_prefabs, a_item =>
+            {
+                Host.Set(a_item, "m_sprite", Add<UISprite>("Sprite", a_item.transform));
+                Host.Set(a_item, "m_label", Add<UILabel>("Label", a_item.transform));
+            }));
+            Host.Set(a_row, "m_percentTransform", Add("PercentItems", a_row.transform).transform);
             Host.Set(a_row, "m_EmptyString", new StringLink { Key = "slot_empty" });
             Host.Set(a_row, "m_ChallengeMapString", new StringLink { Key = "slot_map" });
         });
@@ -579,7 +586,9 @@ public static class Program
         ChallengeCard firstChallenge = Add<ChallengeCard>("FirstChallenge", s_prefabs);
         Add<ChallengeManager>("ChallengeManager", null, a_manager => Host.Set(a_manager, "m_tiers", new List<ChallengeManager.ChallengeTier> { new ChallengeManager.ChallengeTier { Challenges = { firstChallenge } } }));
         AddManagers(typeof(Player), typeof(StartScreenController), typeof(UIModels), typeof(AddonManager), typeof(ModManager), typeof(AchievementManager), typeof(SteamManager), typeof(Fentera.EnvironmentalStates.CaravanEnvironmentStateManager));
-        Host.Set(MenuManager.Instance, "m_modConfigMenu", AddMenu<Menu>("ModConfigMenu", MenuManager.Instance.transform));
+        Menu modConfig = AddMenu<Menu>("ModConfigMenu", MenuManager.Instance.transform);
+        modConfig.SelectableGroup.Add(Add<UISelectable>("OK", modConfig.transform, a_ok => a_ok.SelectAction = a_selectable => MenuManager.Instance.Pop(modConfig.Priority)));
+        Host.Set(MenuManager.Instance, "m_modConfigMenu", modConfig);
         Add<UISaveSlotSelector>("SaveSlotSelector", null, a_selector =>
         {
             Menu menu = AddMenu<Menu>("SaveSlotMenu", a_selector.transform);

@@ -22,6 +22,7 @@ public class ProfileManager : MonoBehaviour
 
     private readonly ProfileCollection m_profileCollection = new ProfileCollection();
     private ProfileData m_profile;
+    private readonly SlotData m_noSlot = new SlotData { SlotIndex = -1 };
 
     public ProfileCollection ProfileCollection
     {
@@ -43,7 +44,7 @@ public class ProfileManager : MonoBehaviour
 
     public SlotData SaveSlotData
     {
-        get { return m_profileCollection.Slots[SaveSlot]; }
+        get { return SaveSlot >= 0 ? m_profileCollection.Slots[SaveSlot] : m_noSlot; }
     }
 
     /// <summary>

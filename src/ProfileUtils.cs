@@ -33,7 +33,7 @@ public static class ProfileUtils
     }
 
     /// <summary>
-    /// Copies the slot into the first free one; the copy, or null when no slot is free.
+    /// Copies the slot into the first free one, in place; the copy, or null when no slot is free.
     /// </summary>
     public static SlotData CloneDataInSlot(ProfileCollection a_collection, int a_slot)
     {
@@ -43,10 +43,10 @@ public static class ProfileUtils
             return null;
         }
         JsonSerializerSettings settings = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto };
-        SlotData copy = JsonConvert.DeserializeObject<SlotData>(JsonConvert.SerializeObject(a_collection.Slots[a_slot], settings), settings);
-        copy.SlotIndex = free.SlotIndex;
-        a_collection.Slots[free.SlotIndex] = copy;
-        return copy;
+        int index = free.SlotIndex;
+        JsonConvert.PopulateObject(JsonConvert.SerializeObject(a_collection.Slots[a_slot], settings), free, settings);
+        free.SlotIndex = index;
+        return free;
     }
 
     /// <summary>

@@ -211,6 +211,9 @@ public class BootTests
         }
         Scene.Press(InputControlType.Action1);
         Assert.Equal(-1, ProfileManager.Instance.SaveSlot);
+        Host.Run(10);
+        Assert.IsType<GameState_Intro>(m_game.ActiveGameState);
+        Assert.Empty(Directory.GetFiles(Application.persistentDataPath));
     }
 
     [Fact]
@@ -234,6 +237,7 @@ public class BootTests
         Assert.False(Row(0).Data.UsesMods);
         Assert.True(ProfileUtils.HasModdedSlots(ProfileManager.Instance.ProfileCollection));
         Assert.False(Row(2).ModSelectable.IsEnabled);
+        Assert.True(Row(2).SelectableGroup.Contains(Row(2).DeleteSelectable));
     }
 
     [Fact]
