@@ -117,7 +117,7 @@ public static class Program
         return Add<T>(a_name, a_parent, a_menu =>
         {
             Host.Set(a_menu, "m_pausesGame", a_pausesGame);
-            Host.Set(a_menu, "m_selectableGroup", a_menu.gameObject.AddComponent<UISelectableGroup>());
+            Host.Set(a_menu, "m_group", a_menu.gameObject.AddComponent<UISelectableGroup>());
         }, false);
     }
 
@@ -409,6 +409,7 @@ public static class Program
     {
         UITwitchConfig config = AddMenu<UITwitchConfig>("TwitchConfig", s_prefabs);
         Host.Set(config, "m_priority", MenuManager.StackPriority.Dialogue);
+        Host.Set(config, "m_selectableGroup", config.SelectableGroup);
         UISelectable above = null;
         foreach (string field in new[] { "m_usernameInput", "m_oauthInput", "m_oauthLink", "m_connect", "m_encounterVoting", "m_chanceVoting", "m_giftVoting", "m_adventureVoting", "m_bossNaming", "m_ok" })
         {

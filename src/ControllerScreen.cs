@@ -126,6 +126,7 @@ public class ControllerScreen : SettingsScreen
         // counts as off and toggles to 1.
         int current = keyData.GetInt("VIBRATION", 1);
         keyData.SetInt("VIBRATION", current == 1 ? 0 : 1);
+        InputManager.EnableVibration = current != 1;
         // The label shows the new value before the asynchronous save completes.
         UpdateVibrationLabel();
         ProfileManager.Instance.SaveAsync(true);

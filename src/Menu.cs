@@ -21,8 +21,9 @@ public class Menu : MonoBehaviour
     private MenuManager.StackPriority m_priority = MenuManager.StackPriority.Primary;
     [SerializeField]
     private bool m_pausesGame = false;
+    // Not m_selectableGroup: subclasses such as UITwitchConfig serialize a field of that name.
     [SerializeField]
-    private UISelectableGroup m_selectableGroup;
+    private UISelectableGroup m_group;
 
     private bool m_transitioning;
 
@@ -43,7 +44,7 @@ public class Menu : MonoBehaviour
 
     public UISelectableGroup SelectableGroup
     {
-        get { return m_selectableGroup; }
+        get { return m_group; }
     }
 
     internal void Show(bool a_show)
@@ -67,15 +68,15 @@ public class Menu : MonoBehaviour
             duration = Mathf.Max(duration, a_show ? transition.SetMenuShow() : transition.SetMenuHide());
         }
 
-        if (m_selectableGroup != null)
+        if (m_group != null)
         {
             if (a_show)
             {
-                UISelection.PushFocus(m_selectableGroup);
+                UISelection.PushFocus(m_group);
             }
             else
             {
-                UISelection.PopFocus(m_selectableGroup);
+                UISelection.PopFocus(m_group);
             }
         }
 
@@ -88,7 +89,7 @@ public class Menu : MonoBehaviour
     {
         if (a_duration > 0f)
         {
-            yield return new WaitForSeconds(a_duration);
+            yield return TimeUtils.WaitTimeScaleIndependant(a_duration);
         }
         m_transitioning = false;
         if (!a_show)

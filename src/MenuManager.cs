@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The stacks of menus, one for each priority. Pushing a menu hides the one below it and popping
-/// shows that one again; both are refused while a menu of that stack is still in transition.
+/// shows that one again; both are refused while a menu of that stack is still in transition. Game
+/// time stops while a menu that pauses the game is on a stack.
 /// </summary>
 public class MenuManager : MonoBehaviour
 {
@@ -112,12 +113,23 @@ public class MenuManager : MonoBehaviour
             return false;
         }
         List<Menu> stack = GetStack(a_menu.Priority);
-        if (stack.Count > 0)
+        Menu below = stack.Count > 0 ? stack[stack.Count - 1] : null;
+        if (below != null)
+        {
+            below.Show(false);
+        }
+        // The menu joins its stack after its show starts, so a game state that the show leaves pops
+        // its own menu and not this one; a menu that the state entered pushes stays hidden below.
+        a_menu.Show(true);
+        if (stack.Count > 0 && stack[stack.Count - 1] != below)
         {
             stack[stack.Count - 1].Show(false);
         }
         stack.Add(a_menu);
-        a_menu.Show(true);
+        if (a_menu.PausesGame)
+        {
+            Time.timeScale = 0f;
+        }
         return true;
     }
 
@@ -143,7 +155,9 @@ public class MenuManager : MonoBehaviour
         if (stack.Count > 0)
         {
             Menu top = stack[stack.Count - 1];
+            bool paused = Paused;
             stack.Clear();
+            Resume(paused);
             m_popped.Add(top);
             top.Show(false);
         }
@@ -168,9 +182,12 @@ public class MenuManager : MonoBehaviour
     /// </summary>
     internal void Remove(Menu a_menu)
     {
+        bool paused = Paused;
         List<Menu> stack = GetStack(a_menu.Priority);
         bool top = stack.Count > 0 && stack[stack.Count - 1] == a_menu;
-        if (!stack.Remove(a_menu) || !a_menu.gameObject.activeSelf)
+        bool removed = stack.Remove(a_menu);
+        Resume(paused);
+        if (!removed || !a_menu.gameObject.activeSelf)
         {
             return;
         }
@@ -179,6 +196,17 @@ public class MenuManager : MonoBehaviour
         if (top && stack.Count > 0)
         {
             stack[stack.Count - 1].Show(true);
+        }
+    }
+
+    /// <summary>
+    /// Game time comes back once the last menu that paused the game has left its stack.
+    /// </summary>
+    private void Resume(bool a_wasPaused)
+    {
+        if (a_wasPaused && !Paused)
+        {
+            Time.timeScale = Game.Instance.TimeScale;
         }
     }
 

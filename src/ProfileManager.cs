@@ -59,6 +59,7 @@ public class ProfileManager : MonoBehaviour
             m_profile = slot.ProfileData = new ProfileData { Version = CurrentVersion };
             SaveAsync();
         }
+        InControl.InputManager.EnableVibration = m_profile.KeyData.GetInt("VIBRATION", 1) == 1;
     }
 
     public void UnloadProfile()

@@ -129,7 +129,8 @@ public static class UISelection
         }
         Focus focus = s_focus[index];
         s_focus.RemoveAt(index);
-        if (s_group == a_group)
+        // A group that let the selection go before hiding, as a dialog's OK does, gives it back too.
+        if (s_group == a_group || s_group == null)
         {
             SetGroup(focus.m_previousGroup);
             s_locked = focus.m_previousLock;

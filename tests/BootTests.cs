@@ -91,7 +91,7 @@ public class BootTests
         Dialogue dialogue = prefab.AddComponent<Dialogue>();
         Host.Set(dialogue, "m_priority", MenuManager.StackPriority.Dialogue);
         UISelectableGroup group = prefab.AddComponent<UISelectableGroup>();
-        Host.Set(dialogue, "m_selectableGroup", group);
+        Host.Set(dialogue, "m_group", group);
         UISelectable[] options = new UISelectable[a_options];
         for (int i = 0; i < a_options; ++i)
         {

@@ -11,6 +11,7 @@ public class InputTests
     private readonly Game m_game;
     private readonly Transform m_dialogueRoot;
     private readonly Menu m_playMenu;
+    private readonly Menu m_pauseMenu;
 
     public InputTests()
     {
@@ -26,8 +27,9 @@ public class InputTests
         UISelection.UnlockGroup(new GameObject("Unblock").AddComponent<UISelectableGroup>());
         m_game = new GameObject("Game").AddComponent<Game>();
         m_playMenu = Scene.AddMenu("PlayMenu");
+        m_pauseMenu = Scene.AddMenu("PauseMenu", 0f, true);
         Host.Set(Scene.Build("Level_Play", a_object => a_object.AddComponent<GameState_Level_Play>(), m_game.transform).GetComponent<GameState_Level_Play>(), "m_playMenu", m_playMenu);
-        Host.Set(Scene.Build("Level_Pause", a_object => a_object.AddComponent<GameState_Level_Pause>(), m_game.transform).GetComponent<GameState_Level_Pause>(), "m_pauseMenu", Scene.AddMenu("PauseMenu", 0f, true));
+        Host.Set(Scene.Build("Level_Pause", a_object => a_object.AddComponent<GameState_Level_Pause>(), m_game.transform).GetComponent<GameState_Level_Pause>(), "m_pauseMenu", m_pauseMenu);
     }
 
     private static void DetachAll()
@@ -47,7 +49,7 @@ public class InputTests
         gameObject.SetActive(false);
         UISelectableGroup group = gameObject.AddComponent<UISelectableGroup>();
         T screen = gameObject.AddComponent<T>();
-        Host.Set(screen, "m_selectableGroup", group);
+        Host.Set(screen, "m_group", group);
         foreach (UISelectable selectable in a_selectables)
         {
             selectable.transform.parent = gameObject.transform;
@@ -224,10 +226,13 @@ public class InputTests
         PauseMenuManager pauseMenu = new GameObject("PauseMenuManager").AddComponent<PauseMenuManager>();
         Host.Set(pauseMenu, "m_states", new[] { new PauseMenuManager.State { Name = PauseMenuManager.State.StateName.Controls, Menu = screen } });
         Host.Set(m_menuManager, "m_pauseMenuManager", pauseMenu);
-        m_game.SetActiveGameState<GameState_Level_Pause>();
+        m_game.SetActiveGameState<GameState_Level_Play>();
 
         m_menuManager.PauseMenuManager.SetState(PauseMenuManager.State.StateName.Controls);
         Host.Frame();
+        Assert.IsType<GameState_Level_Pause>(m_game.ActiveGameState);
+        Assert.True(screen.gameObject.activeSelf);
+        Assert.False(m_pauseMenu.gameObject.activeSelf);
         Scene.Press(InputControlType.DPadDown);
         Scene.Press(InputControlType.Action1);
         Scene.Press(InputControlType.Action4);
@@ -277,6 +282,21 @@ public class InputTests
         Assert.Equal(0, ProfileManager.Instance.Profile.KeyData.GetInt("VIBRATION", 1));
         screen.Refresh();
         Assert.False(xboxPanel.activeSelf);
+    }
+
+    [Fact]
+    public void VibrationOffInTheLoadedProfileReachesNoDeviceUntilTheScreenTurnsItOn()
+    {
+        ControllerScreen screen = AddControllerScreen(new GameObject("XboxPanel"));
+        ProfileManager.Instance.Profile.KeyData.SetInt("VIBRATION", 0);
+        ProfileManager.Instance.SetPlayerProfile(0);
+        m_menuManager.Push(screen);
+
+        Scene.Device.Vibrate(0.4f);
+        Assert.Equal(0f, Scene.Device.Vibration);
+        Scene.Press(InputControlType.Action1);
+        Scene.Device.Vibrate(0.4f);
+        Assert.Equal(0.4f, Scene.Device.Vibration);
     }
 
     [Fact]

@@ -16,6 +16,7 @@ public class MenuTests
         m_menuManager = new GameObject("MenuManager").AddComponent<MenuManager>();
         m_uiManager = new GameObject("UIManager").AddComponent<UIManager>();
         new GameObject("UIInputManager").AddComponent<UIInputManager>();
+        new GameObject("Game").AddComponent<Game>();
         Scene.AddProfile();
         UISelection.UnlockGroup(new GameObject("Unblock").AddComponent<UISelectableGroup>());
     }
@@ -26,7 +27,7 @@ public class MenuTests
     private static UISelectable[] AddSelectables(Menu a_menu, params string[] a_names)
     {
         UISelectableGroup group = a_menu.gameObject.AddComponent<UISelectableGroup>();
-        Host.Set(a_menu, "m_selectableGroup", group);
+        Host.Set(a_menu, "m_group", group);
         List<UISelectable> selectables = new List<UISelectable>();
         foreach (string name in a_names)
         {
@@ -82,6 +83,18 @@ public class MenuTests
         Assert.True(m_menuManager.Pop(MenuManager.StackPriority.Dialogue));
         Assert.False(m_menuManager.Paused);
         Assert.True(m_menuManager.StackContains(level));
+    }
+
+    [Fact]
+    public void APausingMenuStopsGameTimeUntilItLeavesAndItsTransitionsStillEnd()
+    {
+        Game.Instance.TimeScale = 0.5f;
+        m_menuManager.Push(Scene.AddMenu("Pause", 0.5f, true));
+        Host.Run(31);
+
+        Assert.Equal(0f, Time.time);
+        Assert.True(m_menuManager.Pop());
+        Assert.Equal(0.5f, Time.timeScale);
     }
 
     [Fact]
@@ -175,7 +188,7 @@ public class MenuTests
             Dialogue dialogue = a_object.AddComponent<Dialogue>();
             Host.Set(dialogue, "m_priority", MenuManager.StackPriority.Dialogue);
             UISelectableGroup group = a_object.AddComponent<UISelectableGroup>();
-            Host.Set(dialogue, "m_selectableGroup", group);
+            Host.Set(dialogue, "m_group", group);
             UISelectable yes = new GameObject("Yes").AddComponent<UISelectable>();
             UISelectable no = new GameObject("No").AddComponent<UISelectable>();
             yes.transform.parent = a_object.transform;

@@ -66,6 +66,7 @@ public class TwitchTests
         Host.Set(config, "m_priority", MenuManager.StackPriority.Dialogue);
         UISelectableGroup group = config.gameObject.AddComponent<UISelectableGroup>();
         Host.Set(config, "m_selectableGroup", group);
+        Host.Set(config, "m_group", group);
         foreach (string field in new[] { "m_usernameInput", "m_oauthInput", "m_oauthLink", "m_connect", "m_encounterVoting", "m_chanceVoting", "m_giftVoting", "m_adventureVoting", "m_bossNaming", "m_ok" })
         {
             GameObject part = Add(field, config.transform);
@@ -169,6 +170,23 @@ public class TwitchTests
         string saved = File.ReadAllText(Path.Combine(m_dataPath, "slot0.json"));
         Assert.Contains("Streamer", saved);
         Assert.DoesNotContain("Other", saved);
+    }
+
+    [Fact]
+    public void OKClosesTheDialogAndGivesTheSelectionBackToTheMenuBelow()
+    {
+        Menu pause = Scene.AddMenu("Pause");
+        UISelectableGroup group = pause.gameObject.AddComponent<UISelectableGroup>();
+        Host.Set(pause, "m_group", group);
+        UISelectable resume = Add("Resume", pause.transform).AddComponent<UISelectable>();
+        group.Add(resume);
+        int pressed = 0;
+        resume.SelectAction = a_selectable => ++pressed;
+        MenuManager.Instance.Push(pause);
+
+        Press(Child<UISelectable>(UITwitchConfig.Show(), "m_ok"));
+        Scene.Press(InputControlType.Action1);
+        Assert.Equal(1, pressed);
     }
 
     [Fact]

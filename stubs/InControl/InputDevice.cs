@@ -143,7 +143,7 @@ namespace InControl
 
         public void Vibrate(float a_intensity)
         {
-            Vibration = a_intensity;
+            Vibration = InputManager.EnableVibration ? a_intensity : 0f;
         }
     }
 }

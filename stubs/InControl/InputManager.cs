@@ -1,6 +1,6 @@
 // Stand-in for the InControl plug-in's InputManager: keeps the attached devices and the active one,
 // and announces attachments, detachments and changes of the active device. Devices are attached and
-// detached by the start or a test, not by hardware.
+// detached by the start or a test, not by hardware. EnableVibration lets vibration reach them.
 using System;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
@@ -22,6 +22,11 @@ namespace InControl
         {
             get { return s_devices.Count > 0 ? s_devices[s_devices.Count - 1] : InputDevice.Null; }
         }
+
+        /// <summary>
+        /// While off, a device asked to vibrate stays still.
+        /// </summary>
+        public static bool EnableVibration { get; set; } = true;
 
         public static ReadOnlyCollection<InputDevice> Devices
         {
