@@ -608,8 +608,9 @@ public static class Program
 
     /// <summary>
     /// The global texts (the rarities' names), the deck builder with its mode and deck, and its hidden
-    /// menu: the deck info panels, which the deck builder's manager shows for the mode, and the filter
-    /// bar. Nothing in the game sets the mode or shows the menu yet.
+    /// menu: the deck info panels, which the menu's manager shows for the mode, and the filter bar. The
+    /// menu is awake for a frame, as its scene loads it, so the manager hides both panels before any
+    /// show. Nothing in the game sets the mode or shows the menu yet.
     /// </summary>
     private static void BuildDeckBuilder()
     {
@@ -678,10 +679,13 @@ public static class Program
             Host.Set(mode, "m_cardLimit", 30);
             Host.Set(mode, "m_rarityRules", new List<Dungeon.CardRarityRule> { new Dungeon.CardRarityRule { Rarity = CardRarity.Platinum, Limit = 3 } });
             Host.Set(a_builder, "m_activeMode", mode);
-            DeckBuilderDeckInfoManager infos = a_builder.gameObject.AddComponent<DeckBuilderDeckInfoManager>();
-            Host.Set(infos, "m_menu", menu);
-            Host.Set(infos, "m_basic", basic);
-            Host.Set(infos, "m_companion", companion);
         });
+        DeckBuilderDeckInfoManager infos = menu.gameObject.AddComponent<DeckBuilderDeckInfoManager>();
+        Host.Set(infos, "m_menu", menu);
+        Host.Set(infos, "m_basic", basic);
+        Host.Set(infos, "m_companion", companion);
+        menu.gameObject.SetActive(true);
+        Host.Frame();
+        menu.gameObject.SetActive(false);
     }
 }

@@ -1,7 +1,7 @@
 /// <summary>
 /// The creature attacks up close.
 /// </summary>
-public class ActionMelee : global::Fentera.Action
+public class ActionMelee : global::Fentera.Action, IActionAICombat
 {
     /// <summary>
     /// What the attack is for: damage, or a stun.
@@ -10,5 +10,13 @@ public class ActionMelee : global::Fentera.Action
     {
         Attack,
         Stun
+    }
+
+    [UnityEngine.SerializeField]
+    private bool m_isPolite;
+
+    public bool IsPolite
+    {
+        get { return m_isPolite; }
     }
 }

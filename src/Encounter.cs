@@ -34,6 +34,7 @@ public class Encounter : MonoBehaviour
     public Shop Shop
     {
         get { return m_shop; }
+        set { m_shop = value; }
     }
 
     /// <summary>

@@ -31,7 +31,7 @@ public class Model : MonoBehaviour
     }
 
     /// <summary>
-    /// The node of that name under the model, or the model itself when it has none.
+    /// The node of that name under the model, or null when it has none.
     /// </summary>
     public Transform FindAttachNode(string a_name)
     {
@@ -42,6 +42,6 @@ public class Model : MonoBehaviour
                 return node;
             }
         }
-        return transform;
+        return null;
     }
 }

@@ -59,6 +59,10 @@ public class ProfileManager : MonoBehaviour
             m_profile = slot.ProfileData = new ProfileData { Version = CurrentVersion };
             SaveAsync();
         }
+        if (TwitchManager.Instance != null && TwitchManager.Instance.IsEnabled)
+        {
+            TwitchManager.Instance.Connect();
+        }
     }
 
     public void UnloadProfile()

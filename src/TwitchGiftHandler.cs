@@ -77,6 +77,9 @@ public class TwitchGiftHandler : MonoBehaviour
         manager.StopGiftVote();
         if (vote.Winner != null)
         {
+            Option gift = (Option)vote.Winner.Data;
+            IStat<float> stat = Array.Find(Player.Instance.GetComponentsInChildren<IStat<float>>(), a_stat => ((Component)a_stat).name == gift.Keyword.ToString());
+            stat.Set(stat.Get() + gift.Amount, null, null);
             manager.ShowMessage(string.Format(manager.StringLibrary.GetValue("twitch_gift_chosen"), vote.Winner.Id));
         }
     }

@@ -19,14 +19,6 @@ public class CombatTests
         }
     }
 
-    private class Polite : Fentera.Action, IActionAICombat
-    {
-        public bool IsPolite
-        {
-            get { return true; }
-        }
-    }
-
     private class Effect : ICombatEffectContainer
     {
         public Targetable Source { get; set; }
@@ -377,7 +369,7 @@ public class CombatTests
         Repel repel = Add<Repel>(player);
         AIController melee = Enemy("Melee", new Vector3(0f, 0f, 2f));
         AIController ranged = Enemy("Ranged", new Vector3(0f, 0f, 12f), 1f, AIMode.Ranged);
-        Polite polite = Add<Polite>(ranged.gameObject);
+        ActionMelee polite = Add<ActionMelee>(ranged.gameObject, "m_isPolite", true);
         Host.Frame();
         target.AITarget.MeleeAttacker = melee;
 

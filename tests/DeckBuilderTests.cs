@@ -64,14 +64,15 @@ public class DeckBuilderTests
             Host.Set(info, "m_highScoreIcon", new GameObject("Icon").AddComponent<UISprite>());
             Host.Set(info, "m_attemptsStringLink", new StringLink { Key = "deck_attempts" });
         }, m_menu.transform).GetComponent<DeckBuilderDeckInfoCompanion>();
-        m_deckBuilder = Scene.Build("DeckBuilder", a_object =>
-        {
-            DeckBuilderDeckInfoManager infos = a_object.AddComponent<DeckBuilderDeckInfoManager>();
-            Host.Set(infos, "m_menu", m_menu);
-            Host.Set(infos, "m_basic", m_basic);
-            Host.Set(infos, "m_companion", m_companion);
-        }).AddComponent<DeckBuilder>();
+        DeckBuilderDeckInfoManager infos = m_menu.gameObject.AddComponent<DeckBuilderDeckInfoManager>();
+        Host.Set(infos, "m_menu", m_menu);
+        Host.Set(infos, "m_basic", m_basic);
+        Host.Set(infos, "m_companion", m_companion);
+        m_deckBuilder = new GameObject("DeckBuilder").AddComponent<DeckBuilder>();
+        // Awake for a frame as its scene loads it, so the manager hides both panels before any show.
+        m_menu.gameObject.SetActive(true);
         Host.Frame();
+        m_menu.gameObject.SetActive(false);
     }
 
     private T AddMode<T>(params Dungeon.CardRarityRule[] a_rules) where T : DeckBuilderMode
@@ -136,6 +137,10 @@ public class DeckBuilderTests
         Assert.False(m_companion.gameObject.activeSelf);
         Assert.True(m_menuManager.Pop());
         Host.Frame();
+        DeckBuilderMode other = AddMode<DeckBuilderMode>();
+        Host.Set(other, "m_cardLimit", 40);
+        ShowIn(other);
+        Assert.Equal("0/40", Label(m_basic, "m_counter").text);
 
         new GameObject("CardManager").AddComponent<CardManager>();
         ShowIn(AddMode<CompanionDeckBuilderMode>(), false);

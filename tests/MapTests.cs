@@ -108,6 +108,7 @@ public class MapTests
             MapLayoutSlot slot = slotObject.AddComponent<MapLayoutSlot>();
             Host.Set(slot, "m_simplePathNode", slotObject.AddComponent<SimplePathNode>());
             Host.Set(slot, "m_model", slotObject.AddComponent<Model>());
+            Scene.Build("0", a_node => a_node.transform.localPosition = new Vector3(0f, 0f, 0.3f), slotObject.transform);
             Host.Set(slot, "m_dealDuration", 0.1f);
             slot.GridPosition = new Vector2(i % 3, i / 3);
             slot.PrefillData = new MapSlotData { AllowedCategories = 1, Entry = i == 0 };
@@ -264,6 +265,14 @@ public class MapTests
 
         Assert.True(spice.transform.localRotation == Spice.GetRotation(Spice.Direction.Right));
         AssertClose(Slot(2, 1).GetSpiceWorldPosition(spice), spice.transform.position);
+    }
+
+    [Fact]
+    public void ASecondSpiceOnASlotWithOnlyNodeZeroSitsOnThatNode()
+    {
+        DealDungeon();
+        Spice.Create(m_spicePrefab, Slot(2, 1));
+        AssertClose(new Vector3(2f, 0f, 1.3f), Spice.Create(m_spicePrefab, Slot(2, 1)).transform.position);
     }
 
     [Fact]

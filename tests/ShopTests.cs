@@ -35,7 +35,7 @@ public class ShopTests
         new GameObject("Player").AddComponent<Player>();
         new GameObject("Challenge").AddComponent<Challenge>();
         m_shop = new Shop(m_data);
-        Host.Set(new GameObject("Encounter").AddComponent<Encounter>(), "m_shop", m_shop);
+        new GameObject("Encounter").AddComponent<Encounter>().Shop = m_shop;
         Scene.Build("UIStrings", a_object =>
         {
             UIStrings strings = a_object.AddComponent<UIStrings>();

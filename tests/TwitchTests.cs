@@ -193,6 +193,17 @@ public class TwitchTests
     }
 
     [Fact]
+    public void LoadingAProfileWithTwitchOnConnectsToItsChat()
+    {
+        m_manager.Username = "Streamer";
+        m_manager.OAuth = "oauth:abc";
+        m_manager.IsEnabled = true;
+        ProfileManager.Instance.SetPlayerProfile(0);
+        Host.Frame();
+        Assert.Equal(TwitchManager.ConnectionState.Connected, m_manager.CurrentConnectionState);
+    }
+
+    [Fact]
     public void TurningAVoteKindOffInTheDialogStopsItsRunningVote()
     {
         Connect();
@@ -221,6 +232,7 @@ public class TwitchTests
             Host.Set(overlay, "m_optionPrefab", Row(m_prefabs.transform));
         }).GetComponent<UITwitchGift>();
         UILabel counter = Child<UILabel>(gift, "Counter");
+        Scene.AddManagers(typeof(Player));
         Connect();
         Post("ann", "hello");
         Assert.False(gift.GetComponent<Transition>().IsShown);
@@ -242,6 +254,7 @@ public class TwitchTests
         Host.Run(60);
         Assert.False(gift.GetComponent<Transition>().IsShown);
         Assert.Null(m_manager.GiftVote);
+        Assert.Equal(3f, Player.Instance.Health.Get());
         Post("ann", "hello");
         Assert.Equal("1 / 2", counter.text);
     }
