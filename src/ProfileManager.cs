@@ -61,6 +61,10 @@ public class ProfileManager : MonoBehaviour
             SaveAsync();
         }
         InControl.InputManager.EnableVibration = m_profile.KeyData.GetInt("VIBRATION", 1) == 1;
+        if (TwitchManager.Instance != null && TwitchManager.Instance.IsEnabled)
+        {
+            TwitchManager.Instance.Connect();
+        }
     }
 
     public void UnloadProfile()
