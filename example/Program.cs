@@ -46,6 +46,7 @@ public static class Program
                 device.GetControl(control).UpdateWithState(true);
                 Host.Frame();
                 device.GetControl(control).UpdateWithState(false);
+                Host.Frame();
             }
             else if (line.StartsWith("chat ") && line.Contains(":"))
             {
@@ -117,7 +118,7 @@ public static class Program
         return Add<T>(a_name, a_parent, a_menu =>
         {
             Host.Set(a_menu, "m_pausesGame", a_pausesGame);
-            Host.Set(a_menu, "m_selectableGroup", a_menu.gameObject.AddComponent<UISelectableGroup>());
+            Host.Set(a_menu, "m_group", a_menu.gameObject.AddComponent<UISelectableGroup>());
         }, false);
     }
 
@@ -409,6 +410,7 @@ public static class Program
     {
         UITwitchConfig config = AddMenu<UITwitchConfig>("TwitchConfig", s_prefabs);
         Host.Set(config, "m_priority", MenuManager.StackPriority.Dialogue);
+        Host.Set(config, "m_selectableGroup", config.SelectableGroup);
         UISelectable above = null;
         foreach (string field in new[] { "m_usernameInput", "m_oauthInput", "m_oauthLink", "m_connect", "m_encounterVoting", "m_chanceVoting", "m_giftVoting", "m_adventureVoting", "m_bossNaming", "m_ok" })
         {
@@ -564,6 +566,12 @@ public static class Program
             Host.Set(a_row, "m_ChallengeSpriteIcon", a_row.gameObject.AddComponent<UISprite>());
             Host.Set(a_row, "m_percentCompleteSprite", Add<UISprite>("PercentSprite", a_row.transform));
             Host.Set(a_row, "m_ModPing", Add<UIPanel>("ModPing", a_row.transform));
+            Host.Set(a_row, "m_percentItemPrefab", Add<UISaveSlotPercentItem>("PercentItem", s_prefabs, a_item =>
+            {
+                Host.Set(a_item, "m_sprite", Add<UISprite>("Sprite", a_item.transform));
+                Host.Set(a_item, "m_label", Add<UILabel>("Label", a_item.transform));
+            }));
+            Host.Set(a_row, "m_percentTransform", Add("PercentItems", a_row.transform).transform);
             Host.Set(a_row, "m_EmptyString", new StringLink { Key = "slot_empty" });
             Host.Set(a_row, "m_ChallengeMapString", new StringLink { Key = "slot_map" });
         });
@@ -579,7 +587,9 @@ public static class Program
         ChallengeCard firstChallenge = Add<ChallengeCard>("FirstChallenge", s_prefabs);
         Add<ChallengeManager>("ChallengeManager", null, a_manager => Host.Set(a_manager, "m_tiers", new List<ChallengeManager.ChallengeTier> { new ChallengeManager.ChallengeTier { Challenges = { firstChallenge } } }));
         AddManagers(typeof(Player), typeof(StartScreenController), typeof(UIModels), typeof(AddonManager), typeof(ModManager), typeof(AchievementManager), typeof(SteamManager), typeof(Fentera.EnvironmentalStates.CaravanEnvironmentStateManager));
-        Host.Set(MenuManager.Instance, "m_modConfigMenu", AddMenu<Menu>("ModConfigMenu", MenuManager.Instance.transform));
+        Menu modConfig = AddMenu<Menu>("ModConfigMenu", MenuManager.Instance.transform);
+        modConfig.SelectableGroup.Add(Add<UISelectable>("OK", modConfig.transform, a_ok => a_ok.SelectAction = a_selectable => MenuManager.Instance.Pop(modConfig.Priority)));
+        Host.Set(MenuManager.Instance, "m_modConfigMenu", modConfig);
         Add<UISaveSlotSelector>("SaveSlotSelector", null, a_selector =>
         {
             Menu menu = AddMenu<Menu>("SaveSlotMenu", a_selector.transform);
@@ -608,8 +618,9 @@ public static class Program
 
     /// <summary>
     /// The global texts (the rarities' names), the deck builder with its mode and deck, and its hidden
-    /// menu: the deck info panels, which the deck builder's manager shows for the mode, and the filter
-    /// bar. Nothing in the game sets the mode or shows the menu yet.
+    /// menu: the deck info panels, which the menu's manager shows for the mode, and the filter bar. The
+    /// menu is awake for a frame, as its scene loads it, so the manager hides both panels before any
+    /// show. Nothing in the game sets the mode or shows the menu yet.
     /// </summary>
     private static void BuildDeckBuilder()
     {
@@ -678,10 +689,13 @@ public static class Program
             Host.Set(mode, "m_cardLimit", 30);
             Host.Set(mode, "m_rarityRules", new List<Dungeon.CardRarityRule> { new Dungeon.CardRarityRule { Rarity = CardRarity.Platinum, Limit = 3 } });
             Host.Set(a_builder, "m_activeMode", mode);
-            DeckBuilderDeckInfoManager infos = a_builder.gameObject.AddComponent<DeckBuilderDeckInfoManager>();
-            Host.Set(infos, "m_menu", menu);
-            Host.Set(infos, "m_basic", basic);
-            Host.Set(infos, "m_companion", companion);
         });
+        DeckBuilderDeckInfoManager infos = menu.gameObject.AddComponent<DeckBuilderDeckInfoManager>();
+        Host.Set(infos, "m_menu", menu);
+        Host.Set(infos, "m_basic", basic);
+        Host.Set(infos, "m_companion", companion);
+        menu.gameObject.SetActive(true);
+        Host.Frame();
+        menu.gameObject.SetActive(false);
     }
 }

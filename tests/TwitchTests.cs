@@ -66,6 +66,7 @@ public class TwitchTests
         Host.Set(config, "m_priority", MenuManager.StackPriority.Dialogue);
         UISelectableGroup group = config.gameObject.AddComponent<UISelectableGroup>();
         Host.Set(config, "m_selectableGroup", group);
+        Host.Set(config, "m_group", group);
         foreach (string field in new[] { "m_usernameInput", "m_oauthInput", "m_oauthLink", "m_connect", "m_encounterVoting", "m_chanceVoting", "m_giftVoting", "m_adventureVoting", "m_bossNaming", "m_ok" })
         {
             GameObject part = Add(field, config.transform);
@@ -172,6 +173,23 @@ public class TwitchTests
     }
 
     [Fact]
+    public void OKClosesTheDialogAndGivesTheSelectionBackToTheMenuBelow()
+    {
+        Menu pause = Scene.AddMenu("Pause");
+        UISelectableGroup group = pause.gameObject.AddComponent<UISelectableGroup>();
+        Host.Set(pause, "m_group", group);
+        UISelectable resume = Add("Resume", pause.transform).AddComponent<UISelectable>();
+        group.Add(resume);
+        int pressed = 0;
+        resume.SelectAction = a_selectable => ++pressed;
+        MenuManager.Instance.Push(pause);
+
+        Press(Child<UISelectable>(UITwitchConfig.Show(), "m_ok"));
+        Scene.Press(InputControlType.Action1);
+        Assert.Equal(1, pressed);
+    }
+
+    [Fact]
     public void TheConnectToggleLogsInWithTheToken()
     {
         m_manager.Username = "Streamer";
@@ -182,6 +200,17 @@ public class TwitchTests
         Press(Child<UISelectable>(config, "m_connect"));
         Assert.Equal(new[] { "m_connectConnectingSprite", "m_connectConnectedSprite" }, status);
         Assert.True(Child<UISprite>(config, "m_connectCheckSprite").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void LoadingAProfileWithTwitchOnConnectsToItsChat()
+    {
+        m_manager.Username = "Streamer";
+        m_manager.OAuth = "oauth:abc";
+        m_manager.IsEnabled = true;
+        ProfileManager.Instance.SetPlayerProfile(0);
+        Host.Frame();
+        Assert.Equal(TwitchManager.ConnectionState.Connected, m_manager.CurrentConnectionState);
     }
 
     [Fact]
@@ -213,6 +242,7 @@ public class TwitchTests
             Host.Set(overlay, "m_optionPrefab", Row(m_prefabs.transform));
         }).GetComponent<UITwitchGift>();
         UILabel counter = Child<UILabel>(gift, "Counter");
+        Scene.AddManagers(typeof(Player));
         Connect();
         Post("ann", "hello");
         Assert.False(gift.GetComponent<Transition>().IsShown);
@@ -234,6 +264,7 @@ public class TwitchTests
         Host.Run(60);
         Assert.False(gift.GetComponent<Transition>().IsShown);
         Assert.Null(m_manager.GiftVote);
+        Assert.Equal(3f, Player.Instance.Health.Get());
         Post("ann", "hello");
         Assert.Equal("1 / 2", counter.text);
     }
