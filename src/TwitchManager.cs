@@ -125,12 +125,12 @@ public class TwitchManager : MonoBehaviour
         public string Text { get; private set; }
     }
 
-    private const string c_enabledKey = "TWITCH_ENABLED";
-    private const string c_encounterKey = "TWITCH_VOTE_ENCOUNTER";
-    private const string c_chanceKey = "TWITCH_VOTE_CHANCE";
-    private const string c_giftKey = "TWITCH_VOTE_GIFT";
-    private const string c_adventureKey = "TWITCH_VOTE_ADVENTURE";
-    private const string c_bossNamesKey = "TWITCH_BOSS_NAMES";
+    private const string EnabledKey = "TWITCH_ENABLED";
+    private const string EncounterKey = "TWITCH_VOTE_ENCOUNTER";
+    private const string ChanceKey = "TWITCH_VOTE_CHANCE";
+    private const string GiftKey = "TWITCH_VOTE_GIFT";
+    private const string AdventureKey = "TWITCH_VOTE_ADVENTURE";
+    private const string BossNamesKey = "TWITCH_BOSS_NAMES";
 
     private static TwitchManager m_instance;
     public static TwitchManager Instance { get { return m_instance; } }
@@ -226,38 +226,38 @@ public class TwitchManager : MonoBehaviour
 
     public bool IsEnabled
     {
-        get { return GetFlag(c_enabledKey, false); }
-        set { SetFlag(c_enabledKey, value); }
+        get { return GetFlag(EnabledKey, false); }
+        set { SetFlag(EnabledKey, value); }
     }
 
     public bool CanVoteOnEncounter
     {
-        get { return GetFlag(c_encounterKey, true); }
-        set { SetFlag(c_encounterKey, value); }
+        get { return GetFlag(EncounterKey, true); }
+        set { SetFlag(EncounterKey, value); }
     }
 
     public bool CanVoteOnChance
     {
-        get { return GetFlag(c_chanceKey, true); }
-        set { SetFlag(c_chanceKey, value); }
+        get { return GetFlag(ChanceKey, true); }
+        set { SetFlag(ChanceKey, value); }
     }
 
     public bool CanVoteOnGift
     {
-        get { return GetFlag(c_giftKey, true); }
-        set { SetFlag(c_giftKey, value); }
+        get { return GetFlag(GiftKey, true); }
+        set { SetFlag(GiftKey, value); }
     }
 
     public bool CanVoteOnAdventure
     {
-        get { return GetFlag(c_adventureKey, true); }
-        set { SetFlag(c_adventureKey, value); }
+        get { return GetFlag(AdventureKey, true); }
+        set { SetFlag(AdventureKey, value); }
     }
 
     public bool CanNameBosses
     {
-        get { return GetFlag(c_bossNamesKey, true); }
-        set { SetFlag(c_bossNamesKey, value); }
+        get { return GetFlag(BossNamesKey, true); }
+        set { SetFlag(BossNamesKey, value); }
     }
 
     private static ProfileData Profile

@@ -8,22 +8,6 @@ using Object = UnityEngine.Object;
 
 public class CombatTests
 {
-    /// <summary>
-    /// An action that keeps the AI off its creature while it runs.
-    /// </summary>
-    private class Repel : Fentera.Action, IActionRepel
-    {
-        public int Repellent
-        {
-            get { return 1; }
-        }
-    }
-
-    private class Effect : ICombatEffectContainer
-    {
-        public Targetable Source { get; set; }
-    }
-
     private readonly AIManager m_aiManager;
 
     public CombatTests()
@@ -364,12 +348,14 @@ public class CombatTests
     [Fact]
     public void CanCombatantAttackRefusesWithoutTheSlotWhileTheTargetRepelsTheOtherSlotHoldsBackOrAnAllysProjectileFlies()
     {
-        GameObject player = Creature("Player", TeamType.Player, Vector3.zero, typeof(AITarget));
-        Targetable target = player.GetComponent<Targetable>();
-        Repel repel = Add<Repel>(player);
+        PlayerController player = Player<Ability>(AbilitySource.Weapon);
+        Targetable target = Add<AITarget>(player.gameObject).GetComponent<Targetable>();
+        ActionAbility repel = Add<ActionAbility>(player.gameObject);
         AIController melee = Enemy("Melee", new Vector3(0f, 0f, 2f));
         AIController ranged = Enemy("Ranged", new Vector3(0f, 0f, 12f), 1f, AIMode.Ranged);
         ActionMelee polite = Add<ActionMelee>(ranged.gameObject, "m_isPolite", true);
+        AIController companion = Creature("Companion", TeamType.Player, new Vector3(0f, 0f, 6f), typeof(AIController)).GetComponent<AIController>();
+        Targetable foe = Creature("Foe", TeamType.Enemy, new Vector3(0f, 0f, 4f), typeof(AITarget)).GetComponent<Targetable>();
         Host.Frame();
         target.AITarget.MeleeAttacker = melee;
 
@@ -386,12 +372,14 @@ public class CombatTests
         Assert.False(m_aiManager.CanCombatantAttack(target, melee));
         repel.Complete();
 
-        CombatProxyProjectile projectile = new CombatProxyProjectile { Effect = new Effect { Source = ranged.GetComponent<Targetable>() }, BlocksAI = true };
+        foe.AITarget.MeleeAttacker = companion;
+        CombatProxyProjectile projectile = new CombatProxyProjectile { Effect = global::Player.Instance.InventoryData.Weapon.GetComponent<Ability>(), BlocksAI = true };
         CombatManager.Instance.Projectiles.Add(projectile);
-        Assert.False(m_aiManager.CanCombatantAttack(target, melee));
-        Assert.True(m_aiManager.CanCombatantAttack(target, melee, true));
-        projectile.IsExpiring = true;
         Assert.True(m_aiManager.CanCombatantAttack(target, melee));
+        Assert.False(m_aiManager.CanCombatantAttack(foe, companion));
+        Assert.True(m_aiManager.CanCombatantAttack(foe, companion, true));
+        projectile.IsExpiring = true;
+        Assert.True(m_aiManager.CanCombatantAttack(foe, companion));
     }
 
     [Fact]
