@@ -5,8 +5,8 @@ using UnityEngine;
 
 /// <summary>
 /// The start: does the engine's part. It builds what the boot scene holds, then runs the loop, driven
-/// a line at a time by standard input: a number runs that many frames, a control's name runs one
-/// frame with that control held on the input device, and "chat viewer: text" posts a viewer's line to
+/// a line at a time by standard input: a number runs that many frames, a control's name is one
+/// press (a frame with that control held on the input device, then a frame with it released), and "chat viewer: text" posts a viewer's line to
 /// the Twitch chat service and runs one frame. At the end of input it runs 600 more frames and exits.
 /// </summary>
 public static class Program
