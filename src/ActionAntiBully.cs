@@ -65,6 +65,7 @@ public class ActionAntiBully : global::Fentera.Action
 		// option.
 		float num2 = UnityEngine.Random.Range(0f, num);
 		float num3 = 0f;
+		this.m_option = null;
 		options = this.m_options;
 		for (int i = 0; i < options.Length; i++)
 		{
@@ -80,8 +81,8 @@ public class ActionAntiBully : global::Fentera.Action
 			}
 		}
 		// Immediate options post their stimulus now; every option posts again when the animation
-		// exits.
-		if (this.m_option.Immediate)
+		// exits. With no eligible option nothing is posted.
+		if (this.m_option != null && this.m_option.Immediate)
 		{
 			this.Actor.PostStimulus(new StimulusAntiBully(this.m_option.Action));
 		}
@@ -107,7 +108,10 @@ public class ActionAntiBully : global::Fentera.Action
 
 	private void OnAnimationExit(AnimatorStateInfo? a_stateInfo)
 	{
-		this.Actor.PostStimulus(new StimulusAntiBully(this.m_option.Action));
+		if (this.m_option != null)
+		{
+			this.Actor.PostStimulus(new StimulusAntiBully(this.m_option.Action));
+		}
 		this.Complete();
 	}
 

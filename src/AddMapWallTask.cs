@@ -29,10 +29,11 @@ public class AddMapWallTask : ActionTask
     {
         base.OnExecute();
 
-        // Nothing is added when there is no location, but the action still ends.
+        // Nothing is added when there is no location, but the action still ends. With no wall
+        // type the default wall, of no id, is added.
         if (!m_mapWallLocation.isNull)
         {
-            m_mapWallLocation.value.AddWall(m_mapWallType.value.Id, true);
+            m_mapWallLocation.value.AddWall(m_mapWallType.isNull ? string.Empty : m_mapWallType.value.Id, true);
         }
 
         EndAction();

@@ -30,6 +30,7 @@ public class AddToDeckTask : ActionTask, ICardHolder
     {
         base.OnExecute();
 
+        m_usedCards.Clear();
         CreateNextCard();
     }
 

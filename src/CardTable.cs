@@ -23,13 +23,16 @@ public class CardTable : MonoBehaviour
 
 	void Awake()
 	{
-		// The last table to awake wins; Instance is null before Awake and after destroy.
+		// The last table to awake wins; Instance is null before Awake and once that table is destroyed.
 		m_instance = this;
 	}
 
 	void OnDestroy()
 	{
-		m_instance = null;
+		if (m_instance == this)
+		{
+			m_instance = null;
+		}
 	}
 
 	#endregion

@@ -12,6 +12,8 @@ public class CombatStats : MonoBehaviour
 
     private Fentera.Data.CombatStatsData m_data;
 
+    private readonly List<AI> m_attachedAIs = new List<AI>();
+
     public static StatIncreaseEvent OnStatIncrease;
 
 
@@ -235,7 +237,7 @@ public class CombatStats : MonoBehaviour
         List<Targetable> targets = CombatManager.Instance.Targets;
 
         // Targets that existed before Attach are replayed through OnTargetAdded so they are
-        // counted and subscribed too.
+        // counted and subscribed too; those already counted by an earlier Attach are skipped.
         for (int i = 0; i < targets.Count; i++)
         {
             Targetable target = targets[i];
@@ -475,8 +477,10 @@ public class CombatStats : MonoBehaviour
     {
         AI ai = a_target.GetComponent<AI>();
 
-        if (ai != null)
+        if (ai != null && !m_attachedAIs.Contains(ai))
         {
+            m_attachedAIs.Add(ai);
+
             // check if target is friendly. if true do not attach listeners and do not count it towards enemy count
 
             bool isEnemy = true;

@@ -268,7 +268,7 @@ public class GameState_Post : GameState, IUISelectionObject, IEndRunGameState
 
         yield return StartCoroutine(tokenManager.ActivatePending(deathType));
 
-        UISelection.BlockSelection(this);
+        UISelection.UnblockSelection(this);
 
         // Unscored runs finish at once. Scored runs continue when the score display closes,
         // through HandleOnScoresClosed.

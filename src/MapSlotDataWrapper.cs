@@ -36,8 +36,9 @@ public class MapSlotDataWrapper : ScriptableObject
 	{
 		m_targetData.AllowedCategories = (int)AllowedCategories;
 		m_targetData.Entry = Entry;
-		// Save always writes exactly one card and one spice entry.
-		m_targetData.CardData = new List<CardData> { new EncounterCardData(CardData) };
-		m_targetData.SpiceData = new List<SpiceData> { new SpiceData(SpiceData) };
+		// Only the single card or spice that Load made editable is written back; other counts keep
+		// the slot's own entries.
+		if (m_targetData.CardData.Count == 1) m_targetData.CardData = new List<CardData> { new EncounterCardData(CardData) };
+		if (m_targetData.SpiceData.Count == 1) m_targetData.SpiceData = new List<SpiceData> { new SpiceData(SpiceData) };
 	}
 }

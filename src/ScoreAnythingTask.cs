@@ -45,11 +45,8 @@ public class ScoreAnythingTask : ActionTask
             modSource = ownerStatModSource.StatModSource;
         }
 
-        // The completion callback also calls EndAction, and the immediate EndAction below means
-        // the action may end before the score is set.
+        // The action ends only when Player.AddScore invokes OnScoreSet.
         Player.Instance.AddScore( m_scoreCategory.value, "generic", m_quantity.value, true, modSource, OnScoreSet);
-
-        EndAction();
     }
 
 

@@ -14,6 +14,14 @@ public class StateChangeTrigger : MonoBehaviour
     Game.Instance.OnGameStateEntered += OnGameStateEntered;
   }
 
+  void OnDestroy( )
+  {
+    if ( Game.Instance != null )
+    {
+      Game.Instance.OnGameStateEntered -= OnGameStateEntered;
+    }
+  }
+
   public void OnGameStateEntered( GameState a_gameState )
   {
     // Instantiated states carry the "(Clone)" suffix, which is removed so names match the entries

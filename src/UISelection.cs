@@ -40,6 +40,14 @@ public static class UISelection
     }
 
     /// <summary>
+    /// Lifts the block that BlockSelection put on the object's category.
+    /// </summary>
+    public static void UnblockSelection(IUISelectionObject a_object)
+    {
+        s_blocked.Remove(a_object.SelectionCategory);
+    }
+
+    /// <summary>
     /// Lifts the block on the group's category and the group's lock.
     /// </summary>
     public static void UnlockGroup(UISelectableGroup a_group)

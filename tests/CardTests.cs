@@ -75,7 +75,7 @@ public class CardTests
     }
 
     [Fact]
-    public void AddToDeckDealsItsCardsInOrderEachAfterItsZoomIsConfirmed()
+    public void AddToDeckDealsItsCardsInOrderEachAfterItsZoomIsConfirmedAndAgainOnItsNextRun()
     {
         AddToDeckTask task = new AddToDeckTask { m_num = 2, m_cardPrefabs = new[] { new CardLink(Prefab<Card>("Axe")), new CardLink(Prefab<Card>("Bow")) } };
 
@@ -88,6 +88,8 @@ public class CardTests
         Scene.Press(InputControlType.Action1);
         Assert.Equal("Axe,Bow", Names(m_deck));
         Assert.Equal(new[] { "Axe", "Bow" }, task.GetCards().Select(a_card => a_card.name));
+        Assert.Null(Run(task));
+        Assert.Equal("Axe", Names(m_offscreen));
     }
 
     [Fact]

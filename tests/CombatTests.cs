@@ -260,7 +260,7 @@ public class CombatTests
     }
 
     [Fact]
-    public void AntiBullyLeavesOutPlayerOnlyOptionsForOthersAndOptionsForAnotherHandedness()
+    public void AntiBullyLeavesOutPlayerOnlyOptionsForOthersAndOptionsForAnotherHandednessAndAnswersNothingWhenNoneIsLeft()
     {
         Targetable player = Player<Ability>(AbilitySource.Weapon).GetComponent<Targetable>();
         Host.Set(global::Player.Instance.InventoryData.Weapon, "m_handedness", Handedness.OneHanded);
@@ -274,6 +274,10 @@ public class CombatTests
         Assert.Same(any.Action, Answer(bully, other, playerOnly, twoHanded, any));
         Assert.Same(playerOnly.Action, Answer(bully, player, playerOnly, any));
         Assert.Same(oneHanded.Action, Answer(bully, other, twoHanded, oneHanded, any));
+        Host.Set(bully, "m_options", new[] { playerOnly });
+        Assert.True(bully.Begin());
+        Host.Frame();
+        Assert.Null(bully.Actor.GetRunningAction<ActionMelee>());
     }
 
     [Fact]

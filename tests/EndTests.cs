@@ -180,6 +180,7 @@ public class EndTests
         m_game.SetActiveGameState<GameState_Post>();
         Host.Run(300);
         Assert.Equal("120", score.text);
+        Assert.True(UISelection.TrySetGroup(new GameObject("ScoreButtons").AddComponent<UISelectableGroup>()));
         carryOn.SelectAction(null);
         Host.Run(60);
 

@@ -92,7 +92,7 @@ public class GameTests
     }
 
     [Fact]
-    public void StateChangeTriggerRunsItsActionOnlyForAWatchedState()
+    public void StateChangeTriggerRunsItsActionOnlyForAWatchedStateAndNoMoreOnceDestroyed()
     {
         m_game.GetComponentInChildren<GameState_Level_Play>().name = "Level_Play(Clone)";
         GameObject prefab = new GameObject("Level_Play");
@@ -105,6 +105,11 @@ public class GameTests
 
         m_game.SetActiveGameState<GameState_Level_Pause>();
         Assert.Equal(0, target.Calls);
+        m_game.SetActiveGameState<GameState_Level_Play>();
+        Assert.Equal(1, target.Calls);
+        UnityEngine.Object.Destroy(trigger.gameObject);
+        Host.Frame();
+        m_game.SetActiveGameState<GameState_Level_Pause>();
         m_game.SetActiveGameState<GameState_Level_Play>();
         Assert.Equal(1, target.Calls);
     }

@@ -137,10 +137,16 @@ public class MapTests
         return m_layout.Slots.Single(a_slot => a_slot.IsAt(new Vector2(a_x, a_y)));
     }
 
-    private void Wall(int a_x, int a_y, int a_x2, int a_y2)
+    /// <summary>
+    /// Adds a wall of the type between the slots, the default wall with no type.
+    /// </summary>
+    private void Wall(int a_x, int a_y, int a_x2, int a_y2, string a_type = "stone")
     {
         AddMapWallTask task = new AddMapWallTask();
-        task.m_mapWallType.value = new MapWallLink { Id = "stone" };
+        if (a_type != null)
+        {
+            task.m_mapWallType.value = new MapWallLink { Id = a_type };
+        }
         task.m_mapWallLocation.value = m_layout.GetWallBetween(Slot(a_x, a_y), Slot(a_x2, a_y2));
         Assert.True(Run(task));
     }
@@ -170,7 +176,7 @@ public class MapTests
         Assert.Same(m_layout.Entry, m_map.PlayerCounter.CurrentSlot);
         Assert.True(MenuManager.Instance.StackContains(MenuManager.Instance.MapMenu));
         Assert.Same(CardCamera.Instance.MapCamera, CardCamera.Instance.TopCamera);
-        Wall(0, 0, 1, 0);
+        Wall(0, 0, 1, 0, null);
         Assert.False(Slot(1, 0).CanMoveTo);
 
         Scene.Press(InputControlType.Action1);
@@ -247,6 +253,10 @@ public class MapTests
         wrapper.Save();
         Assert.True(data.Entry);
         Assert.IsType<EncounterCardData>(data.CardData.Single());
+        MapSlotData empty = new MapSlotData();
+        wrapper.Load(empty);
+        wrapper.Save();
+        Assert.Empty(empty.CardData);
     }
 
     [Fact]

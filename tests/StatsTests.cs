@@ -125,13 +125,14 @@ public class StatsTests
     }
 
     [Fact]
-    public void FriendsFromTheEncountersSpawnersAreNoEnemies()
+    public void FriendsFromTheEncountersSpawnersAreNoEnemiesAndASecondAttachCountsNoCreatureTwice()
     {
         AISpawner spawner = new GameObject("Spawner").AddComponent<AISpawner>();
         Host.Set(new GameObject("Encounter").AddComponent<CombatEncounter>(), "m_friendlySpawners", new List<AISpawner> { spawner });
         Targetable friend = AddAI(CreatureType.Empire, spawner);
         Targetable companion = AddAI(CreatureType.Companion, spawner);
         Targetable enemy = AddAI(CreatureType.Empire);
+        m_stats.Attach();
         foreach (Targetable creature in new[] { friend, companion, enemy })
         {
             creature.Destroyable.TakeDamage(10f, null);
