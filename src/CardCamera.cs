@@ -190,13 +190,12 @@ public class CardCamera : MonoBehaviour
     }
 
     /// <summary>
-    /// Removing the top camera blends back to the one beneath it. A camera lower in the stack is
-    /// dropped without moving the view. The stack needs at least two entries when the top is
-    /// removed.
+    /// Removing the top camera blends back to the one beneath it. A camera lower in the stack, or
+    /// the only one, is dropped without moving the view.
     /// </summary>
     public void Remove(ICameraProperties a_camera, float a_duration, float a_delay = 0.0f)
     {
-        if (m_cameraStack[m_cameraStack.Count - 1] == a_camera)
+        if (m_cameraStack.Count > 1 && m_cameraStack[m_cameraStack.Count - 1] == a_camera)
         {
             StopCurrentBlend();
             StartCoroutine(Blend(m_activeCamera, m_cameraStack[m_cameraStack.Count - 2], a_duration, m_easeType, a_delay));

@@ -30,9 +30,10 @@ public class EnterCombatCameraInterpolator : MonoBehaviour
 
     public void Play(MapLayout a_layout, MapLayoutSlot a_slot)
     {
-        // The slot's grid x is mapped to 0..1 across the spline count and rounded up. Any x above
-        // 0 on a two-spline setup picks the second spline. x outside the range clamps.
-        int _splineIndex = Mathf.CeilToInt(Mathf.InverseLerp(0, m_splines.Length - 1, a_slot.GridPosition.x));
+        // The slot's grid x is mapped to 0..1 across the spline count, scaled back to an index and
+        // rounded up. Any x above 0 on a two-spline setup picks the second spline. x outside the
+        // range clamps.
+        int _splineIndex = Mathf.CeilToInt(Mathf.InverseLerp(0, m_splines.Length - 1, a_slot.GridPosition.x) * (m_splines.Length - 1));
         Play(a_slot.transform, m_splines[_splineIndex]);
     }
 

@@ -163,7 +163,11 @@ public class Pool : MonoBehaviour
             return obj;
         }
 
-        // Returns null when the prefab cannot be pooled.
+        // Returns null when the prefab cannot be pooled, and its probe instance goes.
+        if (prefabGameObject != null)
+        {
+            Destroy(prefabGameObject);
+        }
         return null;
     }
 

@@ -67,19 +67,19 @@ public class ShardCardTemplateComponent : CardTemplateComponent
 	public void Refresh( Card a_card )
 	{
 		// Matches on card id, not instance id, so any card sharing this card's id refreshes this
-		// template.
+		// template, which shows its own card's shard on its own card.
 		if( a_card.CardData.Id == m_card.CardData.Id )
 		{
-			TokenAppearance appearance = a_card.GetShardAppearance();
+			TokenAppearance appearance = m_card.GetShardAppearance();
 			if( appearance != null )
 			{
 				// Only one shard model is spawned; later refreshes leave an existing one in place.
 				if( m_currentShardAppearance == null )
 				{
-					var model = a_card.CardTemplate.AnimatedProp.Model;
+					var model = m_card.CardTemplate.AnimatedProp.Model;
 					var modelAttachNode = model.FindAttachNode( "shard_scale" );
 
-					m_currentShardAppearance = SpawnShardModel( appearance, a_card, modelAttachNode );
+					m_currentShardAppearance = SpawnShardModel( appearance, m_card, modelAttachNode );
 				}
 			}
 			else

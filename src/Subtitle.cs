@@ -150,6 +150,7 @@ public class Subtitle : MonoBehaviour
             ++lineIndex;
         }
 
+        m_currentSubtitle = string.Empty;
         if (OnHide != null) { OnHide(); }
     }
 
@@ -324,8 +325,8 @@ public class Subtitle : MonoBehaviour
                         startIndex = sentencePart.Length;
                     }
 
-                    // Add the last subtitle part even if it is longer (only where words are separated by spaces).
-                    AddLine(trimmedSentence, 45, 68, ref line, ref lineIndex, splitText, ref lines, addSpaces, false);
+                    // Add the last subtitle part even if it is longer.
+                    AddLine(trimmedSentence, 45, 68, ref line, ref lineIndex, splitText, ref lines, true, false);
                 }
             }
         }

@@ -62,9 +62,11 @@ public class TokenCardTemplateComponent : CardTemplateComponent
 
 	public void OnTokenSpriteRefresh( Card a_card )
 	{
+		// Any card sharing this card's id refreshes this template, which shows its own card's
+		// tokens on its own card.
 		if( a_card.CardData.Id == m_card.CardData.Id )
 		{
-			ChallengeCard challengeCard = a_card as ChallengeCard;
+			ChallengeCard challengeCard = m_card as ChallengeCard;
 			if( challengeCard != null )
 			{
 				// If the token owner is assigned and can be collected.. and the token has not been collected.
@@ -72,10 +74,10 @@ public class TokenCardTemplateComponent : CardTemplateComponent
 				{
 					if( m_currentTokenInstance == null )
 					{
-						var model = a_card.CardTemplate.AnimatedProp.Model;
+						var model = m_card.CardTemplate.AnimatedProp.Model;
 						var modelAttachNode = model.FindAttachNode( "token_scale" );
 
-						m_currentTokenInstance = SpawnTokenModel( challengeCard.TokenOwner.AppearancePrefab, a_card, modelAttachNode );
+						m_currentTokenInstance = SpawnTokenModel( challengeCard.TokenOwner.AppearancePrefab, m_card, modelAttachNode );
 					}
 
 				}
@@ -92,12 +94,12 @@ public class TokenCardTemplateComponent : CardTemplateComponent
 				{
 					if( m_challengeTokenInstance == null )
 					{
-						var model = a_card.CardTemplate.AnimatedProp.Model;
+						var model = m_card.CardTemplate.AnimatedProp.Model;
 						// Must run after the owner token block: when both tokens show, the reward
 						// moves to the silver node instead of sharing token_scale.
 						var modelAttachNode = model.FindAttachNode( m_currentTokenInstance != null ? "token_scale_silver" : "token_scale" );
 
-						m_challengeTokenInstance = SpawnTokenModel( challengeCard.ChallengeRewardToken.AppearancePrefab, a_card, modelAttachNode );
+						m_challengeTokenInstance = SpawnTokenModel( challengeCard.ChallengeRewardToken.AppearancePrefab, m_card, modelAttachNode );
 					}
 				}
 				else
@@ -113,15 +115,15 @@ public class TokenCardTemplateComponent : CardTemplateComponent
 			}
 			else
 			{
-				TokenAppearance appearance = a_card.GetTokenAppearance();
+				TokenAppearance appearance = m_card.GetTokenAppearance();
 				if( appearance != null )
 				{
 					if( m_currentTokenInstance == null )
 					{
-						var model = a_card.CardTemplate.AnimatedProp.Model;
+						var model = m_card.CardTemplate.AnimatedProp.Model;
 						var modelAttachNode = model.FindAttachNode( "token_scale" );
 
-						m_currentTokenInstance = SpawnTokenModel( appearance, a_card, modelAttachNode );
+						m_currentTokenInstance = SpawnTokenModel( appearance, m_card, modelAttachNode );
 					}
 				}
 				else

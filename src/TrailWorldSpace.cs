@@ -76,6 +76,14 @@ public class TrailWorldSpace : MonoBehaviour
     }
 
     /// <summary>
+    /// The mesh is this trail's own instance, made when Awake read it.
+    /// </summary>
+    private void OnDestroy()
+    {
+        Destroy(m_mesh);
+    }
+
+    /// <summary>
     /// Resets all sample history so a re-enabled trail does not join up with its old positions.
     /// </summary>
     private void OnDisable()
@@ -96,11 +104,14 @@ public class TrailWorldSpace : MonoBehaviour
         // handle sample update
         if (parentTransform && (Time.fixedTime - m_lastSampleTime) >= m_sampleInterval)
         {
-            // Sampling continues past the limit, but numVerts only ever draws the first
-            // m_maxSamples entries.
+            // Past the limit each new sample drops the oldest one, so the newest m_maxSamples
+            // entries are drawn.
             if (m_trailTime.Count == m_maxSamples)
             {
                 Debug.LogWarning("TrailWorldSpace has sampled more points than geometry allows", this);
+                m_splineA.RemoveFirst();
+                m_splineB.RemoveFirst();
+                m_trailTime.RemoveAt(0);
             }
 
             m_lastSampleTime = Time.fixedTime;
@@ -215,12 +226,12 @@ public class TrailWorldSpace : MonoBehaviour
                     case TrailMode.Distance:
                         {
                             // The distance from the previous subdivision point gives the V
-                            // coordinate. The texture repeats once every repeatsPerMeter metres.
+                            // coordinate. The texture repeats repeatsPerMeter times a metre.
                             float prevT = (float)(distT-1) * invSamples;
                             Vector3 prevPt = m_splineA.GetPointAtTime(prevT);
                             float dt = Vector3.Distance(m_meshVertices[vertInd0], prevPt);
 
-                            distanceTraveled -= dt / repeatsPerMeter;
+                            distanceTraveled -= dt * repeatsPerMeter;
 
                             m_meshUVs[vertInd0] = new Vector2(0f, distanceTraveled);
                             m_meshUVs[vertInd1] = new Vector2(1f, distanceTraveled);

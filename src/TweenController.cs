@@ -22,7 +22,10 @@ public class TweenController : EffectController
         base.OnEnable();
 
         // The tween starts on each enable, so pooled reuse replays it.
-        m_tween.Play();
+        if (m_tween != null)
+        {
+            m_tween.Play();
+        }
     }
 
     public override EffectChannel Channel()

@@ -222,6 +222,8 @@ public class UISaveSlotContainer : MonoBehaviour
     void UpdateVisual()
     {
         ClearPercentItems();
+        // Only a found challenge card writes a subheading.
+        SubheadingDisplay = string.Empty;
 
         if (!HasData)
         {

@@ -129,10 +129,7 @@ public class UISaveSlotSelector : MonoBehaviour
     /// </summary>
     public IEnumerator ChooseSlot(bool a_disableBack = false)
     {
-        if (a_disableBack)
-        {
-            m_backButtonSelectable.gameObject.SetActive(false);
-        }
+        m_backButtonSelectable.gameObject.SetActive(!a_disableBack);
         // Push can fail while another menu transition runs, so it is retried every frame.
         while (!MenuManager.Instance.Push(m_Menu))
         {

@@ -189,10 +189,13 @@ public class BootTests
     }
 
     [Fact]
-    public void ASlotIsDeletedOnlyOnceItsDialogueConfirmsAndBackEndsTheChoiceWithNoSlot()
+    public void ASlotIsDeletedOnlyOnceItsDialogueConfirmsAndBackEndsTheChoiceWithNoSlotEvenAfterAChoiceWithoutBack()
     {
         ProfileManager.Instance.SetPlayerProfile(0);
         ProfileManager.Instance.UnloadProfile();
+        m_selector.StartCoroutine(m_selector.ChooseSlot(true));
+        Scene.Press(InputControlType.Action1);
+        Host.Run(10);
         m_game.SetActiveGameState<GameState_Profile>();
         Scene.Press(InputControlType.DPadRight);
         Scene.Press(InputControlType.Action1);

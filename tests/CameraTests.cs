@@ -54,7 +54,7 @@ public class CameraTests
     }
 
     [Fact]
-    public void AnAddedViewpointIsReachedAfterItsBlendAndRemovingItBlendsBack()
+    public void AnAddedViewpointIsReachedAfterItsBlendAndRemovingItBlendsBackOrLeavesTheViewWhenItIsTheOnlyOne()
     {
         m_cardCamera.Add(m_map);
         Assert.True(m_cardCamera.IsActiveCameraBlending);
@@ -69,6 +69,10 @@ public class CameraTests
         Host.Run(32);
         AssertClose(new Vector3(0f, 0f, -4f), m_rig.position);
         Assert.Same(m_start, m_cardCamera.TopCamera);
+        m_cardCamera.RemoveAll();
+        m_cardCamera.Add(m_map, 0f);
+        m_cardCamera.Remove(m_map);
+        Assert.Null(m_cardCamera.TopCamera);
     }
 
     [Fact]

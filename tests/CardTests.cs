@@ -212,7 +212,7 @@ public class CardTests
     }
 
     [Fact]
-    public void TokenAndShardTemplatesShowTheirModelsAtTheCardsNodesWhileTheCardHasThem()
+    public void TokenAndShardTemplatesShowTheirModelsAtTheCardsNodesWhileTheCardHasThemAndOnlyThere()
     {
         GameObject tokenObject = new GameObject("TokenModel");
         tokenObject.transform.parent = m_assets.transform;
@@ -252,6 +252,15 @@ public class CardTests
         TokenManager.Instance.PendingChallengeTokens.Add(owner.TokenInstance);
         card.GetComponentInChildren<TokenCardTemplateComponent>().OnCardWin(card);
         Assert.Null(model2.FindAttachNode("token_scale").GetComponentInChildren<Model>());
+
+        TokenManager.Instance.PendingChallengeTokens.Clear();
+        Card copy = Card.Create(prefab, m_deck, true);
+        Host.Set(copy, "m_shardAppearance", null);
+        card.GetComponentInChildren<TokenCardTemplateComponent>().OnCardWin(copy);
+        card.GetComponentInChildren<ShardCardTemplateComponent>().OnCardWin(copy);
+        Host.Frame();
+        Assert.NotNull(model2.FindAttachNode("token_scale").GetComponentInChildren<Model>());
+        Assert.NotNull(model2.FindAttachNode("shard_scale").GetComponentInChildren<Model>());
     }
 
     [Fact]

@@ -173,7 +173,7 @@ public class EffectsTests
     }
 
     [Fact]
-    public void AStrikeBrightensTheEnabledLightsAlongItsCurveAndLetsThemFallBack()
+    public void AStrikeBrightensTheEnabledLightsAlongItsCurveAndLetsThemFallBackEvenWhenASecondStrikesDuringIt()
     {
         Light lit = new GameObject("lit").AddComponent<Light>();
         lit.gameObject.AddComponent<LightningLight>().StrikeLightIntensity = 2f;
@@ -189,6 +189,11 @@ public class EffectsTests
         Host.Run(32);
         Assert.Equal(1f, lit.intensity);
         Assert.Equal(1f, off.intensity);
+        LightningManager.Strike(source);
+        Host.Run(31);
+        LightningManager.Strike(source);
+        Host.Run(63);
+        Assert.Equal(1f, lit.intensity);
     }
 
     [Fact]
@@ -207,7 +212,7 @@ public class EffectsTests
             trail.fadeTime = 10f;
         });
 
-        for (int i = 1; i <= 30; ++i)
+        for (int i = 1; i <= 250; ++i)
         {
             parent.position = new Vector3(0.1f * i, 0f, 0f);
             Host.Frame();
@@ -233,8 +238,8 @@ public class EffectsTests
             }
         }
         Assert.True(drawn > 10);
-        Assert.Equal(0.1f, minX, 2);
-        Assert.True(maxX > 2.8f && maxX <= 3f, "the trail reaches " + maxX);
+        Assert.Equal(7f, minX, 2);
+        Assert.True(maxX > 24.8f && maxX <= 25f, "the trail reaches " + maxX);
     }
 
     [Fact]

@@ -50,7 +50,7 @@ public class EnvironmentTests
     }
 
     [Fact]
-    public void PropsScrollDownTheRoadAndReturnToTheirPoolPastItsEnd()
+    public void PropsScrollDownTheRoadAndReturnToTheirPoolPastItsEndAndZeroWidthOnesStopAtTheCap()
     {
         GameObject assets = new GameObject("assets");
         assets.SetActive(false);
@@ -78,5 +78,13 @@ public class EnvironmentTests
             Assert.InRange(prop.localPosition.z, -15f, 17f);
         }
         Assert.InRange(later.Count(t => t.gameObject.activeSelf), 30, 32);
+
+        CaravanScrollingPropList flat = new CaravanScrollingPropList();
+        flat.m_props = new[] { new CaravanScrollingProp { GameObject = tree, Density = 1f } };
+        GameObject flatRoad = new GameObject("flatRoad");
+        flatRoad.SetActive(false);
+        Host.Set(flatRoad.AddComponent<CaravanScrollingProps>(), "m_propList", flat);
+        flatRoad.SetActive(true);
+        Assert.Equal(100, flatRoad.GetComponentsInChildren<Transform>(true).Count(t => t.name == "tree(Clone)"));
     }
 }

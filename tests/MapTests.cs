@@ -375,8 +375,8 @@ public class MapTests
     public void TheCombatCameraPathIsPickedByTheSlotsGridXAndEndsOnTheSlot()
     {
         DealDungeon();
-        HermiteSpline[] splines = new HermiteSpline[2];
-        for (int i = 0; i < 2; ++i)
+        HermiteSpline[] splines = new HermiteSpline[3];
+        for (int i = 0; i < 3; ++i)
         {
             splines[i] = new GameObject("Spline" + i).AddComponent<HermiteSpline>();
             Transform[] nodes = { new GameObject().transform, new GameObject().transform };
@@ -385,11 +385,11 @@ public class MapTests
         }
         EnterCombatCameraInterpolator path = Scene.Build("Path", a_object => Host.Set(a_object.AddComponent<EnterCombatCameraInterpolator>(), "m_splines", splines)).GetComponent<EnterCombatCameraInterpolator>();
 
-        path.Play(m_layout, Slot(1, 0));
-        AssertClose(new Vector3(10f, 5f, 0f), path.transform.position);
+        path.Play(m_layout, Slot(2, 0));
+        AssertClose(new Vector3(20f, 5f, 0f), path.transform.position);
         Host.Run(60);
         Assert.InRange(path.transform.position.y, 0.1f, 4.9f);
         Host.Run(200);
-        AssertClose(Slot(1, 0).transform.position, path.transform.position);
+        AssertClose(Slot(2, 0).transform.position, path.transform.position);
     }
 }

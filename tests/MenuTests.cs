@@ -258,7 +258,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void ASubtitleIsShownInItsMenuAndHiddenWhenItsClipEnds()
+    public void ASubtitleIsShownInItsMenuAndHiddenWhenItsClipEndsAndNoLongChineseTextIsLost()
     {
         new GameObject("Language").AddComponent<LanguageManager>();
         Subtitle subtitle = new GameObject("Subtitle").AddComponent<Subtitle>();
@@ -289,6 +289,8 @@ public class MenuTests
         Host.Run(125);
         Assert.False(subtitle.SubtitleInProgress);
         Assert.False(panel.IsShown);
+        string chinese = new string('路', 50) + "。";
+        Assert.Contains(chinese, string.Join(string.Empty, Subtitle.SplitText(chinese, "zh")));
     }
 
     [Fact]

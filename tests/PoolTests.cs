@@ -93,6 +93,8 @@ public class PoolTests
         Pool pool = m_manager[prefab];
 
         Assert.Null(pool.CreateInPool());
+        Host.Frame();
+        Assert.Empty(pool.GetComponentsInChildren<CameraShake>(true));
         GameObject quake = (GameObject)pool.Get();
         Assert.Null(quake.GetComponent<PoolItem>());
         ObjectUtils.Destroy(quake);

@@ -156,7 +156,8 @@ namespace Fentera.Environment
 
         private void CreatePropsIfRequiredForSide(CaravanScrollingSide a_side)
         {
-            // Caps failed density rolls so a low or zero density cannot loop forever in one frame.
+            // Caps failed density rolls and zero-width spawns so a low or zero density, or a zero
+            // width, cannot loop forever in one frame.
             const int MaxSpawnLoops = 50;
             int spawnLoops = 0;
             
@@ -203,9 +204,13 @@ namespace Fentera.Environment
                         spawnedGameObject.transform.localRotation = rotaion;
                     }
 
-                    // A zero Width never moves the cursor, so that prop relies on the loop cap
-                    // alone.
+                    // A zero Width never moves the cursor, so that prop counts toward the loop
+                    // cap.
                     currentPosition += prop.Width;
+                    if (prop.Width <= 0.0f)
+                    {
+                        ++spawnLoops;
+                    }
                 }
                 else
                 {

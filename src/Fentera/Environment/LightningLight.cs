@@ -8,6 +8,8 @@ namespace Fentera.Environment
     {
         private Light m_light;
         private LightningSource m_currentSource;
+        private Coroutine m_strike;
+        private float? m_originalLightIntensity;
 
         [SerializeField]
         [RangeAttribute(0, 30)]
@@ -43,13 +45,21 @@ namespace Fentera.Environment
         #endregion
 
         /// <summary>
-        /// A new strike while one runs starts a second coroutine; both write intensity, and each
-        /// restores the value it first read.
+        /// A new strike while one runs stops it and puts back the intensity it began from, so the
+        /// new one starts from there.
         /// </summary>
         public void StartStrikeLighting(LightningSource a_source)
         {
+            if (m_strike != null)
+            {
+                base.StopCoroutine(m_strike);
+            }
+            if (m_originalLightIntensity != null)
+            {
+                m_light.intensity = m_originalLightIntensity.Value;
+            }
             m_currentSource = a_source;
-            base.StartCoroutine(ProcessStrikeLighting());
+            m_strike = base.StartCoroutine(ProcessStrikeLighting());
         }
 
         private IEnumerator ProcessStrikeLighting()
@@ -59,6 +69,7 @@ namespace Fentera.Environment
                 yield break;
             }
 
+            m_originalLightIntensity = m_light.intensity;
             float originalLightIntensity = m_light.intensity;
             // The strike adds to the current intensity rather than replacing it.
             float maxLightIntensity = m_light.intensity + StrikeLightIntensity;
@@ -97,6 +108,7 @@ namespace Fentera.Environment
             {
                 m_light.intensity = originalLightIntensity;
             }
+            m_originalLightIntensity = null;
         }
     }
 }
