@@ -465,7 +465,7 @@ public class AIManager : MonoBehaviour
       int numInnerMeleeEmpiresLowHealth = 0;
       int numOuterMeleeEmpiresTotal = 0;
       int numRangedEmpiresTotal = 0;
-      int numOuterMeleeEmpiresRanged = 0;
+      int numRangedEmpiresNotInRangedMode = 0;
       int numInnerMeleeEmpiresTotal = 0;
 
       int innerMeleeCount = target.MeleeInner.size;
@@ -529,7 +529,7 @@ public class AIManager : MonoBehaviour
           // Count how many empires in range are not in ranged mode
           if (combatant.Mode != AIMode.Ranged)
           {
-            ++numOuterMeleeEmpiresRanged;
+            ++numRangedEmpiresNotInRangedMode;
           }
         }
       }
@@ -572,7 +572,7 @@ public class AIManager : MonoBehaviour
       {
         // Example: no outer combatants, 2 low-health inner Empires and 1 Empire in the ranged list
         // not in ranged mode give 2 - 1 = 1. That is above 0, so the result is Melee.
-        if ((numOuterMeleeEmpiresTotal == 0) && numInnerMeleeEmpiresLowHealth - numOuterMeleeEmpiresRanged > 0)
+        if ((numOuterMeleeEmpiresTotal == 0) && numInnerMeleeEmpiresLowHealth - numRangedEmpiresNotInRangedMode > 0)
         {
           return AIMode.Melee;
         }
@@ -584,7 +584,7 @@ public class AIManager : MonoBehaviour
       {
         // Example: 3 allowed, 1 already inner and 1 non-ranged Empire in the ranged list give 3 -
         // 1 = 2. That is above 1, so the result is Melee.
-        if ((aiTarget.AIAllowedInInnerCircle - target.MeleeInner.size) > numOuterMeleeEmpiresRanged)
+        if ((aiTarget.AIAllowedInInnerCircle - target.MeleeInner.size) > numRangedEmpiresNotInRangedMode)
         {
           return AIMode.Melee;
         }
@@ -609,15 +609,15 @@ public class AIManager : MonoBehaviour
 
     if (!ReferenceEquals(a_otherAttacker, null))
     {
-      Actor a = a_otherAttacker.GetComponent<Actor>();
-      if (!ReferenceEquals(a, null))
+      Actor actor = a_otherAttacker.GetComponent<Actor>();
+      if (!ReferenceEquals(actor, null))
       {
         if (a_isRanged)
         {
           return false;
         }
 
-        IActionAICombat polite = a.GetRunningAction<IActionAICombat>();
+        IActionAICombat polite = actor.GetRunningAction<IActionAICombat>();
         if (polite != null && polite.IsPolite)
         {
           return false;

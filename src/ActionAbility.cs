@@ -202,28 +202,28 @@ public class ActionAbility : global::Fentera.Action, IActionMove, IActionTransit
 		this.m_singleTargetMode = false;
 		this.m_hintType = this.HintType;
 		Ability ability = this.Ability;
-		Vector3 a = base.Actor.transform.forward;
+		Vector3 aimDirection = base.Actor.transform.forward;
 		AbilityRanged abilityRanged = ability as AbilityRanged;
 		if (abilityRanged != null)
 		{
 			Vector2 relativeAxis = InputManager.Instance.GetRelativeAxis(InputAxis.Move);
 			// Aim follows the move stick, normalized so that only its direction counts.
-			a = new Vector3(relativeAxis.x, 0f, relativeAxis.y).normalized;
-			float num = 0f;
+			aimDirection = new Vector3(relativeAxis.x, 0f, relativeAxis.y).normalized;
+			float extraSearchAngle = 0f;
 			// With no stick input the search widens by 360 degrees around the current facing, so
 			// any target in range can be picked.
-			if (a.magnitude == 0f)
+			if (aimDirection.magnitude == 0f)
 			{
-				a = this.Actor.transform.forward;
-				num = 360f;
+				aimDirection = this.Actor.transform.forward;
+				extraSearchAngle = 360f;
 			}
 			Targetable targetable = this.Targetable;
-			this.m_target = TargetUtils.FindTarget(targetable, a, abilityRanged.Range, abilityRanged.Angle + num, false, ActionMelee.Mode.Attack);
+			this.m_target = TargetUtils.FindTarget(targetable, aimDirection, abilityRanged.Range, abilityRanged.Angle + extraSearchAngle, false, ActionMelee.Mode.Attack);
 			if (this.m_target != null)
 			{
 				// Aiming between the two aim transforms lets the facing below point at the
 				// target's body, not its feet.
-				a = (this.m_target.AimTransform.position - targetable.AimTransform.position).normalized;
+				aimDirection = (this.m_target.AimTransform.position - targetable.AimTransform.position).normalized;
 			}
 		}
 		AbilityThrown abilityThrown = ability as AbilityThrown;
@@ -232,19 +232,19 @@ public class ActionAbility : global::Fentera.Action, IActionMove, IActionTransit
 		{
 			Transform actorTransform = this.ActorTransform;
 			Vector3 position = actorTransform.position;
-			PlayerCombatThrowHelper original;
+			PlayerCombatThrowHelper helperPrefab;
 			switch (abilityThrown.Mode)
 			{
 			case AbilityThrown.TargetMode.Single:
 			case AbilityThrown.TargetMode.SingleProjectile:
-				original = this.m_controller.Combat.TargetHelperPrefab;
+				helperPrefab = this.m_controller.Combat.TargetHelperPrefab;
 				break;
 			case AbilityThrown.TargetMode.Area:
 			default:
-				original = this.m_controller.Combat.ThrowHelperPrefab;
+				helperPrefab = this.m_controller.Combat.ThrowHelperPrefab;
 				break;
 			}
-			this.m_throwHelper = (PoolManager.Instance[original].Get(position, Quaternion.identity) as PlayerCombatThrowHelper);
+			this.m_throwHelper = (PoolManager.Instance[helperPrefab].Get(position, Quaternion.identity) as PlayerCombatThrowHelper);
 			this.m_throwHelper.Init(abilityThrown.Mode, abilityThrown.Range, abilityThrown.Radius, this.NavMeshAgent.areaMask);
 			// The helper starts InitialDistance ahead of the player; the second argument is half
 			// of Range minus Radius, e.g. range 10 and radius 2 give 4.
@@ -269,7 +269,7 @@ public class ActionAbility : global::Fentera.Action, IActionMove, IActionTransit
 			}
 		}
 		// Only the horizontal part of the aim is used, so the actor never pitches up or down.
-		this.Actor.transform.rotation = Quaternion.LookRotation(new Vector3(a.x, 0f, a.z).normalized);
+		this.Actor.transform.rotation = Quaternion.LookRotation(new Vector3(aimDirection.x, 0f, aimDirection.z).normalized);
 		// Stops navigation so that only root motion from OnDeltaMove moves the actor during the
 		// ability.
 		this.NavMeshAgent.SetDestination(this.Actor.transform.position);
@@ -282,8 +282,8 @@ public class ActionAbility : global::Fentera.Action, IActionMove, IActionTransit
 		animator.SetStateExitedDelegate(ability.PrimaryAnimation, new AnimatorProxy.AnimationExitedDelegate(this.OnAnimationExit));
 		animator.SetStateExitedDelegate(ability.OutAnimation, new AnimatorProxy.AnimationExitedDelegate(this.OnOutAnimationExit));
 		this.m_animatorMoveCallRemoved = false;
-		AnimatorMove component = animator.Animator.GetComponent<AnimatorMove>();
-		component.OnMove = (AnimatorMove.MoveDelegate)Delegate.Combine(component.OnMove, new AnimatorMove.MoveDelegate(this.OnDeltaMove));
+		AnimatorMove animatorMove = animator.Animator.GetComponent<AnimatorMove>();
+		animatorMove.OnMove = (AnimatorMove.MoveDelegate)Delegate.Combine(animatorMove.OnMove, new AnimatorMove.MoveDelegate(this.OnDeltaMove));
 		AnimatorEvents animatorEvents = AnimatorEvents.Get(animator);
 		animatorEvents.OnAnimationEvent = (AnimatorEvents.AnimationEventDelegate)Delegate.Combine(animatorEvents.OnAnimationEvent, new AnimatorEvents.AnimationEventDelegate(this.OnAnimationEvent));
 		// Both counters go up here and down in Complete; a skipped Complete would leave the player
@@ -302,8 +302,8 @@ public class ActionAbility : global::Fentera.Action, IActionMove, IActionTransit
 		{
 			return;
 		}
-		Transform a = a_model.FindAttachNode(a_attachNode);
-		InputHintsUI.Hint(a_hintType, a, a, float.MaxValue);
+		Transform attachNode = a_model.FindAttachNode(a_attachNode);
+		InputHintsUI.Hint(a_hintType, attachNode, attachNode, float.MaxValue);
 	}
 
 	public override bool Process()
@@ -314,28 +314,28 @@ public class ActionAbility : global::Fentera.Action, IActionMove, IActionTransit
 		}
 		if (this.m_target != null)
 		{
-			Vector3 a = this.m_target.AimTransform.position - this.Targetable.AimTransform.position;
-			this.Actor.transform.rotation = Quaternion.LookRotation(new Vector3(a.x, 0f, a.z).normalized);
+			Vector3 toTarget = this.m_target.AimTransform.position - this.Targetable.AimTransform.position;
+			this.Actor.transform.rotation = Quaternion.LookRotation(new Vector3(toTarget.x, 0f, toTarget.z).normalized);
 		}
 		if (this.m_targetPosition != null)
 		{
 			Transform actorTransform = this.ActorTransform;
-			Vector3 a2 = this.m_targetPosition.Value - this.Targetable.AimTransform.position;
-			Vector3 vector = new Vector3(a2.x, 0f, a2.z).normalized;
+			Vector3 toTargetPosition = this.m_targetPosition.Value - this.Targetable.AimTransform.position;
+			Vector3 direction = new Vector3(toTargetPosition.x, 0f, toTargetPosition.z).normalized;
 			// Once the actor is almost on the target point, it keeps its current facing instead of
 			// rotating toward a tiny vector.
-			if (vector.sqrMagnitude < 0.1f)
+			if (direction.sqrMagnitude < 0.1f)
 			{
-				vector = this.ActorTransform.forward;
+				direction = this.ActorTransform.forward;
 			}
-			if (vector.sqrMagnitude > 0f)
+			if (direction.sqrMagnitude > 0f)
 			{
-				Quaternion rotation = Quaternion.LookRotation(vector);
+				Quaternion rotation = Quaternion.LookRotation(direction);
 				// At 3000 degrees per second, a 60 fps frame turns up to 50 degrees.
-				float num = ROTATION_RATE * Time.deltaTime;
-				if (num != 0f)
+				float maxDegrees = ROTATION_RATE * Time.deltaTime;
+				if (maxDegrees != 0f)
 				{
-					actorTransform.rotation = Quaternion.RotateTowards(actorTransform.rotation, rotation, num);
+					actorTransform.rotation = Quaternion.RotateTowards(actorTransform.rotation, rotation, maxDegrees);
 				}
 			}
 		}
@@ -345,9 +345,9 @@ public class ActionAbility : global::Fentera.Action, IActionMove, IActionTransit
 			{
 				// The hint is updated only when a target is gained, lost or swapped, not every
 				// frame.
-				bool canThrow = this.m_canThrow;
+				bool couldThrow = this.m_canThrow;
 				this.m_canThrow = (this.m_throwHelper.Target != null);
-				if (canThrow != this.m_canThrow)
+				if (couldThrow != this.m_canThrow)
 				{
 					if (this.m_canThrow)
 					{
@@ -365,7 +365,7 @@ public class ActionAbility : global::Fentera.Action, IActionMove, IActionTransit
 					this.DoUIHint(this.m_hintType, this.m_throwHelper.Target.Controller.Model, "parry");
 				}
 			}
-			bool flag = false;
+			bool release = false;
 			// When Process returns false the throw releases by itself, unless single-target mode
 			// has no target.
 			if (!this.m_throwHelper.Process())
@@ -376,7 +376,7 @@ public class ActionAbility : global::Fentera.Action, IActionMove, IActionTransit
 				}
 				else
 				{
-					flag = true;
+					release = true;
 				}
 			}
 			InputButton abilityButton = this.AbilityButton;
@@ -387,10 +387,10 @@ public class ActionAbility : global::Fentera.Action, IActionMove, IActionTransit
 				InputManager.Instance.ClearButtonPressed(abilityButton);
 				if (!this.m_singleTargetMode || this.m_throwHelper.Target != null)
 				{
-					flag = true;
+					release = true;
 				}
 			}
-			if (flag)
+			if (release)
 			{
 				AbilityThrown abilityThrown = this.Ability as AbilityThrown;
 				this.Animator.Trigger(abilityThrown.ThrowAnimation);
@@ -455,10 +455,10 @@ public class ActionAbility : global::Fentera.Action, IActionMove, IActionTransit
 		this.RemoveAnimMoveCallback();
 		AnimatorEvents animatorEvents = AnimatorEvents.Get(animator);
 		animatorEvents.OnAnimationEvent = (AnimatorEvents.AnimationEventDelegate)Delegate.Remove(animatorEvents.OnAnimationEvent, new AnimatorEvents.AnimationEventDelegate(this.OnAnimationEvent));
-		TimeDilation component = ability.GetComponent<TimeDilation>();
-		if (component != null)
+		TimeDilation timeDilation = ability.GetComponent<TimeDilation>();
+		if (timeDilation != null)
 		{
-			component.Cancel();
+			timeDilation.Cancel();
 		}
 		if (this.m_abilityCharge)
 		{
@@ -542,20 +542,20 @@ public class ActionAbility : global::Fentera.Action, IActionMove, IActionTransit
 		else if (ability is AbilityRanged)
 		{
 			AbilityRanged abilityRanged = ability as AbilityRanged;
-			Vector3 a_hitPosition = this.Targetable.AimTransform.position + this.ActorTransform.forward * abilityRanged.Range;
-			CombatEffect.Apply(ability, new CombatTarget(a_hitPosition), this.ActorTransform);
+			Vector3 hitPosition = this.Targetable.AimTransform.position + this.ActorTransform.forward * abilityRanged.Range;
+			CombatEffect.Apply(ability, new CombatTarget(hitPosition), this.ActorTransform);
 		}
 		else if (ability is AbilityThrown)
 		{
 			AbilityThrown abilityThrown = ability as AbilityThrown;
-			Vector3 value = this.m_targetPosition.Value;
+			Vector3 hitPosition = this.m_targetPosition.Value;
 			// Projectile hits are placed at the player's aim height rather than at the ground
 			// point.
 			if (abilityThrown.Mode == AbilityThrown.TargetMode.SingleProjectile)
 			{
-				value.y = this.Targetable.AimTransform.position.y;
+				hitPosition.y = this.Targetable.AimTransform.position.y;
 			}
-			CombatEffect.Apply(ability, new CombatTarget(this.m_throwTarget, value), this.ActorTransform);
+			CombatEffect.Apply(ability, new CombatTarget(this.m_throwTarget, hitPosition), this.ActorTransform);
 		}
 		else
 		{
@@ -610,10 +610,10 @@ public class ActionAbility : global::Fentera.Action, IActionMove, IActionTransit
 	private void OnTimeDilation()
 	{
 		Ability ability = this.Ability;
-		TimeDilation component = ability.GetComponent<TimeDilation>();
-		if (component != null)
+		TimeDilation timeDilation = ability.GetComponent<TimeDilation>();
+		if (timeDilation != null)
 		{
-			component.Process();
+			timeDilation.Process();
 		}
 	}
 
@@ -646,16 +646,16 @@ public class ActionAbility : global::Fentera.Action, IActionMove, IActionTransit
 			return;
 		}
 		this.m_artifactHandVisible = a_visible;
-		Transform transform = this.m_controller.Model.FindAttachNode("artefact_hand");
-		if (transform != null)
+		Transform handNode = this.m_controller.Model.FindAttachNode("artefact_hand");
+		if (handNode != null)
 		{
-			transform.gameObject.SetActive(this.m_artifactHandVisible);
+			handNode.gameObject.SetActive(this.m_artifactHandVisible);
 		}
 		Equipment abilityEquipment = this.AbilityEquipment;
-		Transform transform2 = abilityEquipment.Model.FindAttachNode("artefact_belt");
+		Transform beltNode = abilityEquipment.Model.FindAttachNode("artefact_belt");
 		// The belt copy of the artifact is shown whenever the hand copy is hidden, so only one is
 		// visible.
-		transform2.gameObject.SetActive(!this.m_artifactHandVisible);
+		beltNode.gameObject.SetActive(!this.m_artifactHandVisible);
 	}
 
 	/// <summary>
@@ -663,10 +663,10 @@ public class ActionAbility : global::Fentera.Action, IActionMove, IActionTransit
 	/// </summary>
 	private void SetArtifactHandHide()
 	{
-		Transform transform = this.m_controller.Model.FindAttachNode("artefact_hand");
-		if (transform != null)
+		Transform handNode = this.m_controller.Model.FindAttachNode("artefact_hand");
+		if (handNode != null)
 		{
-			transform.gameObject.SetActive(false);
+			handNode.gameObject.SetActive(false);
 		}
 	}
 
@@ -675,8 +675,8 @@ public class ActionAbility : global::Fentera.Action, IActionMove, IActionTransit
 		if (!this.m_animatorMoveCallRemoved)
 		{
 			this.m_animatorMoveCallRemoved = true;
-			AnimatorMove component = this.Animator.Animator.GetComponent<AnimatorMove>();
-			component.OnMove = (AnimatorMove.MoveDelegate)Delegate.Remove(component.OnMove, new AnimatorMove.MoveDelegate(this.OnDeltaMove));
+			AnimatorMove animatorMove = this.Animator.Animator.GetComponent<AnimatorMove>();
+			animatorMove.OnMove = (AnimatorMove.MoveDelegate)Delegate.Remove(animatorMove.OnMove, new AnimatorMove.MoveDelegate(this.OnDeltaMove));
 		}
 	}
 

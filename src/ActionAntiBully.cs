@@ -30,52 +30,52 @@ public class ActionAntiBully : global::Fentera.Action
 			return false;
 		}
 		// This action depends on a running ActionHitByCount with a recorded last hit.
-		ActionHitByCount runningAction = this.Actor.GetRunningAction<ActionHitByCount>();
+		ActionHitByCount hitByCount = this.Actor.GetRunningAction<ActionHitByCount>();
 		AnimatorProxy animator = this.Animator;
 		animator.Trigger(this.m_animation);
 		animator.SetStateExitedDelegate(this.m_animation, new AnimatorProxy.AnimationExitedDelegate(this.OnAnimationExit));
-		AnimatorMove component = animator.Animator.GetComponent<AnimatorMove>();
-		if (component != null)
+		AnimatorMove animatorMove = animator.Animator.GetComponent<AnimatorMove>();
+		if (animatorMove != null)
 		{
-			component.OnMove = (AnimatorMove.MoveDelegate)Delegate.Combine(component.OnMove, new AnimatorMove.MoveDelegate(this.OnDeltaMove));
+			animatorMove.OnMove = (AnimatorMove.MoveDelegate)Delegate.Combine(animatorMove.OnMove, new AnimatorMove.MoveDelegate(this.OnDeltaMove));
 		}
 		this.Controller.IgnoreHits++;
-		Hit value = runningAction.LastHitBy.Value;
-		Vector3 vector = value.Direction;
-		vector.y = 0f;
-		vector.Normalize();
+		Hit lastHit = hitByCount.LastHitBy.Value;
+		Vector3 hitDirection = lastHit.Direction;
+		hitDirection.y = 0f;
+		hitDirection.Normalize();
 		// Faces the opposite way from the hit direction, toward where the hit came from.
-		this.ActorTransform.rotation = Quaternion.LookRotation(-vector);
+		this.ActorTransform.rotation = Quaternion.LookRotation(-hitDirection);
 		Handedness weaponHandedness = Player.Instance.PlayerController.WeaponHandedness;
-		bool a_lastHitByPlayer = value.Source != null && value.Source.Controller is PlayerController;
+		bool lastHitByPlayer = lastHit.Source != null && lastHit.Source.Controller is PlayerController;
 		bool canBlock = this.Controller.CanBlock;
 		// First loop totals the weights of the eligible options; the second walks the same options
 		// until the running total reaches the rolled value.
-		float num = 0f;
+		float totalWeight = 0f;
 		ActionAntiBully.Option[] options = this.m_options;
 		for (int i = 0; i < options.Length; i++)
 		{
 			ActionAntiBully.Option option = options[i];
-			if (this.CheckOption(option, weaponHandedness, a_lastHitByPlayer, canBlock))
+			if (this.CheckOption(option, weaponHandedness, lastHitByPlayer, canBlock))
 			{
-				num += option.Weight;
+				totalWeight += option.Weight;
 			}
 		}
 		// For example, eligible weights 1 and 3 give a total of 4; a roll of 2.5 picks the second
 		// option.
-		float num2 = UnityEngine.Random.Range(0f, num);
-		float num3 = 0f;
+		float roll = UnityEngine.Random.Range(0f, totalWeight);
+		float runningWeight = 0f;
 		this.m_option = null;
 		options = this.m_options;
 		for (int i = 0; i < options.Length; i++)
 		{
-			ActionAntiBully.Option option2 = options[i];
-			if (this.CheckOption(option2, weaponHandedness, a_lastHitByPlayer, canBlock))
+			ActionAntiBully.Option option = options[i];
+			if (this.CheckOption(option, weaponHandedness, lastHitByPlayer, canBlock))
 			{
-				num3 += option2.Weight;
-				if (num3 >= num2)
+				runningWeight += option.Weight;
+				if (runningWeight >= roll)
 				{
-					this.m_option = option2;
+					this.m_option = option;
 					break;
 				}
 			}
@@ -96,10 +96,10 @@ public class ActionAntiBully : global::Fentera.Action
 		animator.ResetTrigger(this.m_animation);
 		if (animator != null && animator.Animator != null)
 		{
-			AnimatorMove component = animator.Animator.GetComponent<AnimatorMove>();
-			if (component != null)
+			AnimatorMove animatorMove = animator.Animator.GetComponent<AnimatorMove>();
+			if (animatorMove != null)
 			{
-				component.OnMove = (AnimatorMove.MoveDelegate)Delegate.Remove(component.OnMove, new AnimatorMove.MoveDelegate(this.OnDeltaMove));
+				animatorMove.OnMove = (AnimatorMove.MoveDelegate)Delegate.Remove(animatorMove.OnMove, new AnimatorMove.MoveDelegate(this.OnDeltaMove));
 			}
 		}
 		this.Controller.IgnoreHits--;

@@ -24,10 +24,10 @@ public class AnchorRelativeTween : AbstractTweenProperty
 
   public override void init( GoTween owner )
   {
-    var stuff = owner.target as UIRect.AnchorPoint;
-    if ( stuff != null )
+    var anchorPoint = owner.target as UIRect.AnchorPoint;
+    if ( anchorPoint != null )
     {
-      m_target = stuff;
+      m_target = anchorPoint;
     }
 
     base.init( owner );
@@ -64,8 +64,8 @@ public class AnchorRelativeTween : AbstractTweenProperty
   public override void tick( float totalElapsedTime )
   {
     // Eased progress from 0 to 1 over the tween's duration.
-    float elapsedTime = _easeFunction( totalElapsedTime, 0.0f, 1.0f, _ownerTween.duration );
-    float newValue = m_startValue + m_diffValue * elapsedTime;
+    float easedProgress = _easeFunction( totalElapsedTime, 0.0f, 1.0f, _ownerTween.duration );
+    float newValue = m_startValue + m_diffValue * easedProgress;
 
     m_target.relative = newValue;
   }

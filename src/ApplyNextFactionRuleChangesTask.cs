@@ -25,15 +25,15 @@ public class ApplyNextFactionRuleChangesTask : ActionTask
         {
             // m_faction is treated as flags. Each enum value whose bits overlap the selection gets
             // its next rule changes. A value of zero matches nothing.
-            var options = System.Enum.GetValues(typeof(CreatureType));
+            var creatureTypes = System.Enum.GetValues(typeof(CreatureType));
 
-            for(int i = 0 ; i < options.Length ; ++i)
+            for(int i = 0 ; i < creatureTypes.Length ; ++i)
             {
-                var option = (CreatureType)(options.GetValue(i));
+                var creatureType = (CreatureType)(creatureTypes.GetValue(i));
 
-                if((m_faction.value & option) != (CreatureType)0)
+                if((m_faction.value & creatureType) != (CreatureType)0)
                 {
-                    ruleChangePool.ApplyNextRuleChanges(option);
+                    ruleChangePool.ApplyNextRuleChanges(creatureType);
                 }
             }            
         }
