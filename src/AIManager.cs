@@ -241,8 +241,7 @@ public class AIManager : MonoBehaviour
     AITimer timer;
     if (m_timersById.TryGetValue(a_id, out timer))
     {
-      float AIPower = GetAIPower(a_team);
-      return timer.GetTime(AIPower);
+      return timer.GetTime(GetAIPower(a_team));
     }
 
     return 0.0f;

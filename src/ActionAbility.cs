@@ -396,7 +396,7 @@ public class ActionAbility : global::Fentera.Action, IActionMove, IActionTransit
 				this.Animator.Trigger(abilityThrown.ThrowAnimation);
 				// The release point is saved before the helper goes back to the pool, because
 				// OnHit and the turning code above read it later.
-				this.m_targetPosition = new Vector3?(this.m_throwHelper.transform.position);
+				this.m_targetPosition = this.m_throwHelper.transform.position;
 				this.m_throwTarget = this.m_throwHelper.Target;
 				this.m_throwHelper.Done();
 				this.m_throwHelper = null;
@@ -496,8 +496,7 @@ public class ActionAbility : global::Fentera.Action, IActionMove, IActionTransit
 		{
 			return;
 		}
-		string stringParameter = a_animationEvent.stringParameter;
-		switch (stringParameter)
+		switch (a_animationEvent.stringParameter)
 		{
 		case "hit":
 			this.OnHit();
@@ -609,8 +608,7 @@ public class ActionAbility : global::Fentera.Action, IActionMove, IActionTransit
 
 	private void OnTimeDilation()
 	{
-		Ability ability = this.Ability;
-		TimeDilation timeDilation = ability.GetComponent<TimeDilation>();
+		TimeDilation timeDilation = this.Ability.GetComponent<TimeDilation>();
 		if (timeDilation != null)
 		{
 			timeDilation.Process();
@@ -635,8 +633,7 @@ public class ActionAbility : global::Fentera.Action, IActionMove, IActionTransit
 		{
 			return;
 		}
-		Equipment abilityEquipment = this.AbilityEquipment;
-		abilityEquipment.EffectSet.Trigger(a_effect, this.Model, null, EffectController.EffectChannel.None);
+		this.AbilityEquipment.EffectSet.Trigger(a_effect, this.Model, null, EffectController.EffectChannel.None);
 	}
 
 	private void SetArtifactHandVisible(bool a_visible)
@@ -651,8 +648,7 @@ public class ActionAbility : global::Fentera.Action, IActionMove, IActionTransit
 		{
 			handNode.gameObject.SetActive(this.m_artifactHandVisible);
 		}
-		Equipment abilityEquipment = this.AbilityEquipment;
-		Transform beltNode = abilityEquipment.Model.FindAttachNode("artefact_belt");
+		Transform beltNode = this.AbilityEquipment.Model.FindAttachNode("artefact_belt");
 		// The belt copy of the artifact is shown whenever the hand copy is hidden, so only one is
 		// visible.
 		beltNode.gameObject.SetActive(!this.m_artifactHandVisible);

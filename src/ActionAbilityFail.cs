@@ -36,8 +36,7 @@ public class ActionAbilityFail : global::Fentera.Action
 		{
 			return false;
 		}
-		Ability ability = this.Ability;
-		ability.Fail();
+		this.Ability.Fail();
 		return true;
 	}
 

@@ -47,8 +47,7 @@ public class AddChanceCardTask : ActionTask, ICardHolder, IKeywordOwner
 
         // Requires a chance card task to be running. The action ends once its AddCards callback
         // fires.
-        ChanceCardTask task = ChanceCardTask.RunningTask;
-        task.AddCards(cards, () => EndAction());
+        ChanceCardTask.RunningTask.AddCards(cards, () => EndAction());
     }
 
     /// <summary>
