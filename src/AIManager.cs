@@ -484,7 +484,7 @@ public class AIManager : MonoBehaviour
           }
 
           // Count Melee Empires
-          if (combatant.Mode != 0)
+          if (combatant.Mode != AIMode.None)
           {
             ++numInnerMeleeEmpiresTotal;
           }
