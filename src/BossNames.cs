@@ -242,11 +242,11 @@ public class BossNames : MonoBehaviour
             }
 
             int nameChoiceIndex = UnityEngine.Random.Range(0, m_nameIndices.Count);
-            int result = m_nameIndices[nameChoiceIndex];
+            int nameIndex = m_nameIndices[nameChoiceIndex];
 
             m_nameIndices.RemoveAt(nameChoiceIndex);
 
-            return m_namePairs[result];
+            return m_namePairs[nameIndex];
         }
 
         public List<int> Save()

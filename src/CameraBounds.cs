@@ -9,8 +9,8 @@ public class CameraBounds : MonoBehaviour
     {
         // Orthographic size is half the view height, so this is the full height. The width is the
         // height times the aspect.
-        float screenWidth = UICamera.mainCamera.orthographicSize * 2;
+        float screenHeight = UICamera.mainCamera.orthographicSize * 2;
         Gizmos.color = Color.cyan;
-        Gizmos.DrawWireCube(transform.position, new Vector3(screenWidth * UICamera.mainCamera.aspect, screenWidth, 0f));
+        Gizmos.DrawWireCube(transform.position, new Vector3(screenHeight * UICamera.mainCamera.aspect, screenHeight, 0f));
     }
 }
