@@ -89,8 +89,7 @@ public class ControlBindElement : MonoBehaviour
     {
         foreach (BindingField field in m_bindingFields)
         {
-            BindingField pressed = field;
-            field.Selectable.SelectAction = a_selectable => Listen(pressed);
+            field.Selectable.SelectAction = a_selectable => Listen(field);
         }
     }
 
