@@ -59,7 +59,7 @@ public class ControlDiagram : MonoBehaviour
         InputManager.OnActiveDeviceChanged -= InputManager_OnActiveDeviceChanged;
     }
 
-    void InputManager_OnActiveDeviceChanged(InputDevice obj)
+    void InputManager_OnActiveDeviceChanged(InputDevice a_device)
     {
         Refresh();
     }

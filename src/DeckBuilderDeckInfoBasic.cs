@@ -86,22 +86,22 @@ public class DeckBuilderDeckInfoBasic : DeckBuilderDeckInfo
 		// so the no-limit string is shown instead.
 		if (rarityRule.Rarity == a_rarity)
 		{
-			int num = DeckBuilderMode.TallyRarityRequirements(a_mode.Source, rarityRule);
-			object[] a_params = new object[3]
+			int rarityCount = DeckBuilderMode.TallyRarityRequirements(a_mode.Source, rarityRule);
+			object[] labelParams = new object[3]
 			{
 				new StringReaderParam(GlobalStrings.Instance.GetRarityStringLink(a_rarity), GlobalStringLibrary.Instance),
-				num,
+				rarityCount,
 				rarityRule.Limit
 			};
-			UIUtils.SetLabelText(a_label, m_rarityLimitStringLink, UIManager.StringLibrary, a_params);
+			UIUtils.SetLabelText(a_label, m_rarityLimitStringLink, UIManager.StringLibrary, labelParams);
 		}
 		else
 		{
-			object[] a_params2 = new object[1]
+			object[] labelParams = new object[1]
 			{
 				new StringReaderParam(GlobalStrings.Instance.GetRarityStringLink(a_rarity), GlobalStringLibrary.Instance)
 			};
-			UIUtils.SetLabelText(a_label, m_rarityNoLimitLink, UIManager.StringLibrary, a_params2);
+			UIUtils.SetLabelText(a_label, m_rarityNoLimitLink, UIManager.StringLibrary, labelParams);
 		}
 	}
 }

@@ -66,7 +66,7 @@ public class DeckBuilderDeckInfoCompanion : DeckBuilderDeckInfo
 		// mode leaves it null and the next line throws.
 		CompanionDeckBuilderMode companionDeckBuilderMode = a_mode as CompanionDeckBuilderMode;
 		ScoreData scoreData = null;
-		int num = 0;
+		int attempts = 0;
 		CompanionCard currentCompanionCardPrefab = companionDeckBuilderMode.CurrentCompanionCardPrefab;
 		if ((bool)currentCompanionCardPrefab)
 		{
@@ -80,16 +80,16 @@ public class DeckBuilderDeckInfoCompanion : DeckBuilderDeckInfo
 			{
 				ProfileData profile = ProfileManager.Instance.Profile;
 				string cardId = Challenge.Instance.Card.CardData.Id;
-				string cardId2 = currentCompanionCardPrefab.CardData.Id;
+				string companionCardId = currentCompanionCardPrefab.CardData.Id;
 				int companionTypes = (int)currentCompanionCardPrefab.CompanionTypeMask;
-				ScoreData lastScore = ScoreUtils.GetLastScore(profile, cardId, cardId2, companionTypes);
+				ScoreData lastScore = ScoreUtils.GetLastScore(profile, cardId, companionCardId, companionTypes);
 				if (lastScore != null)
 				{
 					// The high score is looked up from the last score, so without a last score no
 					// high score or attempts are shown.
 					scoreData = ScoreUtils.GetHighScore(profile, lastScore);
 				}
-				num = ScoreUtils.GetHistory(profile, cardId, cardId2, companionTypes);
+				attempts = ScoreUtils.GetHistory(profile, cardId, companionCardId, companionTypes);
 			}
 		}
 		else
@@ -102,7 +102,7 @@ public class DeckBuilderDeckInfoCompanion : DeckBuilderDeckInfo
 			m_highScorePivot.SetActive(true);
 			// The total is wrapped in colour markup that uses the "#PTS" scheme colour.
 			m_highScoreLabel.text = "[c][#PTS]" + ScoreUtils.CalculateTotal(scoreData) + "[-][/c]";
-			UIUtils.SetLabelText(m_attemptsLabel, m_attemptsStringLink, num);
+			UIUtils.SetLabelText(m_attemptsLabel, m_attemptsStringLink, attempts);
 		}
 		else
 		{

@@ -105,15 +105,15 @@ public class DeckBuilderFilterBar : NavBar
 		{
 			return;
 		}
-		DeckBuilderFilterBarControlSet deckBuilderFilterBarControlSet = ControlSet as DeckBuilderFilterBarControlSet;
-		if ((bool)deckBuilderFilterBarControlSet)
+		DeckBuilderFilterBarControlSet controlSet = ControlSet as DeckBuilderFilterBarControlSet;
+		if ((bool)controlSet)
 		{
-			NavBarButton leftButton = deckBuilderFilterBarControlSet.LeftButton;
+			NavBarButton leftButton = controlSet.LeftButton;
 			if (leftButton.CanPress(a_inputButton))
 			{
 				leftButton.OnSelected(null);
 			}
-			NavBarButton rightButton = deckBuilderFilterBarControlSet.RightButton;
+			NavBarButton rightButton = controlSet.RightButton;
 			if (rightButton.CanPress(a_inputButton))
 			{
 				rightButton.OnSelected(null);
@@ -125,38 +125,38 @@ public class DeckBuilderFilterBar : NavBar
 	{
 		// Old buttons and dividers are destroyed immediately so the grid repositions without them
 		// in the same frame.
-		for (int num = m_buttons.Count - 1; num >= 0; num--)
+		for (int i = m_buttons.Count - 1; i >= 0; i--)
 		{
-			UnityEngine.Object.DestroyImmediate(m_buttons[num].gameObject);
+			UnityEngine.Object.DestroyImmediate(m_buttons[i].gameObject);
 		}
 		m_buttons.Clear();
-		for (int num2 = m_dividers.Count - 1; num2 >= 0; num2--)
+		for (int i = m_dividers.Count - 1; i >= 0; i--)
 		{
-			UnityEngine.Object.DestroyImmediate(m_dividers[num2]);
+			UnityEngine.Object.DestroyImmediate(m_dividers[i]);
 		}
 		m_dividers.Clear();
 		m_grid.Reposition();
 		// Setting -1 makes the next SetActiveIndex call always fire, even for index 0.
 		m_activeIndex = -1;
-		int num3 = 0;
-		int num4 = 0;
-		foreach (DeckBuilderFilter a_filter in a_filters)
+		int buttonCount = 0;
+		int dividerCount = 0;
+		foreach (DeckBuilderFilter filter in a_filters)
 		{
 			// One divider goes between each pair of tabs, so n filters give n-1 dividers.
-			if (num3 > 0)
+			if (buttonCount > 0)
 			{
-				GameObject item = ObjectUtils.Instantiate(m_dividerPrefab, m_grid.transform, true);
-				m_dividers.Add(item);
-				num4++;
+				GameObject divider = ObjectUtils.Instantiate(m_dividerPrefab, m_grid.transform, true);
+				m_dividers.Add(divider);
+				dividerCount++;
 			}
-			CreateButton(a_filter, num3);
-			num3++;
+			CreateButton(filter, buttonCount);
+			buttonCount++;
 		}
-		if (num3 > 0)
+		if (buttonCount > 0)
 		{
 			// The underline is split into equal cells, one per tab and divider plus one more. For
 			// example, 3 tabs and 2 dividers on a 600-wide underline give 600/6 = 100 per cell.
-			m_grid.cellWidth = (float)m_underline.width / (float)(num3 + num4 + 1);
+			m_grid.cellWidth = (float)m_underline.width / (float)(buttonCount + dividerCount + 1);
 			m_grid.Reposition();
 			Vector3 position = m_grid.transform.position;
 			position.x = m_underline.transform.position.x;
@@ -172,12 +172,12 @@ public class DeckBuilderFilterBar : NavBar
 
 	private void CreateButton(DeckBuilderFilter a_filter, int a_index)
 	{
-		DeckBuilderFilterButton deckBuilderFilterButton = ObjectUtils.Instantiate(m_buttonPrefab, m_grid.transform, true);
-		m_selectableGroup.Add(deckBuilderFilterButton.Selectable);
-		deckBuilderFilterButton.Init(a_filter, a_index);
-		deckBuilderFilterButton.OnSelected += OnButtonSelected;
-		deckBuilderFilterButton.ShowActive(a_tf: false);
-		m_buttons.Add(deckBuilderFilterButton);
+		DeckBuilderFilterButton button = ObjectUtils.Instantiate(m_buttonPrefab, m_grid.transform, true);
+		m_selectableGroup.Add(button.Selectable);
+		button.Init(a_filter, a_index);
+		button.OnSelected += OnButtonSelected;
+		button.ShowActive(a_tf: false);
+		m_buttons.Add(button);
 	}
 
 	public void SetActiveIndex(int a_index)
@@ -188,8 +188,8 @@ public class DeckBuilderFilterBar : NavBar
 			m_activeIndex = a_index;
 			for (int i = 0; i < m_buttons.Count; i++)
 			{
-				DeckBuilderFilterButton deckBuilderFilterButton = m_buttons[i];
-				deckBuilderFilterButton.ShowActive(deckBuilderFilterButton.Index == m_activeIndex);
+				DeckBuilderFilterButton button = m_buttons[i];
+				button.ShowActive(button.Index == m_activeIndex);
 			}
 			if (OnFilterSelected != null)
 			{
@@ -212,9 +212,9 @@ public class DeckBuilderFilterBar : NavBar
 	{
 		// The bumper prompts only show while a controller is the active device.
 		ControlSet.gameObject.SetActive(a_deviceClass == InputDeviceClass.Controller);
-		foreach (NavBarControl allControl in ControlSet.AllControls)
+		foreach (NavBarControl control in ControlSet.AllControls)
 		{
-			allControl.Refresh();
+			control.Refresh();
 		}
 	}
 
@@ -248,9 +248,9 @@ public class DeckBuilderFilterBar : NavBar
 	{
 		for (int i = 0; i < m_buttons.Count; i++)
 		{
-			DeckBuilderFilterButton deckBuilderFilterButton = m_buttons[i];
+			DeckBuilderFilterButton button = m_buttons[i];
 			// The condition returns true to mark a filter as empty, which dims its label.
-			deckBuilderFilterButton.Empty = a_condition(deckBuilderFilterButton.Filter);
+			button.Empty = a_condition(button.Filter);
 		}
 	}
 }
