@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -32,7 +31,7 @@ public class DeckBuilderDeckInfoManager : MonoBehaviour
 	private void Awake()
 	{
 		// The panel is chosen when the menu starts to transition in, not at enable time.
-		m_menu.OnTransitionStart = (Menu.OnMenuTransitionHandler)Delegate.Combine(m_menu.OnTransitionStart, new Menu.OnMenuTransitionHandler(OnMenuTransitionStart));
+		m_menu.OnTransitionStart += OnMenuTransitionStart;
 	}
 
 	private void Start()
@@ -50,10 +49,9 @@ public class DeckBuilderDeckInfoManager : MonoBehaviour
 		{
 			return;
 		}
-		DeckBuilder instance = DeckBuilder.Instance;
 		if ((bool)DeckBuilder.Instance)
 		{
-			DeckBuilderMode activeMode = instance.ActiveMode;
+			DeckBuilderMode activeMode = DeckBuilder.Instance.ActiveMode;
 			DeckBuilderDeckInfo deckInfo = GetDeckInfo(activeMode);
 			// If the mode maps to the panel already showing, it is not shown again, so its
 			// subscriptions are not made twice.

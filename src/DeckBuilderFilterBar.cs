@@ -89,13 +89,13 @@ public class DeckBuilderFilterBar : NavBar
 			Action = Prev,
 			AllowKMInput = false
 		});
-		Fentera.InputManager.OnInputDeviceClassChanged = (Fentera.InputManager.InputDeviceClassDelegate)Delegate.Combine(Fentera.InputManager.OnInputDeviceClassChanged, new Fentera.InputManager.InputDeviceClassDelegate(OnControlSchemeChanged));
+		Fentera.InputManager.OnInputDeviceClassChanged += OnControlSchemeChanged;
 		UpdateControlSet(Fentera.InputManager.ActiveDeviceClass);
 	}
 
 	private void OnDestroy()
 	{
-		Fentera.InputManager.OnInputDeviceClassChanged = (Fentera.InputManager.InputDeviceClassDelegate)Delegate.Remove(Fentera.InputManager.OnInputDeviceClassChanged, new Fentera.InputManager.InputDeviceClassDelegate(OnControlSchemeChanged));
+		Fentera.InputManager.OnInputDeviceClassChanged -= OnControlSchemeChanged;
 	}
 
 	private void OnInputButton(InputButton a_inputButton)
