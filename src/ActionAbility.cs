@@ -283,9 +283,9 @@ public class ActionAbility : global::Fentera.Action, IActionMove, IActionTransit
 		animator.SetStateExitedDelegate(ability.OutAnimation, new AnimatorProxy.AnimationExitedDelegate(this.OnOutAnimationExit));
 		this.m_animatorMoveCallRemoved = false;
 		AnimatorMove animatorMove = animator.Animator.GetComponent<AnimatorMove>();
-		animatorMove.OnMove = (AnimatorMove.MoveDelegate)Delegate.Combine(animatorMove.OnMove, new AnimatorMove.MoveDelegate(this.OnDeltaMove));
+		animatorMove.OnMove += this.OnDeltaMove;
 		AnimatorEvents animatorEvents = AnimatorEvents.Get(animator);
-		animatorEvents.OnAnimationEvent = (AnimatorEvents.AnimationEventDelegate)Delegate.Combine(animatorEvents.OnAnimationEvent, new AnimatorEvents.AnimationEventDelegate(this.OnAnimationEvent));
+		animatorEvents.OnAnimationEvent += this.OnAnimationEvent;
 		// Both counters go up here and down in Complete; a skipped Complete would leave the player
 		// immune.
 		this.m_controller.IgnoreHits++;
@@ -454,7 +454,7 @@ public class ActionAbility : global::Fentera.Action, IActionMove, IActionTransit
 		// OnAnimationExit or DoLocomotion.
 		this.RemoveAnimMoveCallback();
 		AnimatorEvents animatorEvents = AnimatorEvents.Get(animator);
-		animatorEvents.OnAnimationEvent = (AnimatorEvents.AnimationEventDelegate)Delegate.Remove(animatorEvents.OnAnimationEvent, new AnimatorEvents.AnimationEventDelegate(this.OnAnimationEvent));
+		animatorEvents.OnAnimationEvent -= this.OnAnimationEvent;
 		TimeDilation timeDilation = ability.GetComponent<TimeDilation>();
 		if (timeDilation != null)
 		{
@@ -672,7 +672,7 @@ public class ActionAbility : global::Fentera.Action, IActionMove, IActionTransit
 		{
 			this.m_animatorMoveCallRemoved = true;
 			AnimatorMove animatorMove = this.Animator.Animator.GetComponent<AnimatorMove>();
-			animatorMove.OnMove = (AnimatorMove.MoveDelegate)Delegate.Remove(animatorMove.OnMove, new AnimatorMove.MoveDelegate(this.OnDeltaMove));
+			animatorMove.OnMove -= this.OnDeltaMove;
 		}
 	}
 

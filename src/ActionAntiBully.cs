@@ -37,7 +37,7 @@ public class ActionAntiBully : global::Fentera.Action
 		AnimatorMove animatorMove = animator.Animator.GetComponent<AnimatorMove>();
 		if (animatorMove != null)
 		{
-			animatorMove.OnMove = (AnimatorMove.MoveDelegate)Delegate.Combine(animatorMove.OnMove, new AnimatorMove.MoveDelegate(this.OnDeltaMove));
+			animatorMove.OnMove += this.OnDeltaMove;
 		}
 		this.Controller.IgnoreHits++;
 		Hit lastHit = hitByCount.LastHitBy.Value;
@@ -99,7 +99,7 @@ public class ActionAntiBully : global::Fentera.Action
 			AnimatorMove animatorMove = animator.Animator.GetComponent<AnimatorMove>();
 			if (animatorMove != null)
 			{
-				animatorMove.OnMove = (AnimatorMove.MoveDelegate)Delegate.Remove(animatorMove.OnMove, new AnimatorMove.MoveDelegate(this.OnDeltaMove));
+				animatorMove.OnMove -= this.OnDeltaMove;
 			}
 		}
 		this.Controller.IgnoreHits--;
