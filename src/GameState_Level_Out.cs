@@ -195,9 +195,9 @@ public class GameState_Level_Out : GameState, ITransition, IEndRunGameState
             yield return asyncUnload;
         }
 
-        AsyncOperation combat = SceneManager.UnloadSceneAsync(LevelManager.Instance.LastLoadedSceneName);
+        AsyncOperation combatUnload = SceneManager.UnloadSceneAsync(LevelManager.Instance.LastLoadedSceneName);
 
-        while (!combat.isDone)
+        while (!combatUnload.isDone)
         {
             yield return null;
         }

@@ -109,9 +109,9 @@ public class GameState_Map : GameState, ITransition
 
             UISelection.BlockSelection(Map.Instance.SelectableGroup);
 
-            foreach (CardContainer d in DeckManager.Instance.TableDecks)
+            foreach (CardContainer deck in DeckManager.Instance.TableDecks)
             {
-                d.Clear();
+                deck.Clear();
             }
 
             if (FirstChallengeRun)

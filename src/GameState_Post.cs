@@ -148,8 +148,8 @@ public class GameState_Post : GameState, IUISelectionObject, IEndRunGameState
             if (!ProfileManager.Instance.SaveSlotData.UsesMods)
             {
                 int total = ScoreUtils.CalculateTotal(Player.Instance.RunScore);
-                int companion = Player.Instance.RunScore.CompanionType;
-                Debug.Log(Player.Instance.RunScore.ChallengeCard + "_" + companion);
+                int companionType = Player.Instance.RunScore.CompanionType;
+                Debug.Log(Player.Instance.RunScore.ChallengeCard + "_" + companionType);
                 int freeScore = ScoreUtils.CalculateBestCompanionFreeScore(ProfileManager.Instance.Profile, total);
 
                 // Totals of zero or less are never uploaded.
@@ -163,7 +163,7 @@ public class GameState_Post : GameState, IUISelectionObject, IEndRunGameState
 
                     if (!DebugMenu_Cheats.DisablePointUploading)
                     {
-                        Fentera.Platform.PlatformLocator.GetCurrentPlatform().SetScore(Player.Instance.RunScore.ChallengeCard, companion.ToString(), total, freeScore);
+                        Fentera.Platform.PlatformLocator.GetCurrentPlatform().SetScore(Player.Instance.RunScore.ChallengeCard, companionType.ToString(), total, freeScore);
                     }
                 }
             }
@@ -457,8 +457,8 @@ public class GameState_Post : GameState, IUISelectionObject, IEndRunGameState
         {
             Card card = Player.Instance.DeckCardSet.Cards.Find(delegate (Card c)
             {
-                CompanionCard company = c as CompanionCard;
-                return company != null && company.CompanionTypeMask == m_chosenCompanion.CompanionTypeMask;
+                CompanionCard companionCard = c as CompanionCard;
+                return companionCard != null && companionCard.CompanionTypeMask == m_chosenCompanion.CompanionTypeMask;
             });
 
             if (card != null)

@@ -11,12 +11,12 @@ public abstract class IntStat : Stat<int>, IStat<float>
     /// </summary>
     public static Announcement GetAnnouncement(IAnnouncementStat<int> a_stat, int a_diff)
     {
-        IStringLibraryReader text = a_stat.GetAnnouncementReader(a_diff);
+        IStringLibraryReader reader = a_stat.GetAnnouncementReader(a_diff);
         Announcement.IconData data = new Announcement.IconData();
         data.SpriteName.value = a_stat.AnnouncementIcon;
         // The parameters get the magnitude only, so a diff of -3 is shown as 3. The sign is
         // carried only by the reader chosen from the signed diff.
-        return new Announcement(text, UIManager.StringLibrary, data, a_stat.GetAnnouncementParams(Mathf.Abs(a_diff)));
+        return new Announcement(reader, UIManager.StringLibrary, data, a_stat.GetAnnouncementParams(Mathf.Abs(a_diff)));
     }
     
     /// <summary>

@@ -21,7 +21,7 @@ public class MapLayoutSlot : CardContainer
 		Unmarked = 1 << 2
 	}
 
-	public delegate void OnSlotVisibilityChangeHandler(bool a_tf);
+	public delegate void OnSlotVisibilityChangeHandler(bool a_hidden);
 
 	public OnSlotVisibilityChangeHandler OnSlotVisibilityChangeEvent;
 
@@ -214,8 +214,8 @@ public class MapLayoutSlot : CardContainer
 		slotData.HiddenSpices.Clear();
 		for (int i = 0; i < m_hiddenSpices.Count; ++i)
 		{
-			Spice s = m_hiddenSpices[i];
-			slotData.HiddenSpices.Add(s.InstanceId);
+			Spice spice = m_hiddenSpices[i];
+			slotData.HiddenSpices.Add(spice.InstanceId);
 		}
 
 		return slotData;
@@ -334,9 +334,9 @@ public class MapLayoutSlot : CardContainer
 
 		// Manhattan distance on rounded grid coordinates; only 1 counts, so diagonals and the same
 		// cell are not next to each other.
-		int d = (Mathf.Abs(myX - otherX) + Mathf.Abs(myY - otherY));
+		int distance = (Mathf.Abs(myX - otherX) + Mathf.Abs(myY - otherY));
 
-		return d == 1;
+		return distance == 1;
 	}
 	
 	public bool WallBetween(MapLayoutSlot a_slot)
@@ -520,8 +520,8 @@ public class MapLayoutSlot : CardContainer
 		{
 			if (m_spices[i].Id == a_spicePrefab.Id)
 			{
-				Spice a_spice = m_spices[i];
-				a_spice.Destroy("spice_destroyed");
+				Spice spice = m_spices[i];
+				spice.Destroy("spice_destroyed");
 			}
 		}
 	}
@@ -543,13 +543,13 @@ public class MapLayoutSlot : CardContainer
 			m_spices[i].Destroy("spice_destroyed");
 		}
 
-		CardBatchDeal.Data cardDimentionsUpdating = new CardBatchDeal.Data();
+		CardBatchDeal.Data discardData = new CardBatchDeal.Data();
 
 		// Copies the list because discarding changes Cards while the batch runs.
-		cardDimentionsUpdating.Cards = new List<Card>(Cards);
-		cardDimentionsUpdating.Callback = a_callback;
+		discardData.Cards = new List<Card>(Cards);
+		discardData.Callback = a_callback;
 
-		Card.Discard(cardDimentionsUpdating);
+		Card.Discard(discardData);
 	}
 
 	public bool IsActionable(MapLayout a_mapLayout)
