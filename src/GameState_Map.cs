@@ -177,13 +177,13 @@ public class GameState_Map : GameState, ITransition
         switch (m_pendingTransition)
         {
             case MapCameraTransition.Default:
-                CardCamera.Instance.Add((ICameraProperties)CardCamera.Instance.MapCamera);
+                CardCamera.Instance.Add(CardCamera.Instance.MapCamera);
                 break;
             case MapCameraTransition.DealSequence:
-                CardCamera.Instance.Add((ICameraProperties)CardCamera.Instance.MapCamera, 3.0f, 0.5f, DealSequenceEase);
+                CardCamera.Instance.Add(CardCamera.Instance.MapCamera, 3.0f, 0.5f, DealSequenceEase);
                 break;
             case MapCameraTransition.Quick:
-                CardCamera.Instance.Add((ICameraProperties)CardCamera.Instance.MapCamera, 0.0f);
+                CardCamera.Instance.Add(CardCamera.Instance.MapCamera, 0.0f);
                 break;
         }
 
