@@ -26,7 +26,7 @@ public class MapSlotDataWrapper : ScriptableObject
 		Entry = a_data.Entry;
 		
 		// Only a single card or spice is editable; other counts leave the fields unchanged.
-		if (a_data.CardData.Count == 1) CardData = (CardData)a_data.CardData[0];
+		if (a_data.CardData.Count == 1) CardData = a_data.CardData[0];
 		if (a_data.SpiceData.Count == 1) SpiceData = a_data.SpiceData[0];
 
 		m_targetData = a_data;
