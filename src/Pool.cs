@@ -115,58 +115,58 @@ public class Pool : MonoBehaviour
     /// </summary>
     public UnityEngine.Object CreateInPool()
     {
-        UnityEngine.Object obj = null;
-        GameObject prefabGameObject = null;
+        UnityEngine.Object instance = null;
+        GameObject instanceGameObject = null;
 
         // Poolability is decided once, from the first instance. That probe instance becomes the
         // pooled object below, so no second instance is made.
         if (!m_canPoolSet)
         {
-            obj = Instantiate(m_prefab, Vector3.zero, Quaternion.identity, m_transform);
-            prefabGameObject = obj as GameObject;
+            instance = Instantiate(m_prefab, Vector3.zero, Quaternion.identity, m_transform);
+            instanceGameObject = instance as GameObject;
 
-            if (prefabGameObject == null)
+            if (instanceGameObject == null)
             {
-                prefabGameObject = (obj as Component).gameObject;
+                instanceGameObject = (instance as Component).gameObject;
             }
 
             // Trail renderers are searched through all children, but CameraShake only on the root.
-            m_canPool = (prefabGameObject.GetComponentInChildren<TrailRenderer>() == null) && (prefabGameObject.GetComponent<CameraShake>() == null);
+            m_canPool = (instanceGameObject.GetComponentInChildren<TrailRenderer>() == null) && (instanceGameObject.GetComponent<CameraShake>() == null);
             m_canPoolSet = true;
         }
 
         if (m_canPool)
         {
-            if (prefabGameObject == null)
+            if (instanceGameObject == null)
             {
-                obj = Instantiate(m_prefab, Vector3.zero, Quaternion.identity, m_transform);
-                prefabGameObject = obj as GameObject;
+                instance = Instantiate(m_prefab, Vector3.zero, Quaternion.identity, m_transform);
+                instanceGameObject = instance as GameObject;
 
-                if (prefabGameObject == null)
+                if (instanceGameObject == null)
                 {
-                    prefabGameObject = (obj as Component).gameObject;
+                    instanceGameObject = (instance as Component).gameObject;
                 }
             }
 
-            PoolItem poolItem = prefabGameObject.AddComponent<PoolItem>();
+            PoolItem poolItem = instanceGameObject.AddComponent<PoolItem>();
             poolItem.Prefab = m_prefab;
             poolItem.Init();
 
             poolItem.gameObject.SetActive(false);
 
-            if (prefabGameObject.transform.parent != transform)
+            if (instanceGameObject.transform.parent != transform)
             {
                 ObjectUtils.SetParent(poolItem, transform);
             }
 
-            m_freeList.Push(prefabGameObject);
-            return obj;
+            m_freeList.Push(instanceGameObject);
+            return instance;
         }
 
         // Returns null when the prefab cannot be pooled, and its probe instance goes.
-        if (prefabGameObject != null)
+        if (instanceGameObject != null)
         {
-            Destroy(prefabGameObject);
+            Destroy(instanceGameObject);
         }
         return null;
     }
@@ -181,16 +181,16 @@ public class Pool : MonoBehaviour
     private UnityEngine.Object Get(Transform a_parent, Vector3 a_position, Quaternion a_rotation)
     {
         // True when nothing is free, so a fresh instance is made.
-        bool containsKey = m_freeList.Count == 0;
+        bool noneFree = m_freeList.Count == 0;
 
-        if (containsKey)
+        if (noneFree)
         {
-            var obj = Instantiate(m_prefab, a_position, a_rotation, a_parent);
+            var instance = Instantiate(m_prefab, a_position, a_rotation, a_parent);
 
-            GameObject prefabGameObject = obj as GameObject;
-            if (prefabGameObject == null)
+            GameObject instanceGameObject = instance as GameObject;
+            if (instanceGameObject == null)
             {
-                prefabGameObject = (obj as Component).gameObject;
+                instanceGameObject = (instance as Component).gameObject;
             }
 
             // Under any parent other than the pool, the given position and rotation are replaced
@@ -200,28 +200,28 @@ public class Pool : MonoBehaviour
             {
                 Transform prefabTransform = PrefabTransform;
 
-                prefabGameObject.transform.localPosition = prefabTransform.localPosition;
-                prefabGameObject.transform.localRotation = prefabTransform.localRotation;
-                prefabGameObject.transform.localScale = prefabTransform.localScale;
+                instanceGameObject.transform.localPosition = prefabTransform.localPosition;
+                instanceGameObject.transform.localRotation = prefabTransform.localRotation;
+                instanceGameObject.transform.localScale = prefabTransform.localScale;
             }
 
             // Get may run before CreateInPool, so poolability can also be decided here.
             if (!m_canPoolSet)
             {
-                m_canPool = (prefabGameObject.GetComponentInChildren<TrailRenderer>() == null) && (prefabGameObject.GetComponent<CameraShake>() == null);
+                m_canPool = (instanceGameObject.GetComponentInChildren<TrailRenderer>() == null) && (instanceGameObject.GetComponent<CameraShake>() == null);
                 m_canPoolSet = true;
             }
 
             // Without a PoolItem the object can never be passed to Free.
             if (m_canPool)
             {
-                PoolItem poolItem = prefabGameObject.AddComponent<PoolItem>();
+                PoolItem poolItem = instanceGameObject.AddComponent<PoolItem>();
                 poolItem.Prefab = m_prefab;
                 poolItem.Init();
             }
 
             // New instances are not put on the free list; they only enter it through Free.
-            return obj;
+            return instance;
         }
 
         // The stack is last in, first out, so the most recently freed object is reused first.
@@ -261,17 +261,17 @@ public class Pool : MonoBehaviour
         // of the prefab's type on the root.
         GameObject itemGameObject = item.Prefab as GameObject;
 
-        UnityEngine.Object obj2 = null;
+        UnityEngine.Object result = null;
         if (!object.ReferenceEquals(itemGameObject, null))
         {
-            obj2 = poolObject.gameObject;
+            result = poolObject.gameObject;
         }
         else
         {
-            obj2 = poolObject.gameObject.GetComponent(item.Prefab.GetType());
+            result = poolObject.gameObject.GetComponent(item.Prefab.GetType());
         }
 
-        return obj2;
+        return result;
     }
 
     /// <summary>

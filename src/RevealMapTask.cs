@@ -151,10 +151,10 @@ public class RevealMapTask : ActionTask, IKeywordOwner, ITaskAssignable<Conditio
         if (m_sort)
         {
             //- sort by distance from last selected slot, so the closer cards pop in first
-            MapLayoutSlot slot = map.LastSelectedSlot;
+            MapLayoutSlot lastSelectedSlot = map.LastSelectedSlot;
             // This runs a second pathfinding query per slot, and the result is used only as the
             // sort key.
-            m_slots = m_slots.OrderBy(s => map.FindActionablePath(slot.SimplePathNode, s.SimplePathNode).Distance).ToList();
+            m_slots = m_slots.OrderBy(s => map.FindActionablePath(lastSelectedSlot.SimplePathNode, s.SimplePathNode).Distance).ToList();
         }
         else
         {
@@ -276,10 +276,10 @@ public class RevealMapTask : ActionTask, IKeywordOwner, ITaskAssignable<Conditio
                 {
                     foreach (ConditionTask condition in conditionList.conditions)
                     {
-                        IKeywordOwner summarizable = condition as IKeywordOwner;
-                        if (summarizable != null)
+                        IKeywordOwner keywordOwner = condition as IKeywordOwner;
+                        if (keywordOwner != null)
                         {
-                            foreach (Keyword keyword in summarizable.Keywords)
+                            foreach (Keyword keyword in keywordOwner.Keywords)
                             {
                                 yield return keyword;
                             }
@@ -288,10 +288,10 @@ public class RevealMapTask : ActionTask, IKeywordOwner, ITaskAssignable<Conditio
                 }
                 else
                 {
-                    IKeywordOwner summarizable = m_condition as IKeywordOwner;
-                    if (summarizable != null)
+                    IKeywordOwner keywordOwner = m_condition as IKeywordOwner;
+                    if (keywordOwner != null)
                     {
-                        foreach (Keyword keyword in summarizable.Keywords)
+                        foreach (Keyword keyword in keywordOwner.Keywords)
                         {
                             yield return keyword;
                         }
