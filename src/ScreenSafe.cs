@@ -36,16 +36,16 @@ public class ScreenSafe : MonoBehaviour
 			GUILayout.Label(ratio.ToString());
 			// At 0.9 the edge is 0.05, so 1920x1080 is inset by 96 and 54, leaving 1728x972.
 			float edge = (1 - ratio) / 2;
-			float height = Screen.height * edge;
-			float width = Screen.width * edge;
+			float insetY = Screen.height * edge;
+			float insetX = Screen.width * edge;
 
-			float areawidth = Screen.width - width * 2f;
-			float areaheight = Screen.height - height * 2f;
-			Rect rect = new Rect(width, height, areawidth, areaheight);
+			float areaWidth = Screen.width - insetX * 2f;
+			float areaHeight = Screen.height - insetY * 2f;
+			Rect rect = new Rect(insetX, insetY, areaWidth, areaHeight);
 			
-			Rect text_Rect = new Rect(width, height, 200f, 200f);
+			Rect textRect = new Rect(insetX, insetY, 200f, 200f);
 
-			GUI.Label(text_Rect, "Title Safe Area");
+			GUI.Label(textRect, "Title Safe Area");
 			GUI.DrawTexture(rect, m_texture);
 		}
 	}

@@ -23,8 +23,8 @@ public class SetEquipmentStatTask : ActionTaskCard
 
         if (card != null)
         {
-            Fentera.Data.EquipmentData calculatorData = EquipmentStats.Instance.GetDataForCard(m_equipmentStatType, card.CardData.Id);
-            calculatorData.Count = m_value.value;
+            Fentera.Data.EquipmentData equipmentData = EquipmentStats.Instance.GetDataForCard(m_equipmentStatType, card.CardData.Id);
+            equipmentData.Count = m_value.value;
         }
 
         EndAction();

@@ -11,7 +11,7 @@ public class ShardCardTemplateComponent : CardTemplateComponent
 	#region Fields
 
 	Card m_card = null;
-	Model m_currentShardAppearance = null;
+	Model m_currentShardInstance = null;
 
 	#endregion
 
@@ -74,38 +74,38 @@ public class ShardCardTemplateComponent : CardTemplateComponent
 			if( appearance != null )
 			{
 				// Only one shard model is spawned; later refreshes leave an existing one in place.
-				if( m_currentShardAppearance == null )
+				if( m_currentShardInstance == null )
 				{
 					var model = m_card.CardTemplate.AnimatedProp.Model;
 					var modelAttachNode = model.FindAttachNode( "shard_scale" );
 
-					m_currentShardAppearance = SpawnShardModel( appearance, m_card, modelAttachNode );
+					m_currentShardInstance = SpawnShardModel( appearance, m_card, modelAttachNode );
 				}
 			}
 			else
 			{
-				if( m_currentShardAppearance != null )
+				if( m_currentShardInstance != null )
 				{
-					ObjectUtils.Destroy( m_currentShardAppearance.gameObject );
-					m_currentShardAppearance = null;
+					ObjectUtils.Destroy( m_currentShardInstance.gameObject );
+					m_currentShardInstance = null;
 				}
 			}
 		}
 	}
 
-	Model SpawnShardModel( TokenAppearance a_appearance, Card a_card, Transform transformPos )
+	Model SpawnShardModel( TokenAppearance a_appearance, Card a_card, Transform a_attachNode )
 	{
-		Model model = Model.CreateFromPool( a_appearance.ModelPrefab, transformPos, a_card.CardTemplate.AnimatedProp );
+		Model model = Model.CreateFromPool( a_appearance.ModelPrefab, a_attachNode, a_card.CardTemplate.AnimatedProp );
 		model.Animator.SetTrigger( "idle_card" );
 		return model;
 	}
 
 	void ClearShardModels()
 	{
-		if( m_currentShardAppearance != null )
+		if( m_currentShardInstance != null )
 		{
-			ObjectUtils.Destroy( m_currentShardAppearance.gameObject );
-			m_currentShardAppearance = null;
+			ObjectUtils.Destroy( m_currentShardInstance.gameObject );
+			m_currentShardInstance = null;
 		}
 	}
 

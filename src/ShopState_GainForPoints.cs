@@ -9,19 +9,19 @@ using UnityEngine;
 /// </summary>
 public class ShopState_GainForPoints : ShopState
 {
-	public delegate void TransactionDelegate(IPurchasable a_purchaseble);
+	public delegate void TransactionDelegate(IPurchasable a_purchasable);
 	/// <summary>
 	/// Static, so subscribers hear about transactions from every instance.
 	/// </summary>
 	public static TransactionDelegate OnApplyTransaction;
 
-	private StateType mStateType;
+	private StateType m_stateType;
 
 	public override StateType Type
 	{
 		get
 		{
-			return mStateType;
+			return m_stateType;
 		}
 	}
 
@@ -35,7 +35,7 @@ public class ShopState_GainForPoints : ShopState
 
 	public void SetType(StateType a_type)
 	{
-		mStateType = a_type;
+		m_stateType = a_type;
 	}
 
 	public override bool CanTransact(IPurchasable a_purchasable, Shop.ShopData a_shopData)

@@ -105,21 +105,21 @@ public class SimplePath
 				}
 			}
 
-			SimplePathNode n = null;
+			SimplePathNode cheapest = null;
 			foreach (var node in adjacentNodes)
 			{
 				// On equal scores, the neighbour checked later in the reverse loop wins, i.e. the
 				// one earlier in the list.
-				if (n == null || node.FScore <= n.FScore)
+				if (cheapest == null || node.FScore <= cheapest.FScore)
 				{
-					n = node;
+					cheapest = node;
 				}
 			}
 
-			if (n != null)
+			if (cheapest != null)
 			{
-				m_openList.Remove(n);
-				AddToClosedList(n);
+				m_openList.Remove(cheapest);
+				AddToClosedList(cheapest);
 			}
 			else
 			{

@@ -18,20 +18,20 @@ public class SimplePathFinder : MonoBehaviour
 		m_nodes = nodes.ToArray();
 	}
 
-	private void FindNodes(Transform a_transform, List<SimplePathNode> nodes)
+	private void FindNodes(Transform a_transform, List<SimplePathNode> a_nodes)
 	{
 		SimplePathNode node = a_transform.GetComponent<SimplePathNode>();
 
 		if (node != null) 
 		{
-			nodes.Add(node);
+			a_nodes.Add(node);
 		}
 		else
 		{
 			// Children of a node are not searched.
 			foreach (Transform childTransform in a_transform)
 			{
-				FindNodes(childTransform, nodes);
+				FindNodes(childTransform, a_nodes);
 			}
 		}
 	}

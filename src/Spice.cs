@@ -297,9 +297,9 @@ public class Spice : MonoBehaviour, ITaskSystem, ICardProcessorOwner, ISerializa
 		return spice;
 	}
 
-	public static Quaternion GetRotation( Direction a_rotation )
+	public static Quaternion GetRotation( Direction a_direction )
 	{
-		switch ( a_rotation )
+		switch ( a_direction )
 		{
 		case Direction.Up:     return Quaternion.identity;
 		case Direction.Left:   return Quaternion.Euler( 0, -90, 0 );
