@@ -56,9 +56,8 @@ public class SerializableSystemType
 
 	void GetSystemType()
 	{
-		string AssemblyQualifiedName = this.m_AssemblyQualifiedName;
 		// Type.GetType returns null for a name it cannot resolve, so the lookup repeats on each
 		// access.
-		this.m_SystemType = Type.GetType(AssemblyQualifiedName);
+		this.m_SystemType = Type.GetType(this.m_AssemblyQualifiedName);
 	}
 }

@@ -33,7 +33,7 @@ public class SetPlayerFloatStatModification : SetPlayerStatModification<float>
         switch (m_operation)
         {
             case ModifyNumberAgentTask<StatModification<float>>.Operation.Set:
-                modified = (float)m_modifier;
+                modified = m_modifier;
                 break;
             case ModifyNumberAgentTask<StatModification<float>>.Operation.Multiply:
                 modified *= m_modifier;

@@ -90,11 +90,11 @@ public class SpiceLink : AssetLink< Spice >, IAgentComponent
 		else
 		{
 			SpiceLink spiceLink = a_obj as SpiceLink;
-			if( (AssetLink)spiceLink == null )
+			if( spiceLink == null )
 			{
 				return false;
 			}
-			return Equals( (AssetLink)spiceLink );
+			return Equals( spiceLink );
 		}
 	}
 		
