@@ -71,7 +71,7 @@ public class StatValueCardTemplateComponent : CardTemplateComponent
 		m_label.text = a_statCard.GetStatValueString();
 	}
 
-	void OnStatChangeShown( StatCard a_starCard )
+	void OnStatChangeShown( StatCard a_statCard )
 	{
 		// Reset for abruptly stopped tweens
 		if( m_pulseTween != null )

@@ -12,7 +12,7 @@ public static class StringUtils
 	{
 		if (a_searchStrings != null && a_searchStrings.Length > 0)
 		{
-			string temp = a_value.ToLower();
+			string lowerValue = a_value.ToLower();
 			foreach (string searchString in a_searchStrings)
 			{
 				string filter = searchString;
@@ -22,7 +22,7 @@ public static class StringUtils
 				{
 					filter = searchString.Substring(1);
 				}
-				bool contains = !string.IsNullOrEmpty(filter) && temp.Contains(filter);
+				bool contains = !string.IsNullOrEmpty(filter) && lowerValue.Contains(filter);
 				if (contains == exclude)
 				{
 					return false;

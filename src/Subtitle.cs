@@ -75,15 +75,15 @@ public class Subtitle : MonoBehaviour
 
             for (int i = 0; i < lineMatches.Count; ++i)
             {
-                var matchObj = lineMatches[i];
+                var match = lineMatches[i];
 
-                if (matchObj.Success)
+                if (match.Success)
                 {
                     // Invariant culture makes "2.5" parse the same in every locale. A failed parse
                     // leaves the time at 0.
-                    float.TryParse(matchObj.Groups[1].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out startTimes[i]);
-                    splitText[i] = matchObj.Groups[3].Value;
-                    float.TryParse(matchObj.Groups[2].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out endTimes[i]);
+                    float.TryParse(match.Groups[1].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out startTimes[i]);
+                    splitText[i] = match.Groups[3].Value;
+                    float.TryParse(match.Groups[2].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out endTimes[i]);
                 }
             }
 

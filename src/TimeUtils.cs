@@ -10,8 +10,8 @@ public class TimeUtils : MonoBehaviour
 	/// </summary>
 	public static IEnumerator WaitTimeScaleIndependant(float a_seconds)
 	{
-		float time = Game.RealTime;
-		while (Game.RealTime - time < a_seconds)
+		float startTime = Game.RealTime;
+		while (Game.RealTime - startTime < a_seconds)
 		{
 			yield return null;
 		}

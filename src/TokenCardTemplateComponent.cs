@@ -138,9 +138,9 @@ public class TokenCardTemplateComponent : CardTemplateComponent
 		}
 	}
 
-	Model SpawnTokenModel( TokenAppearance a_appearance, Card a_card, Transform transformPos )
+	Model SpawnTokenModel( TokenAppearance a_appearance, Card a_card, Transform a_attachNode )
 	{
-		Model model = Model.CreateFromPool( a_appearance.ModelPrefab, transformPos, a_card.CardTemplate.AnimatedProp );
+		Model model = Model.CreateFromPool( a_appearance.ModelPrefab, a_attachNode, a_card.CardTemplate.AnimatedProp );
 		model.Animator.SetTrigger( "idle_card" );
 		return model;
 	}

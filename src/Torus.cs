@@ -147,10 +147,10 @@ public partial class Torus : MonoBehaviour
 		// The pulse is added to the offset held at its start. A curve ending above zero leaves a
 		// lasting offset that later pulses build on, while the default curves end at zero.
 		float offset = m_speedOffset;
-		float time = Time.time;
-		while (Time.time - time < m_pulseSpeedDuration)
+		float startTime = Time.time;
+		while (Time.time - startTime < m_pulseSpeedDuration)
 		{
-			float t = (Time.time - time) / m_pulseSpeedDuration;
+			float t = (Time.time - startTime) / m_pulseSpeedDuration;
 			t = m_pulseSpeedCurve.Evaluate(t);
 			m_speedOffset = offset + m_pulseSpeed * t;
 			yield return null;
@@ -162,10 +162,10 @@ public partial class Torus : MonoBehaviour
 	private IEnumerator DoPulseSize()
 	{
 		float offset = m_scaleOffset;
-		float time = Time.time;
-		while (Time.time - time < m_pulseScaleDuration)
+		float startTime = Time.time;
+		while (Time.time - startTime < m_pulseScaleDuration)
 		{
-			float t = (Time.time - time) / m_pulseScaleDuration;
+			float t = (Time.time - startTime) / m_pulseScaleDuration;
 			t = m_pulseScaleCurve.Evaluate(t);
 			m_scaleOffset = offset + m_pulseScale * t;
 			yield return null;
