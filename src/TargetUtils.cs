@@ -253,8 +253,7 @@ public static class TargetUtils
 
 	public static Targetable GetTargetable(Collider a_collider)
 	{
-		Targetable targetable = null;
-		targetable = a_collider.GetComponent<Targetable>();
+		Targetable targetable = a_collider.GetComponent<Targetable>();
 		if (targetable != null)
 		{
 			return targetable;
@@ -280,7 +279,7 @@ public static class TargetUtils
 		Targetable currentTarget = null;
 		// The cutoff starts at a_radius squared and shrinks to each accepted distance, so it also
 		// holds the best so far. An equal distance lets a later target replace an earlier one.
-		float currentTargetDistance = a_radius * a_radius;
+		float currentTargetDistanceSq = a_radius * a_radius;
 
 		var targets = CombatManager.Instance.Targets;
 		int size = targets.Count;
@@ -293,8 +292,8 @@ public static class TargetUtils
 				continue;
 			}
 
-			float distance = DistanceSq(enemy, a_position);
-			if (distance > currentTargetDistance)
+			float distanceSq = DistanceSq(enemy, a_position);
+			if (distanceSq > currentTargetDistanceSq)
 			{
 				continue;
 			}
@@ -321,7 +320,7 @@ public static class TargetUtils
 				}
 			}
 
-			currentTargetDistance = distance;
+			currentTargetDistanceSq = distanceSq;
 			currentTarget = enemy;
 		}
 		return currentTarget;
@@ -335,15 +334,14 @@ public static class TargetUtils
 	/// <returns></returns>
 	public static float DistanceSq(Targetable a_other, Vector3 a_position)
 	{
-		Vector3 position = a_position;
 		Vector3 otherWorldPosition = a_other.AimTransform.position;
 
 		// Only the horizontal distance counts; height is ignored. Example: dx 3, dz 4 and radius 1
 		// give 25 - 1 = 24. Inside the radius the result goes negative.
-		float targetX = position.x - otherWorldPosition.x;
-		float targetZ = position.z - otherWorldPosition.z;
-		float oRadius = a_other.UseRadiusInCombat ? a_other.Radius : 0f;
-		return ((targetX * targetX) + (targetZ * targetZ)) - (oRadius * oRadius);
+		float deltaX = a_position.x - otherWorldPosition.x;
+		float deltaZ = a_position.z - otherWorldPosition.z;
+		float otherRadius = a_other.UseRadiusInCombat ? a_other.Radius : 0f;
+		return ((deltaX * deltaX) + (deltaZ * deltaZ)) - (otherRadius * otherRadius);
 	}
 
 	// constants
