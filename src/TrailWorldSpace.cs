@@ -188,7 +188,7 @@ public class TrailWorldSpace : MonoBehaviour
 
                 // compute position
                 int distT = sampleTime + j;
-                float t = (float)(distT) * invSamples;
+                float t = distT * invSamples;
                 m_meshVertices[vertInd0] = m_splineA.GetPointAtTime(t);
                 m_meshVertices[vertInd1] = m_splineB.GetPointAtTime(t);
 
@@ -227,11 +227,11 @@ public class TrailWorldSpace : MonoBehaviour
                         {
                             // The distance from the previous subdivision point gives the V
                             // coordinate. The texture repeats repeatsPerMeter times a metre.
-                            float prevT = (float)(distT-1) * invSamples;
+                            float prevT = (distT-1) * invSamples;
                             Vector3 prevPt = m_splineA.GetPointAtTime(prevT);
-                            float dt = Vector3.Distance(m_meshVertices[vertInd0], prevPt);
+                            float segmentLength = Vector3.Distance(m_meshVertices[vertInd0], prevPt);
 
-                            distanceTraveled -= dt * repeatsPerMeter;
+                            distanceTraveled -= segmentLength * repeatsPerMeter;
 
                             m_meshUVs[vertInd0] = new Vector2(0f, distanceTraveled);
                             m_meshUVs[vertInd1] = new Vector2(1f, distanceTraveled);

@@ -207,19 +207,19 @@ public class TrialBossManager : MonoBehaviour
 	/// </summary>
 	AIData GetAIData( MonsterCard a_cardPrefab, DifficultyData a_difficultyData )
 	{
-		List<AIData> aidataList = new List<AIData>();
+		List<AIData> possibleAIData = new List<AIData>();
 		foreach( AIData aiData in a_difficultyData.AIData )
 		{
 			if( IsPossibleCard( a_cardPrefab, aiData ) )
 			{
-				aidataList.Add( aiData );
+				possibleAIData.Add( aiData );
 			}
 		}
 
-		if( aidataList.Count > 0 )
+		if( possibleAIData.Count > 0 )
 		{
-			int randomIndex = Random.Range( 0, aidataList.Count );
-			return aidataList[randomIndex];
+			int randomIndex = Random.Range( 0, possibleAIData.Count );
+			return possibleAIData[randomIndex];
 		}
 
 		return null;
@@ -285,13 +285,11 @@ public class TrialBossManager : MonoBehaviour
 			// An empty result returns null so the caller can fall back to a lower difficulty.
 			if( cardPrefabs.Count > 0 )
 			{
-				QueryResult result = new QueryResult()
+				return new QueryResult()
 				{
 					DifficultyData = difficultyData,
 					CardQueryResults = cardPrefabs
 				};
-
-				return result;
 			}
 		}
 
