@@ -181,8 +181,8 @@ public class UISaveSlotContainer : MonoBehaviour
             }
         }
         // Appends the row name each call, so repeated calls keep growing the selectable's name.
-        var go2 = selectable.gameObject;
-        go2.name = go2.name + " " + this.gameObject.name;
+        var selectableObject = selectable.gameObject;
+        selectableObject.name = selectableObject.name + " " + this.gameObject.name;
         group.DefaultSelectable = selectable;
     }
 
@@ -302,17 +302,17 @@ public class UISaveSlotContainer : MonoBehaviour
             // add-ons sit at x = 0, 110, 220.
             if (m_Data.AddonProgress.Count > 0)
             {
-                int num = m_Data.AddonProgress.Count;
+                int addonCount = m_Data.AddonProgress.Count;
                 Vector3 offset = Vector3.zero;
-                m_slotPercentItems = new UISaveSlotPercentItem[num];
-                for (int i = 0; i < num; ++i)
+                m_slotPercentItems = new UISaveSlotPercentItem[addonCount];
+                for (int i = 0; i < addonCount; ++i)
                 {
                     var slotPercent = ObjectUtils.Instantiate(m_percentItemPrefab, m_percentTransform);
                     slotPercent.transform.localPosition = offset;
                     offset.x += 110f;
                     m_slotPercentItems[i] = slotPercent;
-                    var coaPerecent = m_Data.AddonProgress[i];
-                    slotPercent.Set(coaPerecent.AddonProgress, coaPerecent.AddonIcon);
+                    var addon = m_Data.AddonProgress[i];
+                    slotPercent.Set(addon.AddonProgress, addon.AddonIcon);
                 }
             }
 

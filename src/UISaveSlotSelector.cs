@@ -177,10 +177,10 @@ public class UISaveSlotSelector : MonoBehaviour
     void OnItemSelected(UISelectable a_selectable)
     {
         // A selection outside any slot row can only be the back button.
-        var c = m_SelectableGroup.Selection.SelectedGroup.GetComponent<UISaveSlotContainer>();
-        if(c != null)
+        var container = m_SelectableGroup.Selection.SelectedGroup.GetComponent<UISaveSlotContainer>();
+        if(container != null)
         {
-            c.Select(a_selectable);
+            container.Select(a_selectable);
         }
         else
         {

@@ -27,11 +27,11 @@ public class UITextureUVScroller : MonoBehaviour
         // big jump.
         float l_timeElapsed = l_time - m_lastTime;
 
-        Vector2 pixelMovement = m_speed * l_timeElapsed;
+        Vector2 uvMovement = m_speed * l_timeElapsed;
 
         // The offset wraps with % 1; for example, 0.95 + 0.1 gives 0.05.
-        m_texture.uvRect = new Rect((m_texture.uvRect.x + pixelMovement.x) % 1.0f,
-         (m_texture.uvRect.y + pixelMovement.y) % 1.0f,
+        m_texture.uvRect = new Rect((m_texture.uvRect.x + uvMovement.x) % 1.0f,
+         (m_texture.uvRect.y + uvMovement.y) % 1.0f,
          m_texture.uvRect.width,
          m_texture.uvRect.height);
 

@@ -76,13 +76,13 @@ public class UITwitchGiftOption : MonoBehaviour
 
     public void Set(int a_count, int a_total)
     {
-        string text = "-";
+        string shareText = "-";
         // With no votes the row shows "-", which avoids dividing by zero. The share rounds down;
         // for example, 2 of 3 gives 66%.
         if (a_total > 0)
-            text = Mathf.FloorToInt(((float)a_count / (float)a_total) * 100f) + "%";
+            shareText = Mathf.FloorToInt(((float)a_count / (float)a_total) * 100f) + "%";
 
-        m_votes.text = text;
+        m_votes.text = shareText;
     }
 
     [System.Serializable]

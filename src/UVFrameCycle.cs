@@ -16,7 +16,7 @@ public class UVFrameCycle : MonoBehaviour
 	private int m_frame;
 	private int m_totalFrames;
 	private Renderer m_renderer;
-	private MaterialPropertyBlock[] m_propertyBlock;
+	private MaterialPropertyBlock[] m_propertyBlocks;
 	private Coroutine m_updateFrame;
 
 	/// <summary>
@@ -28,7 +28,7 @@ public class UVFrameCycle : MonoBehaviour
 		m_totalFrames = m_framesH * m_framesW;
 
 		// One block per frame is built up front, so switching frames allocates nothing.
-		m_propertyBlock = new MaterialPropertyBlock[m_totalFrames];
+		m_propertyBlocks = new MaterialPropertyBlock[m_totalFrames];
 
 		float frameX = 1.0f / m_framesW;
 		float frameY = 1.0f / m_framesH;
@@ -38,15 +38,15 @@ public class UVFrameCycle : MonoBehaviour
 		{
 			for (int i = 0; i < m_framesW; i++)
 			{
-				m_propertyBlock[currentIndex] = new MaterialPropertyBlock();
-				m_propertyBlock[currentIndex].SetVector("_MainTex_ST", new Vector4(frameX, frameY, frameX * i, frameY * j));
+				m_propertyBlocks[currentIndex] = new MaterialPropertyBlock();
+				m_propertyBlocks[currentIndex].SetVector("_MainTex_ST", new Vector4(frameX, frameY, frameX * i, frameY * j));
 				currentIndex++;
 			}
 		}
 
 		m_renderer = GetComponent<Renderer>();
 		// Shows the current frame at once rather than after the first wait.
-		m_renderer.SetPropertyBlock(m_propertyBlock[m_frame]);
+		m_renderer.SetPropertyBlock(m_propertyBlocks[m_frame]);
 	}
 
 	private void OnEnable()
@@ -77,7 +77,7 @@ public class UVFrameCycle : MonoBehaviour
 				m_frame = 0;
 			}
 
-			m_renderer.SetPropertyBlock(m_propertyBlock[m_frame]);
+			m_renderer.SetPropertyBlock(m_propertyBlocks[m_frame]);
 		}
 	}
 }

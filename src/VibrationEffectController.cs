@@ -65,14 +65,14 @@ public class VibrationEffectController : EffectController
 
     private void ApplyVibration()
     {
-        float value = m_curve.Evaluate(m_progress) * m_intensity;
+        float rumble = m_curve.Evaluate(m_progress) * m_intensity;
 
         // Rumble is silenced while the menu is paused, but the timer keeps running.
         if (MenuManager.Instance && MenuManager.Instance.Paused)
         {
-            value = 0f;
+            rumble = 0f;
         }
 
-        InputManager.ActiveDevice.Vibrate(value);
+        InputManager.ActiveDevice.Vibrate(rumble);
     }
 }

@@ -94,19 +94,19 @@ public class VoteCardTemplateComponent : CardTemplateComponent
 		if( a_vote != m_vote )
 			return;
 
-		string text = null;
+		string shareText = null;
 		int totalVoteCount = a_vote.TotalCount;
 		if( totalVoteCount > 0 )
 		{
 			int optionCount = m_voteOption.Count;
 			// Floored, so 1 of 3 votes shows 33% and the shown options may total under 100%.
-			text = Mathf.FloorToInt( optionCount / (float)totalVoteCount * 100 ) + "%";
+			shareText = Mathf.FloorToInt( optionCount / (float)totalVoteCount * 100 ) + "%";
 		}
 
-		m_label.text = text;
+		m_label.text = shareText;
 
 		// Zero total votes leave the text null, which hides the label instead of dividing by zero.
-		SetState( !string.IsNullOrEmpty( text ) );
+		SetState( !string.IsNullOrEmpty( shareText ) );
 	}
 
 	void SetState( bool a_show )
