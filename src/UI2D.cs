@@ -139,8 +139,7 @@ public class UI2D : UI
     /// </summary>
     public void HighlightNavBarElement(NavBarControl.NavElementTag a_navBarId, bool a_show)
     {
-        var data = ProfileManager.Instance.Profile.KeyData;
-        data.SetInt(a_navBarId.ToString(), a_show ? 1 : 0);
+        ProfileManager.Instance.Profile.KeyData.SetInt(a_navBarId.ToString(), a_show ? 1 : 0);
         PrimaryNavBar.ToggleNavBarEffect(a_navBarId, a_show);
     }
 }

@@ -264,8 +264,7 @@ public class UISaveSlotContainer : MonoBehaviour
                 if (card != null)
                 {
                     m_ChallengeSpriteIcon.spriteName = card.ChallengePrefab.SpriteName;
-                    var name = card.Title.GetValue(card.StringLibrary);
-                    SlotNameDisplay = name;
+                    SlotNameDisplay = card.Title.GetValue(card.StringLibrary);
                     // PercentDisplay carries the slot's name text here, not a percentage.
                     PercentDisplay = m_Data.SlotName;
                     SubheadingDisplay = card.PlatformPresence.String.GetValue(card.StringLibrary);
@@ -393,8 +392,7 @@ public class UISaveSlotContainer : MonoBehaviour
     /// </summary>
     public int CloneSlot()
     {
-        var d = ProfileUtils.CloneDataInSlot(ProfileManager.Instance.ProfileCollection, m_Data.SlotIndex);
-        return d.SlotIndex;
+        return ProfileUtils.CloneDataInSlot(ProfileManager.Instance.ProfileCollection, m_Data.SlotIndex).SlotIndex;
     }
 
     public void ModSlot()
