@@ -200,8 +200,7 @@ namespace Fentera.Environment
 
                     if (prop.RandomRotaion)
                     {
-                        Quaternion rotaion = Quaternion.AngleAxis(m_rng.NextFloat(0, 360), Vector3.up);
-                        spawnedGameObject.transform.localRotation = rotaion;
+                        spawnedGameObject.transform.localRotation = Quaternion.AngleAxis(m_rng.NextFloat(0, 360), Vector3.up);
                     }
 
                     // A zero Width never moves the cursor, so that prop counts toward the loop
@@ -300,13 +299,13 @@ namespace Fentera.Environment
         {
             for (int i = 0; i < a_count; ++i)
             {
-                GameObject gameObject = UnityEngine.Object.Instantiate(a_prop.GameObject);
-                gameObject.transform.parent = m_propRoot;
-                gameObject.SetActive(false);
-                gameObject.layer = this.gameObject.layer;
+                GameObject pooledGameObject = UnityEngine.Object.Instantiate(a_prop.GameObject);
+                pooledGameObject.transform.parent = m_propRoot;
+                pooledGameObject.SetActive(false);
+                pooledGameObject.layer = this.gameObject.layer;
                 // Every child gets the layer too, not only the root.
-                SetLayerRecursively(gameObject, this.gameObject.layer);
-                a_prop.PooledGameObjects.Add(gameObject);
+                SetLayerRecursively(pooledGameObject, this.gameObject.layer);
+                a_prop.PooledGameObjects.Add(pooledGameObject);
             }
         }
 
@@ -342,12 +341,11 @@ namespace Fentera.Environment
             a_propList = null;
         }
 
-        void SetLayerRecursively(GameObject go, int layerNumber)
+        void SetLayerRecursively(GameObject a_gameObject, int a_layer)
         {
-            Transform[] trs = go.GetComponentsInChildren<Transform>(true);
-            foreach (Transform t in trs)
+            foreach (Transform t in a_gameObject.GetComponentsInChildren<Transform>(true))
             {
-                t.gameObject.layer = layerNumber;
+                t.gameObject.layer = a_layer;
             }
         }
     }
