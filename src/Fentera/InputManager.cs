@@ -65,8 +65,8 @@ namespace Fentera
         /// </summary>
         public float GetTimeSinceButtonPressed(InputButton a_button)
         {
-            float time;
-            return m_pressTimes.TryGetValue(a_button, out time) ? Time.time - time : float.MaxValue;
+            float pressTime;
+            return m_pressTimes.TryGetValue(a_button, out pressTime) ? Time.time - pressTime : float.MaxValue;
         }
 
         /// <summary>

@@ -39,9 +39,9 @@ namespace InControl
         public static void AttachDevice(InputDevice a_device)
         {
             InputDevice active = ActiveDevice;
-            bool attached = s_devices.Remove(a_device);
+            bool wasAttached = s_devices.Remove(a_device);
             s_devices.Add(a_device);
-            if (!attached)
+            if (!wasAttached)
             {
                 Raise(OnDeviceAttached, a_device);
             }

@@ -22,16 +22,16 @@ public static class TwitchChatService
     /// </summary>
     public static void Post(string a_viewer, string a_text)
     {
-        bool read = false;
+        bool delivered = false;
         foreach (TwitchChatConnection connection in s_connections)
         {
             if (connection.Channel != null)
             {
-                read = true;
+                delivered = true;
                 connection.Deliver(":" + a_viewer + "!" + a_viewer + "@" + a_viewer + ".tmi.twitch.tv PRIVMSG " + connection.Channel + " :" + a_text);
             }
         }
-        if (!read)
+        if (!delivered)
         {
             Debug.Log("Twitch chat service: no client is in a channel, so " + a_viewer + "'s line goes unread");
         }
