@@ -1,5 +1,5 @@
 // The game's audio. Files import this namespace, though none of the types they use from the game
-// is in it, so it is declared here with nothing in it yet.
+// is in it, so it is declared here with nothing in it.
 namespace Fentera.Audio
 {
 }

@@ -1,5 +1,5 @@
 // The game's components. Files import this namespace, though none of the types they use from the game
-// is in it yet, so it is declared here with nothing in it.
+// is in it, so it is declared here with nothing in it.
 namespace Fentera.Components
 {
 }

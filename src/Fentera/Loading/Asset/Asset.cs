@@ -1,5 +1,5 @@
 // The game's asset loading. Files import this namespace, though none of the types they use from the
-// game is in it yet, so it is declared here with nothing in it.
+// game is in it, so it is declared here with nothing in it.
 namespace Fentera.Loading.Asset
 {
 }
