@@ -85,9 +85,9 @@ namespace UnityEngine
                 return a_to;
             }
             double t = a_maxDegrees / angle;
-            float from = (float)(Math.Sin((1.0 - t) * half) / Math.Sin(half));
-            float to = sign * (float)(Math.Sin(t * half) / Math.Sin(half));
-            return new Quaternion(a_from.x * from + a_to.x * to, a_from.y * from + a_to.y * to, a_from.z * from + a_to.z * to, a_from.w * from + a_to.w * to);
+            float wFrom = (float)(Math.Sin((1.0 - t) * half) / Math.Sin(half));
+            float wTo = sign * (float)(Math.Sin(t * half) / Math.Sin(half));
+            return new Quaternion(a_from.x * wFrom + a_to.x * wTo, a_from.y * wFrom + a_to.y * wTo, a_from.z * wFrom + a_to.z * wTo, a_from.w * wFrom + a_to.w * wTo);
         }
 
         private static Quaternion FromToForward(Vector3 a_forward)
