@@ -79,8 +79,7 @@ public class CardTests
     {
         AddToDeckTask task = new AddToDeckTask { m_num = 2, m_cardPrefabs = new[] { new CardLink(Prefab<Card>("Axe")), new CardLink(Prefab<Card>("Bow")) } };
 
-        bool? result = Run(task);
-        Assert.Null(result);
+        Assert.Null(Run(task));
         Assert.Equal("Axe", Names(m_offscreen));
         Scene.Press(InputControlType.Action1);
         Assert.Equal("Axe", Names(m_deck));
@@ -242,16 +241,16 @@ public class CardTests
 
         Card card = Card.Create(prefab, m_deck, true);
         Host.Frame();
-        Model model2 = card.CardTemplate.AnimatedProp.Model;
-        Model token = model2.FindAttachNode("token_scale").GetComponentInChildren<Model>();
+        Model cardModel = card.CardTemplate.AnimatedProp.Model;
+        Model token = cardModel.FindAttachNode("token_scale").GetComponentInChildren<Model>();
         Assert.NotNull(token);
         Assert.True(token.Animator.IsTriggerSet("idle_card"));
-        Assert.NotNull(model2.FindAttachNode("shard_scale").GetComponentInChildren<Model>());
-        Assert.Equal(2, model2.FindAttachNode("token_scale").GetComponentsInChildren<Model>().Length + model2.FindAttachNode("token_scale_silver").GetComponentsInChildren<Model>().Length);
+        Assert.NotNull(cardModel.FindAttachNode("shard_scale").GetComponentInChildren<Model>());
+        Assert.Equal(2, cardModel.FindAttachNode("token_scale").GetComponentsInChildren<Model>().Length + cardModel.FindAttachNode("token_scale_silver").GetComponentsInChildren<Model>().Length);
 
         TokenManager.Instance.PendingChallengeTokens.Add(owner.TokenInstance);
         card.GetComponentInChildren<TokenCardTemplateComponent>().OnCardWin(card);
-        Assert.Null(model2.FindAttachNode("token_scale").GetComponentInChildren<Model>());
+        Assert.Null(cardModel.FindAttachNode("token_scale").GetComponentInChildren<Model>());
 
         TokenManager.Instance.PendingChallengeTokens.Clear();
         Card copy = Card.Create(prefab, m_deck, true);
@@ -259,8 +258,8 @@ public class CardTests
         card.GetComponentInChildren<TokenCardTemplateComponent>().OnCardWin(copy);
         card.GetComponentInChildren<ShardCardTemplateComponent>().OnCardWin(copy);
         Host.Frame();
-        Assert.NotNull(model2.FindAttachNode("token_scale").GetComponentInChildren<Model>());
-        Assert.NotNull(model2.FindAttachNode("shard_scale").GetComponentInChildren<Model>());
+        Assert.NotNull(cardModel.FindAttachNode("token_scale").GetComponentInChildren<Model>());
+        Assert.NotNull(cardModel.FindAttachNode("shard_scale").GetComponentInChildren<Model>());
     }
 
     [Fact]

@@ -85,9 +85,9 @@ public class StatTests
         m_player.Health.Init(7.2f);
         m_player.MaxHealth.Init(10.0f);
         m_player.Gold.Init(3);
-        GameObject scene = new GameObject("Panel");
-        scene.SetActive(false);
-        StatPanel panel = scene.AddComponent<StatPanel>();
+        GameObject panelObject = new GameObject("Panel");
+        panelObject.SetActive(false);
+        StatPanel panel = panelObject.AddComponent<StatPanel>();
         UILabel[] labels = new UILabel[4];
         string[] fields = { "m_healthLabel", "m_goldLabel", "m_foodLabel", "m_fameLabel" };
         for (int i = 0; i < labels.Length; ++i)
@@ -96,7 +96,7 @@ public class StatTests
             Host.Set(panel, fields[i], labels[i]);
         }
 
-        scene.SetActive(true);
+        panelObject.SetActive(true);
         Assert.Equal(new[] { "8/10", "3", "0", "0" }, System.Array.ConvertAll(labels, a_label => a_label.text));
 
         m_player.MaxHealth.SetOffset(2.0f, null, null);
