@@ -326,7 +326,6 @@ public static class Program
     /// </summary>
     private static void BuildPauseMenuPages(Menu a_pauseMenu, Transform a_menus)
     {
-        Transform prefabs = s_prefabs;
         PauseMenuManager pages = Add<PauseMenuManager>("PauseMenuManager", a_pauseMenu.transform);
         Host.Set(MenuManager.Instance, "m_pauseMenuManager", pages);
         UISelectable above = a_pauseMenu.GetComponentInChildren<UISelectable>(true);
@@ -345,7 +344,7 @@ public static class Program
         Host.Set(controller, "m_panelBindings", new[] { new ControllerScreen.PanelBinding { Class = InputDeviceClass.Controller, Style = new[] { InputDeviceStyle.Xbox }, Panel = Add("XboxPanel", controller.transform) } });
 
         ControlsScreen controls = AddMenu<ControlsScreen>("ControlsScreen", a_menus, true);
-        ControlBindElement row = Add<ControlBindElement>("BindingRow", prefabs, a_row =>
+        ControlBindElement row = Add<ControlBindElement>("BindingRow", s_prefabs, a_row =>
         {
             Host.Set(a_row, "m_nameLabel", AddLabel(a_row.gameObject));
             UISelectable field = Add<UISelectable>("Binding", a_row.transform);
@@ -369,7 +368,7 @@ public static class Program
         Host.Set(controls, "m_bindingsGrids", grids);
         Host.Set(controls, "m_defaultsItem", defaults);
         Host.Set(controls, "m_controllerScreen", controller);
-        Host.Set(controls, "m_invalidDialoguePrefab", AddDialogue("InvalidBindingDialogue", prefabs));
+        Host.Set(controls, "m_invalidDialoguePrefab", AddDialogue("InvalidBindingDialogue", s_prefabs));
 
         Menu credits = AddMenu<Menu>("CreditsMenu", a_menus, true);
         PauseMenuButton back = AddButton("Back", credits, PauseMenuManager.State.StateName.Pause, null);

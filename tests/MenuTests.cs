@@ -183,21 +183,18 @@ public class MenuTests
         Host.Set(m_menuManager, "m_dialogueRoot", root.transform);
         GameObject prefab = new GameObject("Confirm");
         prefab.SetActive(false);
-        {
-            GameObject a_object = prefab;
-            Dialogue dialogue = a_object.AddComponent<Dialogue>();
-            Host.Set(dialogue, "m_priority", MenuManager.StackPriority.Dialogue);
-            UISelectableGroup group = a_object.AddComponent<UISelectableGroup>();
-            Host.Set(dialogue, "m_group", group);
-            UISelectable yes = new GameObject("Yes").AddComponent<UISelectable>();
-            UISelectable no = new GameObject("No").AddComponent<UISelectable>();
-            yes.transform.parent = a_object.transform;
-            no.transform.parent = a_object.transform;
-            Host.Set(group, "m_selectables", new List<UISelectable> { yes, no });
-            yes.selectOnRight = no;
-            no.selectOnLeft = yes;
-            Host.Set(dialogue, "m_options", new[] { yes, no });
-        }
+        Dialogue dialogue = prefab.AddComponent<Dialogue>();
+        Host.Set(dialogue, "m_priority", MenuManager.StackPriority.Dialogue);
+        UISelectableGroup group = prefab.AddComponent<UISelectableGroup>();
+        Host.Set(dialogue, "m_group", group);
+        UISelectable yes = new GameObject("Yes").AddComponent<UISelectable>();
+        UISelectable no = new GameObject("No").AddComponent<UISelectable>();
+        yes.transform.parent = prefab.transform;
+        no.transform.parent = prefab.transform;
+        Host.Set(group, "m_selectables", new List<UISelectable> { yes, no });
+        yes.selectOnRight = no;
+        no.selectOnLeft = yes;
+        Host.Set(dialogue, "m_options", new[] { yes, no });
         UISelectableGroup slots = new GameObject("Slots").AddComponent<UISelectableGroup>();
         UISelectable slot = new GameObject("Slot").AddComponent<UISelectable>();
         slots.Add(slot);
