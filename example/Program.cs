@@ -619,7 +619,7 @@ public static class Program
     /// The global texts (the rarities' names), the deck builder with its mode and deck, and its hidden
     /// menu: the deck info panels, which the menu's manager shows for the mode, and the filter bar. The
     /// menu is awake for a frame, as its scene loads it, so the manager hides both panels before any
-    /// show. Nothing in the game sets the mode or shows the menu yet.
+    /// show. Nothing in the game sets the mode or shows the menu.
     /// </summary>
     private static void BuildDeckBuilder()
     {
